@@ -1,0 +1,69 @@
+namespace GARTARA.HighPrivilegeUtilities
+{
+    using System.Runtime.Remoting.Channels;
+    using GARTARA.MonitoringCommons;
+
+    /// <summary>
+    /// Exposes high-privilege API to the non-elevated processes.
+    /// </summary>
+    public class MiscHelpers : Remoter
+    {
+        const string channelName = "GARTARA.HighPrivAPI.IPC";
+        const string serviceUri = "MiscHelpers";
+
+
+        public MiscHelpers()
+        {
+        }
+
+
+        #region API
+        #region For GARTARA
+
+        public void AclUrlsTemporarily(int callerProcessID, string userName, params string[] urls)
+        {
+            TemporaryUrlACLer.AclUrl(callerProcessID, urls, userName);
+        }
+
+        public void DeAclTemporaryUrls(int callerProcessID, string userName, params string[] urls)
+        {
+            TemporaryUrlACLer.DeAclUrl(callerProcessID, urls, userName);
+        }
+        #endregion
+        #endregion
+
+        #region Statics
+        public static MiscHelpers CreateHostedInstance(ref IChannel clientChannel)
+        {
+            try
+            {
+                // Register an IPC channel.
+                if (clientChannel == null)
+                {
+                    clientChannel = RegisterClientChannel();
+                }
+                var result = IpcRemoting.GetRemoteMonitorInstance<MiscHelpers>(clientChannel, serviceUri);
+
+                return result;
+
+            }
+            catch (global::System.Exception ex)
+            {
+                throw new System.Exception("Failed to instantiate high-privilege Web Server COM+ component.", ex);
+            }
+        }
+
+        public static IChannel RegisterClientChannel()
+        {
+            var result = IpcRemoting.RegisterClientIpcChannel(channelName);
+            return result;
+        }
+
+        public static IChannel HostIpcSingletonService()
+        {
+            var result = IpcRemoting.HostIpcSingletonService<MiscHelpers>(channelName, serviceUri);
+            return result;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,24 @@
+namespace GARTARA.HighPrivilegeUtilities
+{
+    using System;
+    using System.ServiceProcess;
+
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        static void Main(string[] args)
+        {
+            var service = new Service();
+
+            if (Environment.UserInteractive)
+            {
+                service.RunDebug(args);
+                return;
+            }
+
+            ServiceBase.Run(service);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace Win32API {
+    /// <summary>
+    /// Values 1 to 12 are exchanged with native code. Zero marks no valid node.
+    /// </summary>
+    public enum tagDOMNodeType {
+        NODE_INVALID = 0,
+        NODE_ELEMENT = 1,
+        NODE_ATTRIBUTE = 2,
+        NODE_TEXT = 3,
+        NODE_CDATA_SECTION = 4,
+        NODE_ENTITY_REFERENCE = 5,
+        NODE_ENTITY = 6,
+        NODE_PROCESSING_INSTRUCTION = 7,
+        NODE_COMMENT = 8,
+        NODE_DOCUMENT = 9,
+        NODE_DOCUMENT_TYPE = 10,
+        NODE_DOCUMENT_FRAGMENT = 11,
+        NODE_NOTATION = 12,
+    }
+}

@@ -1,0 +1,86 @@
+using System.IO;
+using System.Diagnostics;
+using System.Collections.Generic;
+using System.Security.AccessControl;
+using GARTARA.Framework;
+using System;
+using System.Text;
+using System.Security.Principal;
+
+namespace GARTARA.Reg.Repair {
+  public static class TempAspNetFolderHelper {
+
+
+
+    public const string aspNetTempFilesFolder = "Temporary ASP.NET Files";
+    public const string aspNetClientFilesFolder = "asp.netclientfiles";
+
+    private static ICollection<string> GetFrameworkPaths() {
+
+
+      string systemfolder = Path.Combine(SystemUtilites.WindowsDirectoryPath, @"Microsoft.NET\Framework");
+      string systemfolder64 =  systemfolder + "64";
+
+
+      // Order is fixed: v2 32-bit, v2 64-bit, then v4 32-bit and v4 64-bit, each 64-bit path only
+      // on a 64-bit OS.
+      List<string> clientFoldersPath =new List <string>();
+
+      string frameworkPath = Path.Combine(systemfolder, @"v2.0.50727");
+      clientFoldersPath.Add(frameworkPath);
+      if (SystemUtilites.Is64BitOperatingSystem) {
+        string framework64Path = Path.Combine(systemfolder64, @"v2.0.50727");
+        clientFoldersPath.Add(framework64Path);
+      }
+      // The v2 paths are always listed, whether or not that folder exists; v4 paths only when CLR
+      // 4 is detected.
+      if (SystemUtilites.IsClr4Installed()) {
+        string framework4Path = Path.Combine(systemfolder, @"v4.0.30319");
+        clientFoldersPath.Add(framework4Path);
+        if (SystemUtilites.Is64BitOperatingSystem) {
+          string framework464Path = Path.Combine(systemfolder64, @"v4.0.30319");
+          clientFoldersPath.Add(framework464Path);
+        }
+      }
+      return clientFoldersPath;
+    }
+
+
+    /// <summary>
+    /// Appends to the caller's log; a failure on one framework path is logged and the loop goes on
+    /// to the next, so nothing is thrown.
+    /// </summary>
+    internal static void CreateAspNetFolders(StringBuilder log, string aspNetFolder) {
+      log.AppendLine();
+      ICollection<string> clientFoldersPath = GetFrameworkPaths();
+      foreach (string path in clientFoldersPath) {
+        string foldrPath = Path.Combine(path, aspNetFolder);
+        
+        try {
+          if (!Directory.Exists(foldrPath)) {
+            Directory.CreateDirectory(foldrPath);
+            log.AppendFormat("Successfully created folder\"{0}\".\r\n", foldrPath);
+          }
+          else {
+            log.AppendFormat("Folder \"{0}\" already exists.\r\n", foldrPath);
+          }
+          // ACL folder:
+          SystemUtilites.AclFolder(foldrPath, FileSystemRights.Modify, WellKnownSidType.NetworkServiceSid, WellKnownSidType.LocalSystemSid);
+          log.AppendFormat("Successfully ACLed folder\"{0}\".\r\n", foldrPath);
+        }
+        catch (Exception ex) {
+          string msg = string.Format("Failed to create of ACL folder \"{0}\" due to exception \"{1}\".", foldrPath, ex);
+          Trace.TraceError(msg);
+          log.AppendLine(msg);
+          // Writes to the "GARTARA.Reg.Repair" event source; an exception here is not caught and
+          // ends the loop.
+          EventLog.WriteEntry("GARTARA.Reg.Repair", msg, EventLogEntryType.Error);
+        }
+      }
+      
+
+
+
+    }
+  }
+}
