@@ -1,0 +1,8 @@
+using System;
+
+namespace GARTARA.Configuration
+{
+    public static partial class AppPoolRegistrationHelper
+    {
+    }
+}

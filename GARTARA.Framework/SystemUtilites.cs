@@ -1,0 +1,8 @@
+using System;
+
+namespace GARTARA.Framework
+{
+    public static partial class SystemUtilites
+    {
+    }
+}
