@@ -11,9 +11,9 @@ namespace SOLRETOR.Restaurant.Utility.DBUpgrade
         {
             // Scripts are read only from resources embedded in this assembly, against the
             // "SOLRETOR_RM_CONN" connection string.
-            var upgrader = new DatabaseUpgrader(
-                                ConfigurationManager.ConnectionStrings["SOLRETOR_RM_CONN"].ConnectionString,
-                                new EmbeddedScriptProvider(Assembly.GetAssembly(typeof(DBUpgrade))));
+            var upgrader = DeployChanges.To.PostgresqlDatabase(
+                                ConfigurationManager.ConnectionStrings["SOLRETOR_RM_CONN"].ConnectionString)
+                                .WithScriptsEmbeddedInAssembly(Assembly.GetAssembly(typeof(DBUpgrade))).LogToNowhere().Build();
 
             // No pending embedded scripts means the database is already current, so this counts as
             // success and nothing runs.
