@@ -248,7 +248,7 @@ namespace SOLRETOR.Restaurant.WPF.DailyStatusReport.ViewModels
             if (entities != null)
             {
                 reportData.ReportDocumentValues.Add("1_TotalCount", entities.TotalCount);
-                reportData.ReportDocumentValues.Add("1_TotalCustomerCount", entities.TotalCount);
+                reportData.ReportDocumentValues.Add("1_TotalCustomerCount", entities.TotalCustomerCount);
                 // Item and room consumption are summed, e.g. 120 + 30 gives 150.
                 reportData.ReportDocumentValues.Add("1_TotalConsumptionAmount", entities.TotalItemConsumptionAmount + entities.TotalRoomConsumptionAmount);
                 reportData.ReportDocumentValues.Add("1_CashAmount", entities.CashAmount);

@@ -173,7 +173,7 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement.ViewModels
             {
                 IsBusy = true;
                 var list = e.Cast<OrderCue>();
-                this.DoaminServiceAgencyFactory.UsingFactory(domainService =>
+                DoaminServiceAgencyFactory.UsingFactory(domainService =>
                 {
                     foreach (var item in list)
                     {
@@ -206,7 +206,7 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement.ViewModels
             if (CanSave())
             {
                 IsBusy = true;
-                this.DoaminServiceAgencyFactory.UsingFactory(domainService =>
+                DoaminServiceAgencyFactory.UsingFactory(domainService =>
                 {
                     CreateOrderCue cueCreate = new CreateOrderCue();
                     cueCreate.OrderCue = this.Cue;
@@ -232,7 +232,7 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement.ViewModels
 
         private void GetAllOrderCue()
         {
-            this.DoaminServiceAgencyFactory.UsingFactory(domainService =>
+            DoaminServiceAgencyFactory.UsingFactory(domainService =>
             {
                 var cueQueryReulst = domainService.GetAllOrderCue();
                 // The existing collection is cleared and refilled, so the bound view keeps the

@@ -81,7 +81,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.Views.Transaction
                 dgLookup.SelectionMode = DataGridSelectionMode.Extended;
             }
 
-            if (this.DisplayColumns.Count == this.DisplayColumns.Count)
+            if (this.DisplayColumnsTitle.Count == this.DisplayColumns.Count)
             {
                 for (int n = 0; n < this.DisplayColumns.Count; n++)
                 {
