@@ -27,7 +27,10 @@ namespace GARTARA.MonitoringCommons
             properties["portName"] = channelName;
             properties["exclusiveAddressUse"] = exclusiveAddressUse;
 
-            IpcServerChannel channel = new IpcServerChannel(properties, null);
+            // Mono ignores "name" among the properties, and its Unix sockets have no shared use.
+            IpcServerChannel channel = Type.GetType("Mono.Runtime") != null
+                ? new IpcServerChannel(channelName, channelName)
+                : new IpcServerChannel(properties, null);
             ChannelServices.RegisterChannel(channel, false);
             return channel;
         }

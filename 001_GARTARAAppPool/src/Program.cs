@@ -19,8 +19,12 @@ namespace GARTARA.AppPool
 
         public static void Main(string[] args)
         {
-            Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
+            // The host shows no window; Mono's WinForms needs an X display even for these two calls.
+            if ( Type.GetType("Mono.Runtime") == null || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")) )
+            {
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+            }
             try
             {
                 DoIt(args);
@@ -124,24 +128,24 @@ namespace GARTARA.AppPool
             }
 
             Application.ApplicationExit += new EventHandler(Application_ApplicationExit);
-            StartUnloadedApplicationsPollingThread();
 
             HostAppPool(appID);
+            StartUnloadedApplicationsPollingThread();
 
             StartMonitoringCommWatchThread();
 
             // Blocks until the monitor retires the process or stops communicating.
             stopSignal.WaitOne();
-            AppPoolHost appPoolHost = new AppPoolHost();
+            // The instance the monitor talked to; a new one only when the monitor never called.
+            AppPoolHost appPoolHost = AppPoolHost.Instance ?? new AppPoolHost();
             appPoolHost.PrepareForUnload();
         }
 
         public const int secondsToWaitForControllerBeforeExisting = 120;
 
         /// <summary>
-        /// Starts signalled so that the polling thread started before HostAppPool cannot spin
-        /// against an unset event; HostAppPool resets it only after channels and the remoted type
-        /// are registered.
+        /// Starts signalled; HostAppPool resets it only after channels and the remoted type are
+        /// registered, and the polling thread is started after that, so that its loop runs.
         /// </summary>
         private static ManualResetEvent stopSignal = new ManualResetEvent(true);
 

@@ -25,7 +25,7 @@ public class ProcessHelper : Remoter {
   	try {
     	  return IpcRemoting.GetRemoteMonitorInstance <ProcessHelper>(clientChannel, serviceUri);
     	} catch (Exception ex) {
-  		throw new Exception("Failed to instantiate high-privilege Web Server COM+ component.", ex);
+  		throw new Exception("Failed to instantiate low-privilege Web Server COM+ component.", ex);
   	}
   }
 

@@ -1,11 +1,12 @@
 namespace GARTARA.LowPrivilegeUtilities {
 using System;
 using System.ServiceProcess;
+using ObnoRel.Framework.Windows;
 
 static class Program {
 	static void Main(string[] args) {
 		Service service = new Service ();
-		if (Environment.UserInteractive) {
+		if (ServiceUtilities.IsInteractive) {
 			service.RunDebug(args);
 		} else {
 			ServiceBase.Run(service);

@@ -2,6 +2,7 @@ namespace GARTARA.HighPrivilegeUtilities
 {
     using System;
     using System.ServiceProcess;
+    using ObnoRel.Framework.Windows;
 
     static class Program
     {
@@ -12,7 +13,7 @@ namespace GARTARA.HighPrivilegeUtilities
         {
             var service = new Service();
 
-            if (Environment.UserInteractive)
+            if (ServiceUtilities.IsInteractive)
             {
                 service.RunDebug(args);
                 return;

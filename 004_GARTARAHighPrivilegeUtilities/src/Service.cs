@@ -10,7 +10,7 @@ namespace GARTARA.HighPrivilegeUtilities
     {
         private IChannel ipcChannel;
         private IContainer components;
-        public static string EventLogSource = "GARTARA Low-Privilege API service";
+        public static string EventLogSource = "GARTARA High-Privilege API service";
 
 
         public Service()
