@@ -194,9 +194,10 @@ namespace InstallHelper
                 }
             }
 
-            //Got it so free the dll from memory
+            //Got it so free the dll from memory; the handle is spent, so finally does not free it again
             FreeLibrary(DllHandle);
             lastError = Marshal.GetLastWin32Error();
+            DllHandle = IntPtr.Zero;
 
             // The entry point is called through a P/Invoke method emitted at run time, because the
             // DLL path is only known now and a static DllImport needs a constant library name.

@@ -197,8 +197,8 @@ namespace ObnoRel.Framework
 			using (var certCapi = CapiCert.CreateFromData(
 				signedCertificateHash))
 			{
-				var newCertPublicPart = new X509Certificate2(
-					new IntPtr(certCapi.CapiComCert.CertContext));
+				// Through the certificate's data: Mono builds no certificate from a native context handle.
+				var newCertPublicPart = CapiCert.CapiComCertToDotNet(certCapi.CapiComCert);
 				return newCertPublicPart;
 			}
 		}
