@@ -46,60 +46,60 @@ namespace GARTARA.WinUICommons
       parmSperators = new char[] { '=', ':' };
       commonArgs = new CmdLineParam[]
       {
-        new DirPathCmdLineParam(clp.physicaldirectory, nameof(clp.physicaldirectory), "path", "appfolder", "physicaldirectory", "folder", "applocation"),
-        new CmdLineParam(clp.vdir, nameof(clp.vdir), "vdir", "virtualdirectory", "vpath"),
-        new CmdLineParam(clp.defaultdocument, nameof(clp.defaultdocument), "ddoc", "defaultdoc", "defaultdocument", "appdefaultdoc"),
-        new CmdLineParam(clp.realm, nameof(clp.realm), "realm", "domain"),
+        new DirPathCmdLineParam(WinUICommons.clp.physicaldirectory, nameof(clp.physicaldirectory), "path", "appfolder", "physicaldirectory", "folder", "applocation"),
+        new CmdLineParam(WinUICommons.clp.vdir, nameof(clp.vdir), "vdir", "virtualdirectory", "vpath"),
+        new CmdLineParam(WinUICommons.clp.defaultdocument, nameof(clp.defaultdocument), "ddoc", "defaultdoc", "defaultdocument", "appdefaultdoc"),
+        new CmdLineParam(WinUICommons.clp.realm, nameof(clp.realm), "realm", "domain"),
 
-        new CmdLineParam(clp.compression, typeof(bool), nameof(clp.compression), "compress", "compression"),
-        new CmdLineParam(clp.directorybrowsing, typeof(bool), nameof(clp.directorybrowsing), "dirbrowsing", "folderbrowsing", "directorybrowsing"),
-        new CmdLineParam(clp.bypassappserverforstaticcontent, typeof(bool), nameof(clp.bypassappserverforstaticcontent), "bypass", "bypassappserverforstaticcontent"),
-        new CmdLineParam(clp.impersonatewindowsuserforstaticcontent, typeof(bool), nameof(clp.impersonatewindowsuserforstaticcontent), "impersonate", "impersonatewindowsuserforstaticcontent"),
+        new CmdLineParam(WinUICommons.clp.compression, typeof(bool), nameof(clp.compression), "compress", "compression"),
+        new CmdLineParam(WinUICommons.clp.directorybrowsing, typeof(bool), nameof(clp.directorybrowsing), "dirbrowsing", "folderbrowsing", "directorybrowsing"),
+        new CmdLineParam(WinUICommons.clp.bypassappserverforstaticcontent, typeof(bool), nameof(clp.bypassappserverforstaticcontent), "bypass", "bypassappserverforstaticcontent"),
+        new CmdLineParam(WinUICommons.clp.impersonatewindowsuserforstaticcontent, typeof(bool), nameof(clp.impersonatewindowsuserforstaticcontent), "impersonate", "impersonatewindowsuserforstaticcontent"),
 
-        new CmdLineParam(clp.anonymousauthentication, typeof(bool), nameof(clp.anonymousauthentication), "authanonymous", "anonymous", "anonymousauth", "anonymousauthentication"),
-        new CmdLineParam(clp.basicauthentication, typeof(bool), nameof(clp.basicauthentication), "authbasic", "basic", "basicauth", "basicauthentication"),
-        new CmdLineParam(clp.basicauthenticationagainstwindows, typeof(bool), nameof(clp.basicauthenticationagainstwindows), "authbasicwindows", "basicwindows", "basicwindowsauth", "basicauthagainstwindows", "basicauthenticationagainstwindows"),
-        new CmdLineParam(clp.digestauthentication, typeof(bool), nameof(clp.digestauthentication), "authdigest", "digest", "digestauth", "digestauthentication"),
-        new CmdLineParam(clp.windowsauth, typeof(bool), nameof(clp.windowsauth), "authnegotiate", "negotiate", "authwinsnegotiate", "authwindowsnegotiate", "negotiateauth", "winnegotiateauth", "windowsnegotiateauth", "windowsauth", "windows", "integratedwindowsauth", "integratedauth", "integrated", "windowsauth", "windowsauthentication", "integratedauthentication"),
-        new CmdLineParam(clp.windowsntlmauth, typeof(bool), nameof(clp.windowsntlmauth), "authntlm", "ntlm", "authwinsntlm", "authwindowsntlm", "ntlmauth", "winntlmauth", "windowsntlmauth"),
-        new StringCollectionCmdLineParam(clp.dynamicextensions, nameof(clp.dynamicextensions), "dynamicextensions", "dynamic", "dynext", "dynamicexts", "dynamicext"),
+        new CmdLineParam(WinUICommons.clp.anonymousauthentication, typeof(bool), nameof(clp.anonymousauthentication), "authanonymous", "anonymous", "anonymousauth", "anonymousauthentication"),
+        new CmdLineParam(WinUICommons.clp.basicauthentication, typeof(bool), nameof(clp.basicauthentication), "authbasic", "basic", "basicauth", "basicauthentication"),
+        new CmdLineParam(WinUICommons.clp.basicauthenticationagainstwindows, typeof(bool), nameof(clp.basicauthenticationagainstwindows), "authbasicwindows", "basicwindows", "basicwindowsauth", "basicauthagainstwindows", "basicauthenticationagainstwindows"),
+        new CmdLineParam(WinUICommons.clp.digestauthentication, typeof(bool), nameof(clp.digestauthentication), "authdigest", "digest", "digestauth", "digestauthentication"),
+        new CmdLineParam(WinUICommons.clp.windowsauth, typeof(bool), nameof(clp.windowsauth), "authnegotiate", "negotiate", "authwinsnegotiate", "authwindowsnegotiate", "negotiateauth", "winnegotiateauth", "windowsnegotiateauth", "windowsauth", "windows", "integratedwindowsauth", "integratedauth", "integrated", "windowsauth", "windowsauthentication", "integratedauthentication"),
+        new CmdLineParam(WinUICommons.clp.windowsntlmauth, typeof(bool), nameof(clp.windowsntlmauth), "authntlm", "ntlm", "authwinsntlm", "authwindowsntlm", "ntlmauth", "winntlmauth", "windowsntlmauth"),
+        new StringCollectionCmdLineParam(WinUICommons.clp.dynamicextensions, nameof(clp.dynamicextensions), "dynamicextensions", "dynamic", "dynext", "dynamicexts", "dynamicext"),
       };
 
       regOnlyCmdLineParms = new CmdLineParam[]
       {
-        new CommandCmdLineParam(clp.register, nameof(clp.register), "register", "reg", "r"),
-        new CommandCmdLineParam(clp.unregister, nameof(clp.unregister), "unregister", "unreg", "u"),
-        new CmdLineParam(clp.applicationid, typeof(Guid), nameof(clp.applicationid), "applicationid", "appid", "appguid", "aid"),
-        new StringCollectionCmdLineParam(clp.listenendpoints, nameof(clp.listenendpoints), "listenendpoints", "listenendpoint", "listento", "listenat", "urls", "endpoints", "url", "endpoint", "listenaddresses", "listenaddress"),
-        new CmdLineParam(clp.applicationname, nameof(clp.applicationname), "appname", "applicationname", "application", "name"),
-        new CmdLineParam(clp.applicationdescription, nameof(clp.applicationdescription), "applicationdescription", "description", "desc", "appdesc", "appdescription"),
-        new CmdLineParam(clp.relativepingpath, nameof(clp.relativepingpath), "relativepingpath", "pingpath", "keepalivepath", "keepalivepingpath", "ping"),
-        new CmdLineParam(clp.aspnetversion, new object[]{1,2,3,4}, typeof(int), nameof(clp.aspnetversion), "aspnetversion", "clr", "clrversion", "aspnet", "aspnetversion"),
-        new CmdLineParam(clp.force32biton64, typeof(bool), nameof(clp.force32biton64), "force32", "force32bit", "force32biton64", "32"),
-        new CmdLineParam(clp.apphost, new object[]{"SharedNetworkService", "SharedLocalSystem", "PrivateNetworkService", "PrivateLocalSystem"},
+        new CommandCmdLineParam(WinUICommons.clp.register, nameof(clp.register), "register", "reg", "r"),
+        new CommandCmdLineParam(WinUICommons.clp.unregister, nameof(clp.unregister), "unregister", "unreg", "u"),
+        new CmdLineParam(WinUICommons.clp.applicationid, typeof(Guid), nameof(clp.applicationid), "applicationid", "appid", "appguid", "aid"),
+        new StringCollectionCmdLineParam(WinUICommons.clp.listenendpoints, nameof(clp.listenendpoints), "listenendpoints", "listenendpoint", "listento", "listenat", "urls", "endpoints", "url", "endpoint", "listenaddresses", "listenaddress"),
+        new CmdLineParam(WinUICommons.clp.applicationname, nameof(clp.applicationname), "appname", "applicationname", "application", "name"),
+        new CmdLineParam(WinUICommons.clp.applicationdescription, nameof(clp.applicationdescription), "applicationdescription", "description", "desc", "appdesc", "appdescription"),
+        new CmdLineParam(WinUICommons.clp.relativepingpath, nameof(clp.relativepingpath), "relativepingpath", "pingpath", "keepalivepath", "keepalivepingpath", "ping"),
+        new CmdLineParam(WinUICommons.clp.aspnetversion, new object[]{1,2,3,4}, typeof(int), nameof(clp.aspnetversion), "aspnetversion", "clr", "clrversion", "aspnet", "aspnetversion"),
+        new CmdLineParam(WinUICommons.clp.force32biton64, typeof(bool), nameof(clp.force32biton64), "force32", "force32bit", "force32biton64", "32"),
+        new CmdLineParam(WinUICommons.clp.apphost, new object[]{"SharedNetworkService", "SharedLocalSystem", "PrivateNetworkService", "PrivateLocalSystem"},
                          typeof(string), nameof(clp.apphost), "apphost", "apppool", "pool", "host"),
-        new CmdLineParam(clp.allowsavingtounregapps, typeof(bool), nameof(clp.allowsavingtounregapps), "allowsavingtounregapps", "saveunregapps", "savetounregapps"),
-        new CmdLineParam(clp.createshortcut, typeof(bool), nameof(clp.createshortcut), "createshortcut", "createsc", "createshortcuts"),
-        new AutoStartCmdLineParam(clp.autostart, nameof(clp.autostart), "autostart", "start", "run", "browse", "browseto", "navigateto", "launch"),
+        new CmdLineParam(WinUICommons.clp.allowsavingtounregapps, typeof(bool), nameof(clp.allowsavingtounregapps), "allowsavingtounregapps", "saveunregapps", "savetounregapps"),
+        new CmdLineParam(WinUICommons.clp.createshortcut, typeof(bool), nameof(clp.createshortcut), "createshortcut", "createsc", "createshortcuts"),
+        new AutoStartCmdLineParam(WinUICommons.clp.autostart, nameof(clp.autostart), "autostart", "start", "run", "browse", "browseto", "navigateto", "launch"),
 
-        new CmdLineParam(clp.shortcutlocation, "shortcut1location", "shortcut1location", "shortcut1", "shortcut1path", "sc1path"),
-        new CmdLineParam(clp.shortcuthost, "shortcut1host", "shortcut1host", "shortcut1hostname", "sc1host"),
-        new CmdLineParam(clp.shortcutpathnameandquerystring, "shortcut1pathnameandquerystring", "shortcut1pathnameandquerystring", "shortcut1pnqs", "sc1pnqs"),
-        new CmdLineParam(clp.shortcuticonfile, "shortcut1iconfile", "shortcut1iconfile", "shortcut1iconpath", "shortcut1icon", "sc1icon"),
-        new CmdLineParam(clp.shortcuticonindex, typeof(ushort), "shortcut1iconindex", "shortcut1iconindex", "sc1iconindex", "sc1iindex"),
+        new CmdLineParam(WinUICommons.clp.shortcutlocation, "shortcut1location", "shortcut1location", "shortcut1", "shortcut1path", "sc1path"),
+        new CmdLineParam(WinUICommons.clp.shortcuthost, "shortcut1host", "shortcut1host", "shortcut1hostname", "sc1host"),
+        new CmdLineParam(WinUICommons.clp.shortcutpathnameandquerystring, "shortcut1pathnameandquerystring", "shortcut1pathnameandquerystring", "shortcut1pnqs", "sc1pnqs"),
+        new CmdLineParam(WinUICommons.clp.shortcuticonfile, "shortcut1iconfile", "shortcut1iconfile", "shortcut1iconpath", "shortcut1icon", "sc1icon"),
+        new CmdLineParam(WinUICommons.clp.shortcuticonindex, typeof(ushort), "shortcut1iconindex", "shortcut1iconindex", "sc1iconindex", "sc1iindex"),
 
 
-        new CmdLineParam(clp.shortcutlocation, "shortcut2location", "shortcut2location", "shortcut2", "shortcut2path", "sc2path"),
-        new CmdLineParam(clp.shortcuthost, "shortcut2host", "shortcut2host", "shortcut2hostname", "sc2host"),
-        new CmdLineParam(clp.shortcutpathnameandquerystring, "shortcut2pathnameandquerystring", "shortcut2pathnameandquerystring", "shortcut2pnqs", "sc2pnqs"),
-        new CmdLineParam(clp.shortcuticonfile, "shortcut2iconfile", "shortcut2iconfile", "shortcut2iconpath", "shortcut2icon", "sc2icon"),
-        new CmdLineParam(clp.shortcuticonindex, typeof(ushort), "shortcut2iconindex", "shortcut2iconindex", "sc2iconindex", "sc2iindex"),
+        new CmdLineParam(WinUICommons.clp.shortcutlocation, "shortcut2location", "shortcut2location", "shortcut2", "shortcut2path", "sc2path"),
+        new CmdLineParam(WinUICommons.clp.shortcuthost, "shortcut2host", "shortcut2host", "shortcut2hostname", "sc2host"),
+        new CmdLineParam(WinUICommons.clp.shortcutpathnameandquerystring, "shortcut2pathnameandquerystring", "shortcut2pathnameandquerystring", "shortcut2pnqs", "sc2pnqs"),
+        new CmdLineParam(WinUICommons.clp.shortcuticonfile, "shortcut2iconfile", "shortcut2iconfile", "shortcut2iconpath", "shortcut2icon", "sc2icon"),
+        new CmdLineParam(WinUICommons.clp.shortcuticonindex, typeof(ushort), "shortcut2iconindex", "shortcut2iconindex", "sc2iconindex", "sc2iindex"),
 
-        new CmdLineParam(clp.shortcutlocation, "shortcut3location", "shortcut3location", "shortcut3", "shortcut3path", "sc3path"),
-        new CmdLineParam(clp.shortcuthost, "shortcut3host", "shortcut3host", "shortcut3hostname", "sc3host"),
-        new CmdLineParam(clp.shortcutpathnameandquerystring, "shortcut3pathnameandquerystring", "shortcut3pathnameandquerystring", "shortcut3pnqs", "sc3pnqs"),
-        new CmdLineParam(clp.shortcuticonfile, "shortcut3iconfile", "shortcut3iconfile", "shortcut3iconpath", "shortcut3icon", "sc3icon"),
-        new CmdLineParam(clp.shortcuticonindex, typeof(ushort), "shortcut3iconindex", "shortcut3iconindex", "sc3iconindex", "sc3iindex"),
+        new CmdLineParam(WinUICommons.clp.shortcutlocation, "shortcut3location", "shortcut3location", "shortcut3", "shortcut3path", "sc3path"),
+        new CmdLineParam(WinUICommons.clp.shortcuthost, "shortcut3host", "shortcut3host", "shortcut3hostname", "sc3host"),
+        new CmdLineParam(WinUICommons.clp.shortcutpathnameandquerystring, "shortcut3pathnameandquerystring", "shortcut3pathnameandquerystring", "shortcut3pnqs", "sc3pnqs"),
+        new CmdLineParam(WinUICommons.clp.shortcuticonfile, "shortcut3iconfile", "shortcut3iconfile", "shortcut3iconpath", "shortcut3icon", "sc3icon"),
+        new CmdLineParam(WinUICommons.clp.shortcuticonindex, typeof(ushort), "shortcut3iconindex", "shortcut3iconindex", "sc3iconindex", "sc3iindex"),
       };
     }
     #endregion command line args
@@ -411,7 +411,7 @@ namespace GARTARA.WinUICommons
       string path = SaveUsageInfoFile(usageFileName, usageStart, additionalParams);
       // Opens the saved file through the shell, which uses the handler registered for its
       // extension.
-      System.Diagnostics.Process.Start(path);
+      SystemUtilites.OpenWithShell(path);
     }
 
     /// <summary>

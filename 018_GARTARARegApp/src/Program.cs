@@ -193,7 +193,7 @@ namespace GARTARA.RegApp
                     GetScArg(scArgs, index).location = location;
                 if (CommandLineHelper.TryGetValue<string>(pBag, MakeScArg(index, "host"), out host))
                     GetScArg(scArgs, index).host = host;
-                if (CommandLineHelper.TryGetValue<string>(pBag, MakeScArg(index, "pathnameAndQs"), out pathnameAndQs))
+                if (CommandLineHelper.TryGetValue<string>(pBag, MakeScArg(index, "pathnameandquerystring"), out pathnameAndQs))
                     GetScArg(scArgs, index).pathnameAndQs = pathnameAndQs;
                 if (CommandLineHelper.TryGetValue<string>(pBag, MakeScArg(index, "iconfile"), out iconfile))
                     GetScArg(scArgs, index).iconfile = iconfile;
