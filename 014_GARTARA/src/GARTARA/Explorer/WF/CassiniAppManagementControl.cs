@@ -104,7 +104,7 @@ namespace GARTARA.Explorer.WF
     {
       get
       {
-        string appPoolId = host.hostConfigEntry.HostID;
+        System.Guid appPoolId = host.hostConfigEntry.HostID;
         return (appPoolId == 
                 AppPoolIDs.LegacyCassiniClr1x86LocalSystemHostID);
       }

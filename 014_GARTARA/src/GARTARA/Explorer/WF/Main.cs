@@ -5,7 +5,7 @@ using ObnoRel.WebServer.Core;
 using GARTARA.Configuration;
 using GARTARA.Explorer.WF.Controls;
 using GARTARA.MonitoringCommons;
-using GARTARA.WinUICommon;
+using GARTARA.WinUICommons;
 
 namespace GARTARA.Explorer.WF {
 	public partial class Main : Form {

@@ -87,7 +87,7 @@ namespace GARTARA.Explorer.WF
         /// </summary>
         private void CollectRedirectionSettings()
         {
-            Redirector.RedirectToUrl = redirectionDestCtrl.RedirectionUrl.ToString();
+            Redirector.RedirectToUri = redirectionDestCtrl.RedirectionUrl;
             Redirector.RedirectionCode = redirectionDestCtrl.RedirectionCode;
             Redirector.RedirectAllToOne = redirectionDestCtrl.ReidrectAllToOne;
         }

@@ -60,7 +60,7 @@ namespace GARTARA.Explorer.WF.Controls
                 // The designer can read properties before the constructor has filled the array; at
                 // run time a null array here would throw.
                 if (redirCodeRadios == null && DesignMode)
-                    return RedirectCode.MovedPermanently;
+                    return RedirectCode.MovedPermanently301;
 
                 foreach (RadioButton rb in redirCodeRadios)
                     if (rb.Checked)

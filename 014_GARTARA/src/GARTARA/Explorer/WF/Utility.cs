@@ -1,0 +1,70 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+using GARTARA.Explorer.WF.Properties;
+
+namespace GARTARA.Explorer.WF
+{
+    /// <summary>
+    /// Message boxes, process start and error-mark helpers shared by the Explorer's forms.
+    /// </summary>
+    public static class Utility
+    {
+        public static void ShowErrorMsg(string format, params object[] args)
+        {
+            string msg = String.Format(format, args);
+            Trace.TraceError(msg);
+            MessageBox.Show(msg, Resources.ErrorMsgBoxHeader, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        public static bool AskAreYouSure(string format, params object[] args)
+        {
+            string msg = String.Format(format, args);
+            return DialogResult.Yes == MessageBox.Show(msg, Resources.AreYouSureQuerstion, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+        }
+
+        /// <summary>
+        /// Opens a document or URL, or runs a program, through the shell. Reports a failure and returns false.
+        /// </summary>
+        public static bool StartProcess(string fileOrUrl, string arguments)
+        {
+            try
+            {
+                ProcessStartInfo psi = new ProcessStartInfo(fileOrUrl) { UseShellExecute = true };
+                if (arguments != null)
+                    psi.Arguments = arguments;
+                Process.Start(psi);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Trace.TraceError("Failed to start \"{0}\": {1}", fileOrUrl, ex);
+                MessageBox.Show(String.Format(Resources.FailedToStartProgramMsg, fileOrUrl + ": " + ex.Message),
+                    Resources.FailedToStartProgramCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Removes the error marks of the container and of every control inside it.
+        /// </summary>
+        public static void ClearErrors(Control container, ErrorProvider provider)
+        {
+            provider.SetError(container, String.Empty);
+            foreach (Control ctrl in container.Controls)
+                ClearErrors(ctrl, provider);
+        }
+
+        /// <summary>
+        /// The days-to-expiry cell: unknown, expired, or in N days.
+        /// </summary>
+        public static string FormatCertDaysToExpire(int? daysToExpire)
+        {
+            if (daysToExpire == null)
+                return Resources.Unknown;
+            if (daysToExpire.Value < 0)
+                return Resources.CertExpiredCellText;
+            return String.Format(Resources.InNdays, daysToExpire.Value);
+        }
+    }
+}
