@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SOLRETOR.Restaurant.WPF.FrontDesk.Repositories;
 using System.ComponentModel.Composition;
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.MefExtensions.Modularity;
@@ -10,7 +9,6 @@ using System.Windows.Controls;
 using SOLRETOR.Restaurant.WPF.FrontDesk.Services;
 using SOLRETOR.Framework.WPF.Shell.Infrastructure;
 using SOLRETOR.Restaurant.WPF.FrontDesk.Views.RoomStatus;
-using SOLRETOR.Restaurant.WPF.FrontDesk.Views.Login;
 using Microsoft.Practices.EnterpriseLibrary.Caching;
 
 

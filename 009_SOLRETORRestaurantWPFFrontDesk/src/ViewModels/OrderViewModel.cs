@@ -495,6 +495,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
             {
 
                 ItemCatelogs = (ObservableCollection<ItemCatelog>)cacheManager.GetData("SOLRETOR.Restaurant.WPF.FrontDesk.ItemCatelog");
+                NotifyPropertyChanged("ItemCatelogs");
             }
             else
             {
@@ -517,6 +518,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
             if(cacheManager.Contains("SOLRETOR.Restaurant.WPF.FrontDesk.OrderCue"))
             {
                 OrderCueList = (ObservableCollection<OrderCue>)cacheManager.GetData("SOLRETOR.Restaurant.WPF.FrontDesk.OrderCue");                
+                NotifyPropertyChanged("OrderCueList");
             }
             else
             {

@@ -19,7 +19,6 @@ using SOLRETOR.Restaurant.DomainService.Interface;
 using SOLRETOR.Restaurant.ReadModel.Entities;
 using SOLRETOR.Restaurant.WPF.FrontDesk.Events;
 using SOLRETOR.Restaurant.WPF.FrontDesk.Model;
-using SOLRETOR.Restaurant.WPF.FrontDesk.Properties;
 using SOLRETOR.Restaurant.WPF.FrontDesk.Util;
 using SOLRETOR.Restaurant.WPF.FrontDesk.Views.RoomStatus;
 using SOLRETOR.Framework.WPF.Shell.Infrastructure.Common;

@@ -30,6 +30,10 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.Views
             this.DataContext = ViewModel;
             this.Loaded += new RoutedEventHandler(OrderView_Loaded);
             this.KeyDown += new System.Windows.Input.KeyEventHandler(UserControl_KeyDown);
+            // Typing filters the items; Enter runs the command (an action key, else the item's details).
+            commandText.EditValueChanged += (s, e) => ViewModel.CommandTextChangedCommand.Execute(Convert.ToString(commandText.EditValue));
+            commandText.PreviewKeyDown += (s, e) => { if (e.Key == Key.Enter) ViewModel.CommandExecuteCommand.Execute(Convert.ToString(commandText.EditValue)); };
+            dgItemCatelog.SelectionChanged += (s, e) => { if (dgItemCatelog.SelectedItem != null) ViewModel.ItemCatelogSelectionChangedCommand.Execute(dgItemCatelog.SelectedItem); };
 
         }
 

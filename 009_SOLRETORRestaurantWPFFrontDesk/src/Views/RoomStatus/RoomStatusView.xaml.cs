@@ -31,6 +31,8 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.Views.RoomStatus
 
             this.Loaded += new RoutedEventHandler(RoomStatusView_Loaded);
             this.KeyDown += new KeyEventHandler(UserControl_KeyDown);
+            // Enter runs the typed command (an action key or a room shortcut).
+            commandText.PreviewKeyDown += (s, e) => { if (e.Key == Key.Enter) ViewModel.CommandExecuteCommand.Execute(Convert.ToString(commandText.EditValue)); };
         }
 
         /// <summary>
@@ -47,7 +49,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.Views.RoomStatus
             catch (Exception ex)
             {
                 this.IsEnabled = false;
-                MessageBox.Show(ex.Message);
+                System.Windows.MessageBox.Show(ex.Message);
             }
             finally
             {
@@ -105,7 +107,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.Views.RoomStatus
             }
         }
 
-        private void dgLookup_AutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
+        private void dgLookup_AutoGeneratingColumn(object sender, Microsoft.Windows.Controls.DataGridAutoGeneratingColumnEventArgs e)
         {
             if ("ID".Equals(e.Column.Header))
             {

@@ -1,0 +1,121 @@
+using System;
+using System.ServiceModel;
+using SOLRETOR.Restaurant.DomainService.Interface;
+using System.Configuration;
+namespace SOLRETOR.Restaurant.WPF.ItemManagement
+{
+    /// <summary>
+    /// Hands out WCF channels to the domain service at SERVER_URL. All channels share one factory,
+    /// and every channel must be closed by whoever took it.
+    /// </summary>
+    public class DoaminServiceAgencyFactory
+    {
+        /// <summary>
+        /// Built once by the static constructor and shared by every channel this class creates.
+        /// </summary>
+        private static ChannelFactory<IRSTRestaurantDomainService> channelFactory;
+        static DoaminServiceAgencyFactory()
+        {
+            BasicHttpBinding binding = new BasicHttpBinding();
+            // 2147483647 is Int32.MaxValue, so large transaction lists are not rejected by the
+            // binding's default size limits.
+            binding.MaxBufferPoolSize = 2147483647;
+            binding.MaxBufferSize = 2147483647;
+            binding.MaxReceivedMessageSize = 2147483647;
+            // SERVER_URL is read once per process, so a config change needs a restart to take
+            // effect.
+            EndpointAddress endpointAddress = new EndpointAddress(string.Format("{0}/SOLRETORRestaurantWCFDomainService", ConfigurationManager.AppSettings["SERVER_URL"]));
+            channelFactory = new ChannelFactory<IRSTRestaurantDomainService>(binding, endpointAddress);
+        }
+        public static IRSTRestaurantDomainService GetDomainServiceAgency()
+        {
+             // The caller owns the returned channel and should release it with CloseService.
+             IRSTRestaurantDomainService svc = channelFactory.CreateChannel();
+
+             return svc;
+        }
+        /// <summary>
+        /// Runs the action on a fresh channel. The channel is closed or aborted afterwards, even
+        /// when the action throws.
+        /// </summary>
+        public static void UsingFactory(Action<IRSTRestaurantDomainService> action)
+        {
+            IRSTRestaurantDomainService service = null;
+            try
+            {
+                service = channelFactory.CreateChannel();
+                action(service);
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+            finally
+            {
+
+                // service is still null if CreateChannel threw, so there is nothing to close.
+                ICommunicationObject obj = service as ICommunicationObject;
+                if (obj != null)
+                {
+                    if (obj.State != CommunicationState.Closed && obj.State != CommunicationState.Closing)
+                    {
+                        try
+                        {
+                            // On a communication or timeout failure, Abort tears the channel down
+                            // without rethrowing, so an exception from the action is not hidden.
+                            obj.Close();
+                        }
+                        catch (CommunicationException)
+                        {
+                            obj.Abort();
+                        }
+                        catch (TimeoutException)
+                        {
+                            obj.Abort();
+                        }
+                        catch (Exception)
+                        {
+                            // Any other failure still aborts the channel, but the error is
+                            // rethrown.
+                            obj.Abort();
+                            throw;
+                        }
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Null-tolerant cleanup for channels taken from GetDomainServiceAgency.
+        /// </summary>
+        public static void CloseService(IRSTRestaurantDomainService service)
+        {
+            if (service != null)
+            {
+                ICommunicationObject obj = service as ICommunicationObject;
+                if (obj != null)
+                {
+                    if (obj.State != CommunicationState.Closed && obj.State != CommunicationState.Closing)
+                    {
+                        try
+                        {
+                            obj.Close();
+                        }
+                        catch (CommunicationException)
+                        {
+                            obj.Abort();
+                        }
+                        catch (TimeoutException)
+                        {
+                            obj.Abort();
+                        }
+                        catch (Exception)
+                        {
+                            obj.Abort();
+                            throw;
+                        }
+                    }
+                }
+            }
+        }
+    }
+}
