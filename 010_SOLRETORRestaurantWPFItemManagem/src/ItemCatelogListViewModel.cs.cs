@@ -13,10 +13,8 @@ using Microsoft.Practices.Prism;
 using System.Collections.ObjectModel;
 using SOLRETOR.Framework.WPF.Shell.Infrastructure;
 using SOLRETOR.Framework.WPF.Shell.Infrastructure.Module;
-using SOLRETOR.Framework.Utility;
 using SOLRETOR.Restaurant.Command.ItemCatelog;
 using SOLRETOR.Restaurant.DomainService.Interface;
-using SOLRETOR.Restaurant.Entity;
 using SOLRETOR.Restaurant.ReadModel.Entities;
 
 namespace SOLRETOR.Restaurant.WPF.ItemManagement

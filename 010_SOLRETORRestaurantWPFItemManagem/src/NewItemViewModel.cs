@@ -368,13 +368,14 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
         }
 
         /// <summary>
-        /// Precondition: the navigation carries Unit, ProduceDepartment, Price, CostPrice,
-        /// ItemCatelogId and an integer IndexCode. A missing or non-numeric value makes the parse
-        /// throw.
+        /// From the item list the form starts empty. From Save&amp;Next the navigation carries Unit,
+        /// ProduceDepartment, Price, CostPrice, ItemCatelogId and an integer IndexCode; a
+        /// non-numeric value makes the parse throw.
         /// </summary>
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
             GetAllItemCatelog();
+            if (navigationContext.Parameters["IndexCode"] == null) return;
             Unit = navigationContext.Parameters["Unit"];
             ProduceDepartment = navigationContext.Parameters["ProduceDepartment"];
             Price = decimal.Parse(navigationContext.Parameters["Price"]);
