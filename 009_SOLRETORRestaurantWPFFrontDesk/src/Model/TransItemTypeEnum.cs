@@ -2,7 +2,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.Model
 {
     /// <summary>
     /// Values of a bill line's TransItemType (OrderedTransItemModel.TransItemTypeId): 0 点单 (ordered),
-    /// 1 赠单 (gift), 2 退单 (the line a void adds). Constants, since they are compared with int.
+    /// 1 赠单 (gift), 2 退单 (voided). Constants, since they are compared with int.
     /// </summary>
     public static class TransItemTypeEnum
     {

@@ -107,8 +107,8 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
         }
 
         /// <summary>
-        /// Discount = item consumption x (1 - rate); due = total - discount - concession; change =
-        /// cash + coupons - due.
+        /// Total = item + room consumption; discount = item consumption x (1 - rate); due = total -
+        /// discount - concession; change = cash + coupons - due.
         /// </summary>
         private void Calculate()
         {
@@ -116,7 +116,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
             {
                 return;
             }
-            TotalAmount = transaction.TotalAmount.GetValueOrDefault();
+            TotalAmount = transaction.TotalItemConsumptionAmount.GetValueOrDefault() + transaction.TotalRoomConsumptionAmount.GetValueOrDefault();
             DiscountAmount = Math.Round(transaction.TotalItemConsumptionAmount.GetValueOrDefault() * (1 - DiscountPlan.Key), 2);
             AmountDue = TotalAmount - DiscountAmount - ConcessionAmount;
             Change = CashAmount + CouponsAmount - AmountDue;

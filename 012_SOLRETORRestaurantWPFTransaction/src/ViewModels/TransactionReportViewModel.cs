@@ -6,11 +6,6 @@ using System.Windows.Input;
 using Microsoft.Practices.Prism.Commands;
 using System.Collections.ObjectModel;
 using SOLRETOR.Restaurant.ReadModel.Entities;
-using MvcContrib;
-using System.Web.Mvc;
-using SOLRETOR.Restaurant.WPF.TransactionReport.Areas.SOLRETORRestaurantWPFTransactionReport.Controllers;
-using SOLRETOR.Restaurant.ReadModel.QueryServices;
-using SOLRETOR.Restaurant.ReadModel.Result;
 using Microsoft.Windows.Controls;
 using SOLRETOR.Restaurant.WPF.TransactionReport.Properties;
 
