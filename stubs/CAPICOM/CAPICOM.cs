@@ -33,10 +33,10 @@ namespace CAPICOM
 
     public class PrivateKey
     {
-        internal PrivateKey(CspKeyContainerInfo info)
+        internal PrivateKey(CspKeyContainerInfo info, string containerName)
         {
             ProviderName = info.ProviderName;
-            ContainerName = info.KeyContainerName;
+            ContainerName = containerName;
             ProviderType = info.ProviderType;
             KeySpec = (int)info.KeyNumber;
         }
@@ -66,7 +66,7 @@ namespace CAPICOM
         public string ICertificate_get_Thumbprint() => cert.Thumbprint;
         public string SubjectName => cert.Subject;
         public bool HasPrivateKey() => cert.HasPrivateKey;
-        public PrivateKey PrivateKey => new PrivateKey(((RSACryptoServiceProvider)cert.PrivateKey).CspKeyContainerInfo);
+        public PrivateKey PrivateKey => new PrivateKey(((RSACryptoServiceProvider)cert.PrivateKey).CspKeyContainerInfo, MonoKeys.KeyContainerName(cert));
 
         /// <summary>A handle to this certificate that stays valid until FreeContext.</summary>
         public int CertContext
@@ -188,7 +188,11 @@ namespace CAPICOM
         /// <summary>Imports the certificate of a PFX file with its private key.</summary>
         public void Load(string fileName, string password, CAPICOM_KEY_STORAGE_FLAG keyStorageFlag)
         {
-            store.Add(CertificateClass.OpenPfx(fileName, password, keyStorageFlag, machine));
+            X509Certificate2 cert = CertificateClass.OpenPfx(fileName, password, CAPICOM_KEY_STORAGE_FLAG.CAPICOM_KEY_STORAGE_EXPORTABLE, machine);
+            if (cert.HasPrivateKey)
+                MonoKeys.AddWithKey(store, cert, (RSA)cert.PrivateKey);
+            else
+                store.Add(cert);
         }
 
         public void Remove(ICertificate2 certificate)

@@ -42,20 +42,19 @@ namespace XENROLLLib
         /// <summary>Creates the request for dn asking for the comma-separated key usages; returns it in base64.</summary>
         public string createPKCS10(string dn, string usage)
         {
+            // Mono keeps no key unexportable (see MonoKeys), so CRYPT_EXPORTABLE makes no difference here.
             RSACryptoServiceProvider rsa;
-            var csp = new CspParameters { Flags = Location == StoreLocation.LocalMachine ? CspProviderFlags.UseMachineKeyStore : CspProviderFlags.NoFlags };
             if (UseExistingKeySet != 0)
             {
-                csp.KeyContainerName = ContainerName;
-                csp.Flags |= CspProviderFlags.UseExistingKey;
+                var csp = new CspParameters { KeyContainerName = ContainerName, Flags = CspProviderFlags.UseExistingKey };
+                if (Location == StoreLocation.LocalMachine)
+                    csp.Flags |= CspProviderFlags.UseMachineKeyStore;
                 rsa = new RSACryptoServiceProvider(csp);
             }
             else
             {
-                if ((GenKeyFlags & CRYPT_EXPORTABLE) == 0)
-                    csp.Flags |= CspProviderFlags.UseNonExportableKey;
                 int bits = GenKeyFlags >> 16;
-                rsa = new RSACryptoServiceProvider(bits == 0 ? 1024 : bits, csp);
+                rsa = new RSACryptoServiceProvider(bits == 0 ? 1024 : bits);
             }
             var keys = DotNetUtilities.GetRsaKeyPair(rsa);
             var subject = new X509Name(dn);
@@ -79,8 +78,7 @@ namespace XENROLLLib
             if (usages.Count > 0)
                 generator.AddExtension(X509Extensions.ExtendedKeyUsage, false, new ExtendedKeyUsage(usages));
             var requestCert = new X509Certificate2(generator.Generate(signer).GetEncoded());
-            requestCert.PrivateKey = rsa;
-            WithStore(RequestStoreName, store => store.Add(requestCert));
+            WithStore(RequestStoreName, store => MonoKeys.AddWithKey(store, requestCert, rsa));
 
             return ToBase64Lines(request.GetEncoded());
         }
@@ -96,11 +94,10 @@ namespace XENROLLLib
             if (request == null)
                 throw new COMException("Cannot find object or property: no pending request for this certificate.", unchecked((int)0x80092004));
 
-            cert.PrivateKey = request.PrivateKey;
-            WithStore("MY", store => store.Add(cert));
+            WithStore("MY", store => MonoKeys.AddWithKey(store, cert, (RSA)request.PrivateKey));
             if (DeleteRequestCert != 0)
                 WithStore(RequestStoreName, store => store.Remove(request));
-            lastAccepted = cert;
+            WithStore("MY", store => lastAccepted = store.Certificates.Find(X509FindType.FindByThumbprint, cert.Thumbprint, false)[0]);
         }
 
         /// <summary>The end-entity certificate of the answer, in base64.</summary>

@@ -591,7 +591,7 @@ namespace ObnoRel.Framework
 
             StringBuilder sb = new StringBuilder();
             foreach (byte b in hash)
-                sb.AppendFormat("{0:X}", b);
+                sb.AppendFormat("{0:X2}", b);
             return sb.ToString();
         }
 
