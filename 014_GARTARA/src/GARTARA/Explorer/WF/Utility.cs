@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using GARTARA.Explorer.WF.Properties;
+using GARTARA.Framework;
 
 namespace GARTARA.Explorer.WF
 {
@@ -24,16 +25,16 @@ namespace GARTARA.Explorer.WF
         }
 
         /// <summary>
-        /// Opens a document or URL, or runs a program, through the shell. Reports a failure and returns false.
+        /// Opens a document or URL with the system's opener, or runs a program with arguments. Reports a failure and returns false.
         /// </summary>
         public static bool StartProcess(string fileOrUrl, string arguments)
         {
             try
             {
-                ProcessStartInfo psi = new ProcessStartInfo(fileOrUrl) { UseShellExecute = true };
-                if (arguments != null)
-                    psi.Arguments = arguments;
-                Process.Start(psi);
+                if (arguments == null)
+                    SystemUtilites.OpenWithShell(fileOrUrl);
+                else
+                    Process.Start(new ProcessStartInfo(fileOrUrl, arguments) { UseShellExecute = false });
                 return true;
             }
             catch (Exception ex)
