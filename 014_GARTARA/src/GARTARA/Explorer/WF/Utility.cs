@@ -47,13 +47,12 @@ namespace GARTARA.Explorer.WF
         }
 
         /// <summary>
-        /// Removes the error marks of the container and of every control inside it.
+        /// Removes the error marks that the container's provider shows. (Setting an empty error on
+        /// every control instead would give each one an error window of its own under Mono.)
         /// </summary>
         public static void ClearErrors(Control container, ErrorProvider provider)
         {
-            provider.SetError(container, String.Empty);
-            foreach (Control ctrl in container.Controls)
-                ClearErrors(ctrl, provider);
+            provider.Clear();
         }
 
         /// <summary>
