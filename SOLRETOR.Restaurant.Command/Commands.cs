@@ -41,6 +41,21 @@ namespace SOLRETOR.Restaurant.Command.Transaction
         public Guid TransactionId { get; set; }
     }
 
+    /// <summary>The payment of a bill: cash and coupons are paid, concession and discount are let off.</summary>
+    public class Payment
+    {
+        public Guid TransactionId { get; set; }
+        public decimal CashAmount { get; set; }
+        public decimal CouponsAmount { get; set; }
+        public decimal ConcessionAmount { get; set; }
+        public decimal TotalDiscountAmount { get; set; }
+    }
+
+    public class HoldTransaction
+    {
+        public Guid TransactionId { get; set; }
+    }
+
     public class VoidTransaction
     {
         public Guid TransactionId { get; set; }

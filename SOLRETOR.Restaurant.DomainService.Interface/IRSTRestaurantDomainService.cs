@@ -11,7 +11,8 @@ namespace SOLRETOR.Restaurant.DomainService.Interface
 {
     /// <summary>
     /// The restaurant domain service: called in-process by the web areas (flat arguments) and over
-    /// WCF by the WPF modules (command objects). Overloads carry distinct operation names.
+    /// WCF by the WPF modules (command objects). Overloads carry distinct operation names. A command
+    /// that fails returns IsSuccess false in-process and is a FaultException over WCF.
     /// </summary>
     [ServiceContract]
     public interface IRSTRestaurantDomainService
@@ -63,7 +64,11 @@ namespace SOLRETOR.Restaurant.DomainService.Interface
         [OperationContract]
         CommandResult ExecuteCompleteTransactionCmd(CompleteTransaction cmd);
         [OperationContract]
+        CommandResult ExecutePaymentCmd(Payment cmd);
+        [OperationContract]
         CommandResult ExecuteCancelPaymentCmd(CancelPayment cmd);
+        [OperationContract]
+        CommandResult ExecuteHoldTransactionCmd(HoldTransaction cmd);
         [OperationContract]
         CommandResult ExecuteVoidTransactionCmd(VoidTransaction cmd);
         [OperationContract]

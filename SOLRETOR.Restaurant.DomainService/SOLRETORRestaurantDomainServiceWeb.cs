@@ -13,8 +13,9 @@ namespace SOLRETOR.Restaurant.DomainService
 {
     /// <summary>
     /// The domain service on PostgreSQL (connection string SOLRETOR_RM_CONN). Room status: 0 free,
-    /// 1 in use, 2 to be cleared. Transaction state: 0 open, 1 completed, 2 checked out, 3 voided,
-    /// 5 merged. Item type: 0 ordered, 1 gift, 2 voided; only confirmed items count.
+    /// 1 in use, 2 paid and to be cleared. Transaction state: 0 open, 1 completed, 2 held, 3 voided,
+    /// 5 merged. Item type: 0 ordered, 1 gift, 2 voided; only confirmed items count. A command that
+    /// fails returns IsSuccess false in-process and throws a FaultException to a WCF client.
     /// </summary>
     public class SOLRETORRestaurantDomainServiceWeb : IRSTRestaurantDomainService
     {
@@ -43,6 +44,7 @@ namespace SOLRETOR.Restaurant.DomainService
             }
             catch (Exception e)
             {
+                if (OperationContext.Current != null) throw new FaultException(e.Message);
                 return new CommandResult { IsSuccess = false, Message = e.Message, Exception = e };
             }
         }
@@ -66,7 +68,7 @@ namespace SOLRETOR.Restaurant.DomainService
             return t;
         }
 
-        /// <summary>Item amounts, gifts, room fees and the total of a transaction, from its confirmed items and rooms.</summary>
+        /// <summary>Item amounts, gifts, room fees and the total (items and room fees) of a transaction, from its confirmed items and rooms.</summary>
         static void Recalculate(Db db, Guid transactionId)
         {
             db.Exec(@"update ""transaction"" t set
@@ -75,7 +77,7 @@ namespace SOLRETOR.Restaurant.DomainService
  total_room_consumption_amount = coalesce((select sum(p.price) from transaction_room tr join room_fee_plan p on p.room_fee_plan_id = tr.room_fee_plan_id where tr.transaction_id = t.transaction_id), 0)
  where transaction_id = @p0", transactionId);
             db.Exec(@"update ""transaction"" set total_amount = total_item_consumption_amount + total_room_consumption_amount
- - total_discount_amount - concession_amount where transaction_id = @p0", transactionId);
+ where transaction_id = @p0", transactionId);
         }
 
         static void SetRooms(Db db, Guid transactionId, int status)
@@ -169,7 +171,7 @@ namespace SOLRETOR.Restaurant.DomainService
             return new Receipt { Transaction = transaction, TransactionItems = GetTransactionItemConfirmedByTransId(transactionId) };
         }
 
-        /// <summary>Checked-out transactions awaiting payment whose serial number, customer, phone or company holds the keyword.</summary>
+        /// <summary>Held transactions awaiting payment whose serial number, customer, phone or company holds the keyword.</summary>
         public List<Transaction> SearchTransactionsHeld(string keyword)
         {
             return Read(db => db.Query<Transaction>(@"select * from ""transaction"" where state = 2 and (serial_number ilike @p0
@@ -191,7 +193,7 @@ namespace SOLRETOR.Restaurant.DomainService
             return Read(db => new DailyStatusReport
             {
                 TransactionStatus = db.Query<DailyStatusTransaction>(@"select state, count(*) total_count,
- sum(total_item_consumption_amount) total_item_consumption_amount, sum(total_room_consumption_amount) total_room_consumption_amount,
+ sum(total_item_consumption_amount) total_item_consumption_amount, sum(total_room_consumption_amount) total_room_consumption_amount, coalesce(sum(customer_count), 0) total_customer_count,
  sum(cash_amount) cash_amount, sum(total_gift_amount) total_gift_amount, sum(coupons_amount) coupons_amount,
  sum(total_discount_amount) total_discount_amount, sum(concession_amount) concession_amount, sum(total_amount) total_amount,
  sum(total_paied_amount) total_paied_amount
@@ -281,27 +283,59 @@ namespace SOLRETOR.Restaurant.DomainService
             return ExecuteCompleteTransactionCmd(new CompleteTransaction { TransactionId = transactionId, UserCode = userCode });
         }
 
-        /// <summary>An open or checked-out transaction is paid in full (in cash, less coupons) and its rooms are free.</summary>
+        /// <summary>An open transaction is completed and its rooms are free; one with no payment is paid in full in cash.</summary>
         public CommandResult ExecuteCompleteTransactionCmd(CompleteTransaction cmd)
         {
             return Run(db =>
             {
-                LockTransaction(db, cmd.TransactionId, 0, 2);
+                LockTransaction(db, cmd.TransactionId, 0);
                 Recalculate(db, cmd.TransactionId);
-                db.Exec(@"update ""transaction"" set state = 1, end_time = localtimestamp, total_paied_amount = total_amount,
- cash_amount = total_amount - coupons_amount where transaction_id = @p0", cmd.TransactionId);
+                db.Exec(@"update ""transaction"" set cash_amount = total_amount, total_paied_amount = total_amount where transaction_id = @p0
+ and cash_amount = 0 and coupons_amount = 0 and concession_amount = 0 and total_discount_amount = 0", cmd.TransactionId);
+                db.Exec(@"update ""transaction"" set state = 1, end_time = localtimestamp where transaction_id = @p0", cmd.TransactionId);
                 SetRooms(db, cmd.TransactionId, 0);
             });
         }
 
-        /// <summary>A checked-out transaction is open again, its rooms in use.</summary>
+        /// <summary>
+        /// The bill is paid (cash and coupons) or let off (concession, discount). An open one's rooms
+        /// are then to be cleared; a held one is completed.
+        /// </summary>
+        public CommandResult ExecutePaymentCmd(Payment cmd)
+        {
+            return Run(db =>
+            {
+                var t = LockTransaction(db, cmd.TransactionId, 0, 2);
+                Recalculate(db, cmd.TransactionId);
+                db.Exec(@"update ""transaction"" set cash_amount = @p1, coupons_amount = @p2, concession_amount = @p3, total_discount_amount = @p4,
+ total_paied_amount = @p1 + @p2 where transaction_id = @p0", cmd.TransactionId, cmd.CashAmount, cmd.CouponsAmount, cmd.ConcessionAmount, cmd.TotalDiscountAmount);
+                if (t.State == 2)
+                    db.Exec(@"update ""transaction"" set state = 1, end_time = localtimestamp where transaction_id = @p0", cmd.TransactionId);
+                else
+                    SetRooms(db, cmd.TransactionId, 2);
+            });
+        }
+
+        /// <summary>A paid open transaction is unpaid again, its rooms in use.</summary>
         public CommandResult ExecuteCancelPaymentCmd(CancelPayment cmd)
         {
             return Run(db =>
             {
-                LockTransaction(db, cmd.TransactionId, 2);
-                db.Exec(@"update ""transaction"" set state = 0, end_time = null where transaction_id = @p0", cmd.TransactionId);
+                LockTransaction(db, cmd.TransactionId, 0);
+                db.Exec(@"update ""transaction"" set cash_amount = 0, coupons_amount = 0, concession_amount = 0, total_discount_amount = 0,
+ total_paied_amount = 0 where transaction_id = @p0", cmd.TransactionId);
                 SetRooms(db, cmd.TransactionId, 1);
+            });
+        }
+
+        /// <summary>The open transaction is held on the customer's account (state 2) and its rooms are free.</summary>
+        public CommandResult ExecuteHoldTransactionCmd(HoldTransaction cmd)
+        {
+            return Run(db =>
+            {
+                LockTransaction(db, cmd.TransactionId, 0);
+                db.Exec(@"update ""transaction"" set state = 2 where transaction_id = @p0", cmd.TransactionId);
+                SetRooms(db, cmd.TransactionId, 0);
             });
         }
 
@@ -315,15 +349,13 @@ namespace SOLRETOR.Restaurant.DomainService
             });
         }
 
-        /// <summary>The bill is made: the open transaction awaits payment and its rooms are to be cleared.</summary>
+        /// <summary>The bill is checked: its amounts are computed again from its items and rooms.</summary>
         public CommandResult ExecuteCheckOutTransactionCmd(CheckOutTransaction cmd)
         {
             return Run(db =>
             {
-                LockTransaction(db, cmd.TransactionId, 0);
+                LockTransaction(db, cmd.TransactionId, 0, 1, 2, 3, 5);
                 Recalculate(db, cmd.TransactionId);
-                db.Exec(@"update ""transaction"" set state = 2, end_time = localtimestamp where transaction_id = @p0", cmd.TransactionId);
-                SetRooms(db, cmd.TransactionId, 2);
             });
         }
 

@@ -35,7 +35,7 @@ namespace SOLRETOR.Restaurant.ReadModel.Entities
         public decimal? Price { get; set; }
     }
 
-    /// <summary>State: 0 open, 1 completed, 2 checked out (held, awaiting payment), 3 voided, 5 merged into another.</summary>
+    /// <summary>State: 0 open, 1 completed, 2 held (awaiting payment, no room), 3 voided, 5 merged into another.</summary>
     public class Transaction
     {
         public Guid TransactionId { get; set; }
@@ -142,6 +142,7 @@ namespace SOLRETOR.Restaurant.ReadModel.Entities
     {
         public int State { get; set; }
         public int TotalCount { get; set; }
+        public int TotalCustomerCount { get; set; }
         public decimal TotalItemConsumptionAmount { get; set; }
         public decimal TotalRoomConsumptionAmount { get; set; }
         public decimal CashAmount { get; set; }

@@ -10,13 +10,20 @@ using Xunit;
 
 namespace SOLRETOR.Tests
 {
-    /// <summary>Empties the test database (solretor_test) and upgrades it once for the class.</summary>
+    /// <summary>Empties the test database (solretor_test) and upgrades it, once for all the tests.</summary>
     public class DatabaseFixture
     {
-        public DatabaseFixture()
+        static readonly bool upgraded = EmptyAndUpgrade();
+
+        static bool EmptyAndUpgrade()
         {
             Sql("drop schema public cascade; create schema public");
-            Assert.True(Restaurant.Utility.DBUpgrade.DBUpgrade.DoUpgrade());
+            return Restaurant.Utility.DBUpgrade.DBUpgrade.DoUpgrade();
+        }
+
+        public DatabaseFixture()
+        {
+            Assert.True(upgraded);
         }
 
         public static object Sql(string sql)
@@ -167,14 +174,32 @@ namespace SOLRETOR.Tests
             Assert.Equal("202", merge.MergedFromRoomTitle);
 
             Assert.True(ds.ExecuteCheckOutTransactionCmd(new CheckOutTransaction { TransactionId = to }).IsSuccess);
+            Assert.Equal(0, ds.GetTransactionById(to).State);
+            // Paid: the rooms are to be cleared; cancelled: in use again; completed: free.
+            Assert.True(ds.ExecutePaymentCmd(new Payment { TransactionId = to, CashAmount = 20, CouponsAmount = 5 }).IsSuccess);
             Assert.Equal(2, ds.GetRoomStatusByRoomId(Room201).Status);
-            Assert.Contains(ds.SearchTransactionsHeld("张"), t => t.TransactionId == to);
+            Assert.Equal(25m, ds.GetTransactionById(to).TotalPaiedAmount);
             Assert.True(ds.ExecuteCancelPaymentCmd(new CancelPayment { TransactionId = to }).IsSuccess);
             Assert.Equal(1, ds.GetRoomStatusByRoomId(Room202).Status);
-            Assert.DoesNotContain(ds.SearchTransactionsHeld(""), t => t.TransactionId == to);
-            ds.ExecuteCheckOutTransactionCmd(new CheckOutTransaction { TransactionId = to });
+            Assert.Equal(0m, ds.GetTransactionById(to).TotalPaiedAmount);
+            ds.ExecutePaymentCmd(new Payment { TransactionId = to, CashAmount = 15, ConcessionAmount = 10 });
             Assert.True(ds.ExecuteCompleteTransactionCmd(new CompleteTransaction { TransactionId = to }).IsSuccess);
             Assert.All(new[] { Room201, Room202 }, r => Assert.Equal(0, ds.GetRoomStatusByRoomId(r).Status));
+            Assert.Equal(15m, ds.GetTransactionById(to).TotalPaiedAmount);
+        }
+
+        [Fact]
+        public void HeldTransactionFreesItsRoomsUntilPaid()
+        {
+            var trans = Open(Room103);
+            Assert.True(ds.ExecuteHoldTransactionCmd(new HoldTransaction { TransactionId = trans }).IsSuccess);
+            Assert.Equal(0, ds.GetRoomStatusByRoomId(Room103).Status);
+            Assert.Contains(ds.SearchTransactionsHeld("张"), t => t.TransactionId == trans);
+            Assert.DoesNotContain(ds.SearchTransactionsHeld("王"), t => t.TransactionId == trans);
+            Assert.False(ds.ExecuteCompleteTransactionCmd(trans, "u1").IsSuccess);
+            Assert.True(ds.ExecutePaymentCmd(new Payment { TransactionId = trans }).IsSuccess);
+            Assert.Equal(1, ds.GetTransactionById(trans).State);
+            Assert.DoesNotContain(ds.SearchTransactionsHeld(""), t => t.TransactionId == trans);
         }
 
         [Fact]
