@@ -20,7 +20,8 @@ namespace GARTARA.MonitoringService
             IpcRemoting.RegisterServerChannel(MonitoringRemote.MonitorChannelName);
             RemotingServices.Marshal(monitor, MonitoringRemote.MonitorServiceUri, typeof(IMonitoringRemote));
             IpcRemoting.RegisterClientIpcChannel(Monitor.HostsClientChannelName);
-            Console.WriteLine("Monitoring service stand-in running.\r\n{0}", IpcRemoting.GetRemotingInfo());
+            Console.WriteLine("Monitoring service stand-in serving ipc://{0}/{1}.\r\n{2}",
+                MonitoringRemote.MonitorChannelName, MonitoringRemote.MonitorServiceUri, IpcRemoting.GetRemotingInfo());
 
             Thread watcher = new Thread(delegate()
             {
