@@ -69,7 +69,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
                     DoaminServiceAgencyFactory.CloseService(service);
                     if (cmdResult.IsSuccess)
                     {
-                        return Redirect("Index");
+                        return RedirectToAction("Index");
                     }
                     else
                     {
@@ -100,7 +100,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
             {
                 ModelState.AddModelError("", "操作执行失败."); 
             }
-            return Redirect("Index");
+            return RedirectToAction("Index");
         }
 
        
@@ -154,7 +154,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
             {
                 try{
                     model.ImgFileName = "";
-                if (HttpContext.Request.Files.Count > 0)
+                if (HttpContext.Request.Files.Count > 0 && HttpContext.Request.Files[0].ContentLength > 0)
                 {
                     HttpPostedFileBase file = HttpContext.Request.Files[0];
                     string fileName = Guid.NewGuid() + Path.GetExtension(file.FileName);
@@ -188,7 +188,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
                     DoaminServiceAgencyFactory.CloseService(service);
                     if (cmdResult.IsSuccess)
                     {
-                        return Redirect("Index");
+                        return RedirectToAction("Index");
                     }
                     else
                     {
@@ -220,7 +220,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
             {
                 ModelState.AddModelError("", "操作执行失败." + exp.Message); 
             }
-            return Redirect("Index");
+            return RedirectToAction("Index");
         }
 
          [HttpGet]
@@ -237,7 +237,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
              catch (Exception exp)
              {
                  ModelState.AddModelError("", "操作执行失败." + exp.Message);
-                 return Redirect("Index");
+                 return RedirectToAction("Index");
              }
          }
 
@@ -248,7 +248,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
              {
                  try
                  {
-                     if (HttpContext.Request.Files.Count > 0)
+                     if (HttpContext.Request.Files.Count > 0 && HttpContext.Request.Files[0].ContentLength > 0)
                      {
                          HttpPostedFileBase file = HttpContext.Request.Files[0];
                          if (String.IsNullOrEmpty(model.ImgFileName) || !IsInStorageRoot(model.ImgFileName))
@@ -285,7 +285,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
                          DoaminServiceAgencyFactory.CloseService(service);
                          if (cmdResult.IsSuccess)
                          {
-                             return Redirect("Index");
+                             return RedirectToAction("Index");
                          }
                          else
                          {
@@ -379,7 +379,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
                     DoaminServiceAgencyFactory.CloseService(service);
                     if (cmdResult.IsSuccess)
                     {
-                        return Redirect("Index");
+                        return RedirectToAction("Index");
                     }
                     else
                     {
@@ -410,7 +410,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
             {
                 ModelState.AddModelError("", "操作执行失败."); 
             }
-            return Redirect("Index");
+            return RedirectToAction("Index");
         }
 
        
@@ -461,7 +461,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
                         DoaminServiceAgencyFactory.CloseService(service);
                         if (cmdResult.IsSuccess)
                         {
-                            return Redirect("Index");
+                            return RedirectToAction("Index");
                         }
                         else
                         {
@@ -495,7 +495,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
             {
                 ModelState.AddModelError("", "操作执行失败.");
             }
-            return Redirect("Index");
+            return RedirectToAction("Index");
         }
 
         [HttpGet]
@@ -511,7 +511,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
             catch (Exception)
             {
                 ModelState.AddModelError("", "操作执行失败.");
-                return Redirect("Index");
+                return RedirectToAction("Index");
             }
         }
 
@@ -539,7 +539,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
                         DoaminServiceAgencyFactory.CloseService(service);
                         if (cmdResult.IsSuccess)
                         {
-                            return Redirect("Index");
+                            return RedirectToAction("Index");
                         }
                         else
                         {

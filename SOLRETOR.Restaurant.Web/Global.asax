@@ -1,0 +1,1 @@
+<%@ Application Inherits="SOLRETOR.Restaurant.Web.MvcApplication" Language="C#" %>
