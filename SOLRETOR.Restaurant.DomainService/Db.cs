@@ -19,7 +19,10 @@ namespace SOLRETOR.Restaurant.DomainService
 
         public Db()
         {
-            connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["SOLRETOR_RM_CONN"].ConnectionString);
+            // The database transaction below is the only one: no enlisting in an ambient one (under
+            // Mono the web application's first requests after DBUpgrade found one on their thread).
+            connection = new NpgsqlConnection(new NpgsqlConnectionStringBuilder(
+                ConfigurationManager.ConnectionStrings["SOLRETOR_RM_CONN"].ConnectionString) { Enlist = false }.ConnectionString);
             connection.Open();
             transaction = connection.BeginTransaction();
         }
