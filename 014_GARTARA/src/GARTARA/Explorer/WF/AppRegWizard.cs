@@ -65,6 +65,7 @@ namespace GARTARA.Explorer.WF
             foreach (ProcessIdentity identity in Enum.GetValues(typeof(ProcessIdentity)))
                 identityComboBox.Items.Add(identity);
             identityComboBox.SelectedIndex = 0;
+            authenticationCtrl.AuthenicationMode = System.Net.AuthenticationSchemes.Anonymous;
             foreach (HostProcessConfigEntry h in Metabase.GetHostProcesses())
                 if (!h.IsPrivateHost && !h.IsLegacyCassiniHost)
                 {
@@ -332,6 +333,8 @@ namespace GARTARA.Explorer.WF
                 aspNetVersionComboBox.SelectedIndex = 1;
             networkAddressCtrl.SetLegacyCassiniMode(IsLegacyCassiniApp());
             miscAppSettingsCtrl.SetIsApplication(!IsCgiApplication());
+            if (IsCgiApplication())
+                miscAppSettingsCtrl.BypassAppServerForStaticContent = true;
             ShowPages(GetPagesOfKind());
         }
 
@@ -493,18 +496,19 @@ namespace GARTARA.Explorer.WF
             this.force32BitCheckBox.Text = "Run as a &32-bit process on a 64-bit OS";
             this.newHostGroupBox.Controls.Add(this.force32BitCheckBox);
             this.newHostGroupBox.Location = new Point(9, 48);
-            this.newHostGroupBox.Size = new Size(530, 145);
+            this.newHostGroupBox.Size = new Size(460, 145);
             this.newHostGroupBox.TabIndex = 2;
             this.newHostGroupBox.Text = "New host process";
             this.hostProcessTabPage.Controls.AddRange(new Control[] { targetHostLabel, targetHostComboBox, newHostGroupBox });
             // 
             // tabControl
             // 
-            this.tabControl.Size = new Size(560, 300);
+            this.tabControl.Dock = DockStyle.Fill;
             // 
             // AppRegWizard
             // 
             this.ClientSize = new Size(570, 345);
+            this.Padding = new Padding(5, 4, 5, 0);
             this.Name = "AppRegWizard";
             this.Text = "Register New Web Site or Application";
             this.tabControl.ResumeLayout(false);

@@ -191,6 +191,8 @@ namespace GARTARA.Explorer.WF
                 HostProcessConfigEntry target = h;
                 hostsContextMenuStrip.Items.Add(h.UIName, null, delegate { MoveTo(target); });
             }
+            if (Application != null)
+                hostsContextMenuStrip.Items.Add(Resources.MoveAppToNewHostMenuItemText, null, delegate { if (GetConfigFromForm()) new NewHostWizard { Application = Application }.ShowDialog(this); });
             if (hostsContextMenuStrip.Items.Count == 0)
                 hostsContextMenuStrip.Items.Add(Resources.NotApplicable).Enabled = false;
             hostsContextMenuStrip.Show(moveToHostButton, new Point(0, moveToHostButton.Height));

@@ -19,6 +19,7 @@ namespace GARTARA.Explorer.WF
         protected Button nextButton;
         protected Button finishButton;
         protected Button cancelButton;
+        private FlowLayoutPanel buttonsPanel;
         private bool activating;
 
         public TabWizard()
@@ -45,6 +46,7 @@ namespace GARTARA.Explorer.WF
 
         /// <summary>
         /// Makes these the wizard's pages, in this order, keeping the current page when it stays.
+        /// Pages that stay keep their place, so pages must come in the same order on every call.
         /// </summary>
         protected void ShowPages(TabPage[] pages)
         {
@@ -52,8 +54,13 @@ namespace GARTARA.Explorer.WF
             activating = true;
             try
             {
-                tabControl.TabPages.Clear();
-                tabControl.TabPages.AddRange(pages);
+                // Page by page, as removing the page that holds the focus fails under Mono.
+                for (int i = tabControl.TabCount - 1; i >= 0; i--)
+                    if (Array.IndexOf(pages, tabControl.TabPages[i]) < 0)
+                        tabControl.TabPages.RemoveAt(i);
+                for (int i = 0; i < pages.Length; i++)
+                    if (!tabControl.TabPages.Contains(pages[i]))
+                        tabControl.TabPages.Insert(i, pages[i]);
                 if (current != null && Array.IndexOf(pages, current) >= 0)
                     tabControl.SelectedTab = current;
             }
@@ -132,6 +139,7 @@ namespace GARTARA.Explorer.WF
             this.nextButton = new Button();
             this.finishButton = new Button();
             this.cancelButton = new Button();
+            this.buttonsPanel = new FlowLayoutPanel();
             ((ISupportInitialize)(this.errorProvider)).BeginInit();
             this.SuspendLayout();
             // 
@@ -143,23 +151,27 @@ namespace GARTARA.Explorer.WF
             this.tabControl.TabIndex = 0;
             this.tabControl.Selecting += new TabControlCancelEventHandler(this.tabControl_Selecting);
             this.errorProvider.ContainerControl = this;
+            this.ClientSize = new Size(494, 330);
             // 
-            // buttons
+            // buttonsPanel: the buttons from the right, Cancel first
             // 
-            Button[] buttons = { backButton, nextButton, finishButton, cancelButton };
-            string[] texts = { "< &Back", "&Next >", "&Finish", "Cancel" };
-            EventHandler[] handlers = { backButton_Click, nextButton_Click, finishButton_Click, null };
+            this.buttonsPanel.Dock = DockStyle.Bottom;
+            this.buttonsPanel.FlowDirection = FlowDirection.RightToLeft;
+            this.buttonsPanel.Padding = new Padding(0, 4, 6, 0);
+            this.buttonsPanel.Size = new Size(494, 36);
+            Button[] buttons = { cancelButton, finishButton, nextButton, backButton };
+            string[] texts = { "Cancel", "&Finish", "&Next >", "< &Back" };
+            EventHandler[] handlers = { null, finishButton_Click, nextButton_Click, backButton_Click };
             for (int i = 0; i < buttons.Length; i++)
             {
-                buttons[i].Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-                buttons[i].Location = new Point(170 + i * 80 + (i > 1 ? 8 : 0), 296);
+                buttons[i].Margin = new Padding(3, 3, i == 1 ? 10 : 3, 3);
                 buttons[i].Size = new Size(75, 25);
-                buttons[i].TabIndex = 1 + i;
+                buttons[i].TabIndex = 4 - i;
                 buttons[i].Text = texts[i];
                 buttons[i].UseVisualStyleBackColor = true;
                 if (handlers[i] != null)
                     buttons[i].Click += handlers[i];
-                this.Controls.Add(buttons[i]);
+                this.buttonsPanel.Controls.Add(buttons[i]);
             }
             this.cancelButton.DialogResult = DialogResult.Cancel;
             // 
@@ -167,8 +179,8 @@ namespace GARTARA.Explorer.WF
             // 
             this.AcceptButton = this.nextButton;
             this.CancelButton = this.cancelButton;
-            this.ClientSize = new Size(494, 330);
             this.Controls.Add(this.tabControl);
+            this.Controls.Add(this.buttonsPanel);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
