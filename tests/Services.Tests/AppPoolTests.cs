@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using GARTARA.AppPool;
 using GARTARA.Configuration;
 using GARTARA.Framework;
@@ -58,6 +59,10 @@ namespace Services.Tests
             Programs.Kill(monitorProcess);
             foreach ( int pid in Programs.ProcessesWith(HostID.ToString("B")) )
                 Programs.Kill(pid);
+            // A killed process leaves its IPC sockets behind.
+            foreach ( string socket in Directory.GetFiles(Path.GetTempPath(), "GARTARA.AppHost." + HostID.ToString("N") + ".*") )
+                File.Delete(socket);
+            File.Delete(Path.Combine(Path.GetTempPath(), MonitoringRemote.MonitorChannelName));
         }
     }
 
