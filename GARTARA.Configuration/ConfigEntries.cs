@@ -72,6 +72,18 @@ namespace GARTARA.Configuration
             return new Uri(Url.Substring(0, start) + host + Url.Substring(end));
         }
 
+        /// <summary>True when no stored application or redirection listens on the URL's port.</summary>
+        public static bool IsListenUrlFree(string url)
+        {
+            string hostNameSlash;
+            int port = new ListenAddress(url).GetUri(out hostNameSlash).Port;
+            foreach (HostProcessConfigEntry host in Metabase.GetHostProcesses())
+                foreach (ListenEndpoint endpoint in host.Endpoints)
+                    if (endpoint.ListenAddresses.Exists(a => a.GetUri(out hostNameSlash).Port == port))
+                        return false;
+            return true;
+        }
+
         public override string ToString()
         {
             return Url;

@@ -35,8 +35,9 @@ static class MonoKeys
             csp.Flags = CspProviderFlags.UseMachineKeyStore;
         using (var kept = new RSACryptoServiceProvider(csp))
         {
-            kept.PersistKeyInCsp = true;
+            // Mono saves the key when persisting is switched on, so the key goes in first.
             kept.ImportParameters(key.ExportParameters(true));
+            kept.PersistKeyInCsp = true;
         }
         store.Add(new X509Certificate2(cert.RawData));
     }

@@ -103,6 +103,7 @@ namespace Certificates.Tests
             X509Certificate2 inMy = X509CertHelper.FindCert("MY", hash);
             Assert.NotNull(inMy);
             Assert.True(inMy.HasPrivateKey);
+            Assert.Equal(inMy.PublicKey.Key.ToXmlString(false), inMy.PrivateKey.ToXmlString(false));
             Assert.Empty(X509CertHelper.FindCertificates(CSR.csrStoreName, StoreLocation.LocalMachine, X509FindType.FindBySubjectName, cn));
             Assert.True(X509CertHelper.IsKeyExportable("MY", StoreLocation.LocalMachine, hash));
             Assert.InRange(X509CertHelper.DaysToExpiration(inMy).Value, 29, 30);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
 using System.Text;
@@ -232,11 +233,23 @@ namespace ObnoRel.Framework.WinForms
 		/// <summary>
 		/// Lists each error in tab order, one per line, then gives focus back to the dialog.
 		/// </summary>
+		/// <summary>
+		/// The form's controls in tab order, taken before the caller acts on them: Mono's error
+		/// provider adds an icon control beside each control it is asked about.
+		/// </summary>
+		private List<Control> TabOrderControls()
+		{
+			var controls = new List<Control>();
+			for (Control ctrl = this.GetNextControl(null, true); ctrl != null; ctrl = this.GetNextControl(ctrl, true))
+				controls.Add(ctrl);
+			return controls;
+		}
+
 		protected virtual void ValidationFailed()
 		{
 			StringBuilder sbMessage = new StringBuilder();
 			string strFormat = "{0}";
-			for (Control ctrl = this.GetNextControl(null, true); ctrl != null; ctrl = this.GetNextControl(ctrl, true))
+			foreach (Control ctrl in TabOrderControls())
 			{
 				string strError = m_errorProvider.GetError(ctrl);
 				if (strError.Length > 0)
@@ -264,7 +277,7 @@ namespace ObnoRel.Framework.WinForms
 
 		protected virtual void ClearAllErrors()
 		{
-			for (Control ctrl = this.GetNextControl(null, true); ctrl != null; ctrl = this.GetNextControl(ctrl, true))
+			foreach (Control ctrl in TabOrderControls())
 				ClearError(ctrl);
 		}
 
@@ -295,9 +308,10 @@ namespace ObnoRel.Framework.WinForms
 		public virtual bool OnValidateForm()
 		{
 			// Old marks are cleared and OK assumed before handlers run, so only marks set in this
-			// run reset the result to None. With no handlers, the result is always OK.
+			// run reset the result to None. With no handlers, the result is always OK. The form's
+			// DialogResult is set once, at the end: Mono closes a modal form as soon as it is OK.
 			ClearAllErrors();
-			DialogResult = DialogResult.OK;
+			DialogResult result = DialogResult.OK;
 
 			EventHandler handler = ValidateForm;
 			if (handler != null)
@@ -305,11 +319,11 @@ namespace ObnoRel.Framework.WinForms
 				handler(this, new EventArgs());
 
 				Control firstInvalid = null;
-				for (Control ctrl = this.GetNextControl(null, true); ctrl != null; ctrl = this.GetNextControl(ctrl, true))
+				foreach (Control ctrl in TabOrderControls())
 				{
 					if (m_errorProvider.GetError(ctrl).Length > 0)
 					{
-						DialogResult = DialogResult.None;
+						result = DialogResult.None;
 						// If the focused control is itself invalid, focus stays there. Otherwise
 						// the first invalid control in tab order gets focus.
 						if (ctrl.Focused)
@@ -326,7 +340,8 @@ namespace ObnoRel.Framework.WinForms
 					firstInvalid.Focus();
 			}
 
-			return DialogResult == DialogResult.OK;
+			DialogResult = result;
+			return result == DialogResult.OK;
 		}
 
 		public virtual Label GetFieldLabel(Control field)

@@ -122,7 +122,7 @@ namespace GARTARA.Explorer.WF.CertManagement
     {
       this.components = new System.ComponentModel.Container();
       this.label1 = new System.Windows.Forms.Label();
-      this.hostComboBox = new GARTARA.Explorer.WF.CertManagement.HostComboBox();
+      this.hostComboBox = new GARTARA.Explorer.WF.HostComboBox();
       this.comboDoubleClickTimer = new System.Windows.Forms.Timer(this.components);
       ((System.ComponentModel.ISupportInitialize)(this.m_errorProvider)).BeginInit();
       this.SuspendLayout();

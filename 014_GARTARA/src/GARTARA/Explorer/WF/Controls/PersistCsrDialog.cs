@@ -50,7 +50,7 @@ namespace GARTARA.Explorer.WF.Controls
 		private void UpdateCloseButton()
 		{
 			// Enabled only while the request text is non-empty.
-			m_cancelButton.Enabled = (CSR.Length > 0);
+			closeButton.Enabled = (CSR.Length > 0);
 		}
 
 		private void copToClipboardButton_Click(object sender, EventArgs e)
