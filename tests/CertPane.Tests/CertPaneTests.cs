@@ -191,10 +191,23 @@ namespace CertPane.Tests
         }
 
         [Fact]
-        public void RenewCert_PutsRequestWithTheSameKeyIntoRequestStore()
+        public void ExportCertWithKeyToPfx_AndRenewItsRequestWithTheSameKey()
         {
             X509Certificate2 cert = NewCertInMy();
             Main.Populate(cert.Thumbprint);
+            string pfx = Path.Combine(temp, "backup.pfx");
+            Modal.Run(() => Modal.Field<ToolStripButton>(Main, "exportCertTsButton").PerformClick(),
+                form => form.Text == "Save As" && (Modal.All(form).OfType<ComboBox>().First(c => c.Text == "").Text = pfx) != null && Modal.Click(form, "Save"),
+                Modal.On<PfxPasswordDialog>(d =>
+                {
+                    foreach (TextBox box in Modal.All(d).OfType<TextBox>())
+                        box.Text = "secret";
+                    d.m_OKButton.PerformClick();
+                }));
+            var exported = new X509Certificate2(pfx, "secret");
+            Assert.Equal(cert.Thumbprint, exported.Thumbprint);
+            Assert.True(exported.HasPrivateKey);
+
             string pem = null;
             Modal.Run(() => Modal.Field<ToolStripButton>(Main, "renewCsrTsButton").PerformClick(),
                 Modal.On<PersistCsrDialog>(d => { pem = d.CSR; d.Saved = true; Modal.Click(d, "Close"); }));
@@ -252,6 +265,17 @@ namespace CertPane.Tests
             Assert.Equal(app.ID, stored.AppId);
             Assert.True(stored.ClientCertificate);
             Assert.Equal(stored.Port + ":Shop", Cells(Row(Main, second.Thumbprint)).Last());
+
+            // A new endpoint does not keep a port that is in use.
+            var busy = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Any, 0);
+            busy.Start();
+            string port = ((System.Net.IPEndPoint)busy.LocalEndpoint).Port.ToString(), shown = null;
+            var dialog = new SslEndpoingDialog(app.ID);
+            Modal.Field<TextBox>(dialog, "portNumberTextBox").Text = port;
+            Modal.Run(() => dialog.ShowDialog(host),
+                Modal.On<SslEndpoingDialog>(d => { shown = Modal.Field<TextBox>(d, "portNumberTextBox").Text; d.m_cancelButton.PerformClick(); }));
+            busy.Stop();
+            Assert.NotEqual(port, shown);
         }
     }
 }
