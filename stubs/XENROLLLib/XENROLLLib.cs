@@ -26,6 +26,13 @@ namespace XENROLLLib
         const int CRYPT_EXPORTABLE = 1;
         const string RequestStoreName = "REQUEST";
         static X509Certificate2 lastAccepted;
+        /// <summary>The attribute names of Windows' X.500 strings: BouncyCastle's, with S (state) and Description.</summary>
+        static readonly System.Collections.Generic.Dictionary<string, DerObjectIdentifier> NameLookup =
+            new System.Collections.Generic.Dictionary<string, DerObjectIdentifier>(X509Name.DefaultLookup, StringComparer.OrdinalIgnoreCase)
+            {
+                ["s"] = X509Name.ST,
+                ["description"] = new DerObjectIdentifier("2.5.4.13"),
+            };
 
         public int MyStoreFlags { get; set; }
         public int DeleteRequestCert { get; set; }
@@ -57,7 +64,7 @@ namespace XENROLLLib
                 rsa = new RSACryptoServiceProvider(bits == 0 ? 1024 : bits);
             }
             var keys = DotNetUtilities.GetRsaKeyPair(rsa);
-            var subject = new X509Name(dn);
+            var subject = new X509Name(false, NameLookup, dn);
             var signer = new Asn1SignatureFactory("SHA256WITHRSA", keys.Private);
 
             var extensions = new X509ExtensionsGenerator();

@@ -147,7 +147,14 @@ namespace CertPane.Tests
             string pem = null, file = Path.Combine(temp, "request.csr.txt");
             Modal.Run(() => ((CsrCertStoreControl)Requests).StartNewCertCreationFlow(),
                 Modal.On<NewCertTypeSelectorDialog>(d => Modal.Field<Button>(d, "realCertButton").PerformClick()),
-                Modal.On<CsrDialog>(d => { d.CommonNameTextBox.Text = cn; d.KeySizeKB = 1; d.ExportablePrivateKey = true; d.m_OKButton.PerformClick(); }),
+                Modal.On<CsrDialog>(d =>
+                {
+                    d.CommonNameTextBox.Text = cn;
+                    Modal.All(d).OfType<TextBox>().Single(t => t.Name == "S").Text = "Bavaria";
+                    d.KeySizeKB = 1;
+                    d.ExportablePrivateKey = true;
+                    d.m_OKButton.PerformClick();
+                }),
                 Modal.Answer("OK", texts.GetString("LongProcessMsgBoxTitle")),
                 Modal.On<PersistCsrDialog>(d => { pem = d.CSR; Modal.Click(d, "Close"); }),
                 Modal.Answer("No", texts.GetString("AreYouSureQuerstion")),
@@ -160,7 +167,23 @@ namespace CertPane.Tests
             Assert.Equal(pem, File.ReadAllText(file));
             ListViewItem row = List(Requests).SelectedItems.Cast<ListViewItem>().Single();
             Assert.Equal(cn, row.Text);
+            Assert.Contains("Bavaria", CertStoreControl.GetItemData(row).Cert.Subject);
             Assert.True(X509CertHelper.FindCert(CSR.csrStoreName, CertStoreControl.GetItemData(row).Hash).HasPrivateKey);
+        }
+
+        [Fact]
+        public void SelfSignedTestCert_ReportsThatItsSigningFailed_AndLeavesNoRequestBehind()
+        {
+            int requests = X509CertHelper.GetAllStoreCertHashes(CSR.csrStoreName, StoreLocation.LocalMachine).Count;
+            string message = null;
+            Modal.Run(() => ((CsrCertStoreControl)Requests).StartNewCertCreationFlow(),
+                Modal.On<NewCertTypeSelectorDialog>(d => Modal.Field<Button>(d, "selfSignedButton").PerformClick()),
+                Modal.On<TestCertHostDialog>(d => { d.hostComboBox.CommonNameSlashHost = cn; d.m_OKButton.PerformClick(); }),
+                form => (message = Modal.Texts(form)) != null && Modal.Click(form, "OK"));
+            // Signing goes through crypt32, which only Windows has.
+            Assert.Contains("crypt32", message);
+            Assert.Equal(requests, X509CertHelper.GetAllStoreCertHashes(CSR.csrStoreName, StoreLocation.LocalMachine).Count);
+            Assert.Null(X509CertHelper.FindSelfSignedCertByCN(cn));
         }
 
         [Fact]

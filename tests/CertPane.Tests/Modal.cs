@@ -87,6 +87,13 @@ namespace CertPane.Tests
             return true;
         }
 
+        /// <summary>The texts a window holds in its fields, such as a message box's message.</summary>
+        public static string Texts(Form form)
+        {
+            return string.Join("\n", form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form)));
+        }
+
         public static IEnumerable<Control> All(Control parent)
         {
             foreach (Control c in parent.Controls)
