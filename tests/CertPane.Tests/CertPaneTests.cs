@@ -270,9 +270,12 @@ namespace CertPane.Tests
             X509Certificate2 first = NewCertInMy(), second = NewCertInMy();
             HttpConfig.UpdateSslConfigItem(new HttpConfig.SslConfigItem { Port = 8443, HashString = first.Thumbprint, AppId = app.ID });
             pane.RefreshGrids();
-            CertUsageItem usage = CertStoreControl.GetItemData(Row(Main, first.Thumbprint)).UsageItems.Single();
+            Row(Main, first.Thumbprint).Selected = true;
+            var usedBy = Modal.Field<ToolStripMenuItem>(Main, "usageMenuItem");
+            Modal.Call(Main, "certContextMenu_Opening", null, new System.ComponentModel.CancelEventArgs());
+            Assert.Equal("https://*:8443/ Shop", usedBy.DropDownItems.Cast<ToolStripItem>().Single().Text);
 
-            Modal.Run(() => Modal.Call(Main, "EditSslBinding", usage),
+            Modal.Run(() => usedBy.DropDownItems[0].PerformClick(),
                 Modal.On<SslEndpoingDialog>(d =>
                 {
                     Modal.Click(d, "Find Free Port");

@@ -304,8 +304,9 @@ namespace GARTARA.Explorer.WF.Controls
         {
             usageMenuItem.DropDownItems.Clear();
             CertItemData data = SelectedItemData;
-            usageMenuItem.Visible = CanAddCertUsageContextMenuItems() && data != null && data.UsageItems.Count > 0;
-            if (!usageMenuItem.Visible)
+            bool used = CanAddCertUsageContextMenuItems() && data != null && data.UsageItems.Count > 0;
+            usageMenuItem.Visible = used;
+            if (!used)
                 return;
             foreach (CertUsageItem usage in data.UsageItems)
             {
