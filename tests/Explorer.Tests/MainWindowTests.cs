@@ -106,13 +106,23 @@ namespace Explorer.Tests
         }
 
         [Fact]
-        public void CreateApplicationButtonOpensTheRegistrationWizardForTheHost()
+        public void ButtonsAndHostMenuOpenTheRegistrationWizardForTheHost()
         {
             Ui.Select(main, "Legacy Cassini ASP.NET 1.x host");
             var seen = Ui.Answering(() => Ui.Click(Pane("hostProcessControl"), "createAppButton"), (string)null);
             Assert.Contains(seen, s => s.StartsWith("AppRegWizard"));
 
             seen = Ui.Answering(() => Ui.Click(main, "createAppButton"), (string)null);
+            Assert.Contains(seen, s => s.StartsWith("AppRegWizard"));
+
+            // The tree's context menu on a host goes to the host pane's menu of application kinds.
+            Ui.Select(main, "Team host");
+            HostProcessControl pane = (HostProcessControl)Pane("hostProcessControl");
+            Ui.Call(main, "hostsAndAppsControl_PopupContextMenu", Ui.Node(main, "Team host"), new System.Drawing.Point(200, 200));
+            ContextMenuStrip menu = Ui.F<ContextMenuStrip>(pane, "newAppOrSiteContextMenuStrip");
+            Assert.True(menu.Visible);
+            seen = Ui.Answering(() => Ui.F<ToolStripMenuItem>(pane, "newAppMenuItem").PerformClick(), (string)null);
+            menu.Close();
             Assert.Contains(seen, s => s.StartsWith("AppRegWizard"));
         }
 

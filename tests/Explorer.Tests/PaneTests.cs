@@ -279,6 +279,26 @@ namespace Explorer.Tests
         }
 
         [Fact]
+        public void TheFileViewStyleChosenIsKeptInTheSettingsWhenTheWindowCloses()
+        {
+            ApplicationSettingsControl pane = Select("Shop", "applicationSettingsControl");
+            ComboBox style = Ui.F<ComboBox>(Ui.F<FileExplorerControl>(pane, "fileExplorerControl"), "viewStyleComboBox");
+            style.SelectedItem = LogicNP.FileViewControl.ViewStyles.Details;
+            Assert.Equal(LogicNP.FileViewControl.ViewStyles.Details, FileExplorerControl.GlobalViewStyle);
+
+            using (Timer close = new Timer { Interval = 500 })
+            {
+                close.Tick += delegate { Ui.F<Main>(Ui.ProgramType, "mainForm").Close(); };
+                close.Start();
+                Ui.Call(Ui.ProgramType, "ServeMainCourse");
+            }
+            Type settings = typeof(Main).Assembly.GetType("GARTARA.Explorer.WF.Properties.Settings");
+            object stored = settings.GetProperty("FileExplorerViewStyle").GetValue(settings.GetProperty("Default").GetValue(null));
+            Assert.Equal(LogicNP.FileViewControl.ViewStyles.Details, stored);
+            FileExplorerControl.GlobalViewStyle = null;
+        }
+
+        [Fact]
         public void DynamicExtensionsAreMassagedAndBlanksDropped()
         {
             MiscAppSettingsCtrl misc = new MiscAppSettingsCtrl();

@@ -39,9 +39,11 @@ namespace Explorer.Tests
             throw new MissingFieldException(type.Name, name);
         }
 
+        /// <summary>A field of the object, or a static field when o is a Type.</summary>
         public static T F<T>(object o, string name)
         {
-            return (T)FieldOf(o.GetType(), name).GetValue(o);
+            Type type = o as Type;
+            return (T)FieldOf(type ?? o.GetType(), name).GetValue(type == null ? o : null);
         }
 
         public static void SetStatic(Type type, string name, object value)
