@@ -69,23 +69,15 @@ namespace GARTARA.Explorer.WF.Controls
         }
 
         /// <summary>
-        /// A name, and a folder that exists.
+        /// The folder must exist.
         /// </summary>
         public bool ValidateSettings()
         {
             ClearErrors();
-            bool ok = true;
-            if (ApplicationName.Length == 0)
-            {
-                ok = false;
-                errorProvider.SetError(appNameTextBox, Resources.AppNameRequiredValidationMsg);
-            }
-            if (!Directory.Exists(PhysicalDirectory))
-            {
-                ok = false;
-                errorProvider.SetError(folderTextBox, String.Format(Resources.AppDirDoesntExistValidationmsg, PhysicalDirectory));
-            }
-            return ok;
+            if (Directory.Exists(PhysicalDirectory))
+                return true;
+            errorProvider.SetError(folderTextBox, String.Format(Resources.AppDirDoesntExistValidationmsg, PhysicalDirectory));
+            return false;
         }
 
         private void browseButton_Click(object sender, EventArgs e)
