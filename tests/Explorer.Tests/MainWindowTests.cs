@@ -61,9 +61,11 @@ namespace Explorer.Tests
         [Fact]
         public void TheTreeFollowsTheStore()
         {
+            Ui.Select(main, "Shop");
             Metabase.UnregisterApplication(StoreFixture.ShopID);
             Ui.Call(Ui.F<HostsAndAppsControl>(main, "hostsAndAppsControl"), "RefreshTree");
             Assert.Null(Ui.Node(main, "Shop"));
+            Assert.Equal("infoControl", VisiblePane());
         }
 
         [Fact]

@@ -48,6 +48,7 @@ namespace GARTARA.Explorer.WF
         private Timer statusTimer;
         private string lastStoreImage;
         private ApplicationStatus? lastAppStatus;
+        private bool rebuilding;
 
         public HostsAndAppsControl()
         {
@@ -56,7 +57,7 @@ namespace GARTARA.Explorer.WF
             this.treeView.Dock = DockStyle.Fill;
             this.treeView.HideSelection = false;
             this.treeView.ShowNodeToolTips = true;
-            this.treeView.AfterSelect += delegate { OnSelectionChanged(); };
+            this.treeView.AfterSelect += delegate { if (!rebuilding) OnSelectionChanged(); };
             this.treeView.NodeMouseClick += treeView_NodeMouseClick;
             this.statusTimer.Tick += delegate { RefreshTree(); CheckStatus(); };
             this.Controls.Add(this.treeView);
@@ -150,6 +151,9 @@ namespace GARTARA.Explorer.WF
                 known[old.hostConfigEntry.HostID] = old;
             }
 
+            // The old selection goes first, as clearing the nodes would not drop it under Mono.
+            rebuilding = true;
+            treeView.SelectedNode = null;
             treeView.BeginUpdate();
             treeView.Nodes.Clear();
             foreach (HostProcessConfigEntry host in hosts)
@@ -175,6 +179,7 @@ namespace GARTARA.Explorer.WF
             }
             treeView.ExpandAll();
             treeView.EndUpdate();
+            rebuilding = false;
 
             // Selecting the same item again hands its fresh entry to the panes.
             TreeNode toSelect = selectedID == null ? null : FindNode(selectedID.Value);
