@@ -167,7 +167,11 @@ namespace Explorer.Tests
             finally
             {
                 if (!explorer.HasExited)
+                {
+                    // runuser does not pass the kill on to the Explorer it started.
+                    Process.Start("pkill", "-P " + explorer.Id).WaitForExit();
                     explorer.Kill();
+                }
             }
         }
 

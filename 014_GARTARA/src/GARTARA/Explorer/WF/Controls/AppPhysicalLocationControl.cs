@@ -69,15 +69,23 @@ namespace GARTARA.Explorer.WF.Controls
         }
 
         /// <summary>
-        /// The folder must exist.
+        /// A name, and a folder that exists.
         /// </summary>
         public bool ValidateSettings()
         {
             ClearErrors();
-            if (Directory.Exists(PhysicalDirectory))
-                return true;
-            errorProvider.SetError(folderTextBox, String.Format(Resources.AppDirDoesntExistValidationmsg, PhysicalDirectory));
-            return false;
+            bool ok = true;
+            if (ApplicationName.Length == 0)
+            {
+                ok = false;
+                errorProvider.SetError(appNameTextBox, Resources.AppNameRequiredValidationMsg);
+            }
+            if (!Directory.Exists(PhysicalDirectory))
+            {
+                ok = false;
+                errorProvider.SetError(folderTextBox, String.Format(Resources.AppDirDoesntExistValidationmsg, PhysicalDirectory));
+            }
+            return ok;
         }
 
         private void browseButton_Click(object sender, EventArgs e)
