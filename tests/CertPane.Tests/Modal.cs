@@ -16,23 +16,44 @@ namespace CertPane.Tests
 
         public static void Run(Action flow, params Func<Form, bool>[] steps)
         {
-            var queue = new Queue<Func<Form, bool>>(steps);
+            int next = 0;
             var errors = new List<string>();
-            Form lastHandled = null;
+            Form lastHandled = null, waitingOn = null;
+            DateTime waitingSince = DateTime.MinValue;
+            bool busy = false;
             var timer = new Timer { Interval = 150 };
             timer.Tick += delegate
             {
                 Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                if (top == null || top == lastHandled || queue.Count == 0 || !top.Modal && !IsMessageBox(top))
+                if (busy || top == null || top == lastHandled || next == steps.Length || !top.Modal && !IsMessageBox(top))
                     return;
-                lastHandled = top;
-                Captions.Add(top.Text);
-                Func<Form, bool> step = queue.Dequeue();
+                busy = true;
                 top.BeginInvoke(new Action(() =>
                 {
-                    if (!step(top))
+                    busy = false;
+                    int mine = next++;
+                    Form before = lastHandled;
+                    lastHandled = top;
+                    Captions.Add(top.Text);
+                    if (steps[mine](top))
+                    {
+                        waitingOn = null;
+                        return;
+                    }
+                    // A step that does not fit leaves the window as it is. The window may be one left on top while the
+                    // next one opens: the step waits for a while.
+                    Captions.RemoveAt(Captions.Count - 1);
+                    lastHandled = before;
+                    next = mine;
+                    if (waitingOn != top)
+                    {
+                        waitingOn = top;
+                        waitingSince = DateTime.Now;
+                    }
+                    else if ((DateTime.Now - waitingSince).TotalSeconds > 5)
                     {
                         errors.Add("unexpected window " + top.GetType().Name + " \"" + top.Text + "\"");
+                        next = mine + 1;
                         top.Close();
                     }
                 }));
@@ -47,7 +68,7 @@ namespace CertPane.Tests
                 timer.Stop();
             }
             Assert(errors.Count == 0, string.Join("; ", errors));
-            Assert(queue.Count == 0, queue.Count + " windows did not appear");
+            Assert(next == steps.Length, steps.Length - next + " windows did not appear");
         }
 
         static void Assert(bool ok, string message)
