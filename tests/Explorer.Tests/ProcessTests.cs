@@ -39,6 +39,7 @@ namespace Explorer.Tests
         [Fact]
         public void RecycleReplacesTheHostProcess()
         {
+            RemoveSockets();
             Process monitorProcess = Process.Start(new ProcessStartInfo("mono",
                 "\"" + Path.Combine(Ui.RepoRoot, "stubs", "MonitoringService", "bin", "Release", "GARTARA.MonitoringService.exe") + "\"")
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
@@ -80,8 +81,18 @@ namespace Explorer.Tests
                 if (!monitorProcess.HasExited)
                     monitorProcess.Kill();
                 monitorProcess.WaitForExit();
+                RemoveSockets();
                 Ui.SetStatic(Ui.ProgramType, "monitor", null);
             }
+        }
+
+        /// <summary>Killed monitors and hosts leave their IPC sockets behind, and none could start on them again.</summary>
+        static void RemoveSockets()
+        {
+            File.Delete(Path.Combine(Path.GetTempPath(), MonitoringRemote.MonitorChannelName));
+            foreach (HostProcessConfigEntry host in Metabase.GetHostProcesses())
+                foreach (string socket in Directory.GetFiles(Path.GetTempPath(), "GARTARA.AppHost." + host.HostID.ToString("N") + ".*"))
+                    File.Delete(socket);
         }
 
         static IMonitoringRemote Program_GetMonitor()
