@@ -81,19 +81,7 @@ namespace GARTARA.Configuration
                 HostProcessConfigEntry host;
                 data.FindEndpoint(redirection.ID, out host);
                 if (host == null)
-                {
-                    HostProcessClrAndBitness hostType = HostTypeFor(RuntimeVersion.v4, false);
-                    host = data.Hosts.Find(h => h.IsDefaultSharedHost && h.HostType == hostType && h.Identity == ProcessIdentity.Default);
-                    if (host == null)
-                    {
-                        host = new HostProcessConfigEntry
-                        {
-                            HostID = Guid.NewGuid(), HostType = hostType, Identity = ProcessIdentity.Default, IsDefaultSharedHost = true,
-                            UIName = string.Format("Shared {0} host ({1})", hostType, ProcessIdentity.Default),
-                        };
-                        data.Hosts.Add(host);
-                    }
-                }
+                    host = DefaultSharedHost(data, HostTypeFor(RuntimeVersion.v4, false), ProcessIdentity.Default);
                 RemoveEndpointKeepingHost(data, redirection.ID);
                 host.Redirections.Add(redirection);
             });

@@ -108,6 +108,22 @@ namespace GARTARA.Configuration
             return force32on64 ? HostProcessClrAndBitness.C_ClrV2_x86 : HostProcessClrAndBitness.B_ClrV2_AnyCpu;
         }
 
+        /// <summary>The default shared host of this flavour and identity; added to the store when there is none.</summary>
+        internal static HostProcessConfigEntry DefaultSharedHost(MetabaseData data, HostProcessClrAndBitness hostType, ProcessIdentity identity)
+        {
+            HostProcessConfigEntry host = data.Hosts.Find(h => h.IsDefaultSharedHost && h.HostType == hostType && h.Identity == identity);
+            if (host == null)
+                data.Hosts.Add(host = new HostProcessConfigEntry
+                {
+                    HostID = Guid.NewGuid(),
+                    HostType = hostType,
+                    Identity = identity,
+                    IsDefaultSharedHost = true,
+                    UIName = string.Format("Shared {0} host ({1})", hostType, identity),
+                });
+            return host;
+        }
+
         /// <summary>
         /// Stores the application in the host process chosen by runtime, bitness, pool and
         /// identity, replacing its earlier registration, then writes its shortcuts. A shared pool
@@ -123,21 +139,13 @@ namespace GARTARA.Configuration
                 HostProcessConfigEntry host;
                 data.FindEndpoint(appEntry.ID, out host);
                 if (useSharedPool)
-                    host = data.Hosts.Find(h => h.IsDefaultSharedHost && h.HostType == hostType && h.Identity == identity);
+                    host = DefaultSharedHost(data, hostType, identity);
                 else if (host != null && !(host.IsPrivateHost && host.HostType == hostType && host.Identity == identity))
                     host = null;
                 data.RemoveEndpoint(appEntry.ID);
 
                 if (host == null)
-                    host = new HostProcessConfigEntry
-                    {
-                        HostID = Guid.NewGuid(),
-                        HostType = hostType,
-                        Identity = identity,
-                        IsPrivateHost = !useSharedPool,
-                        IsDefaultSharedHost = useSharedPool,
-                        UIName = string.Format("Shared {0} host ({1})", hostType, identity),
-                    };
+                    host = new HostProcessConfigEntry { HostID = Guid.NewGuid(), HostType = hostType, Identity = identity, IsPrivateHost = true };
                 if (!useSharedPool)
                     host.UIName = appEntry.UIApplicationName;
                 if (!data.Hosts.Contains(host))
