@@ -11,6 +11,7 @@ using GARTARA.Explorer.WF.CertManagement;
 using GARTARA.Explorer.WF.Controls;
 using GARTARA.Framework;
 using ObnoRel.Framework;
+using ObnoRel.Framework.WinForms;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
@@ -94,6 +95,13 @@ namespace CertPane.Tests
 
         static string[] Cells(ListViewItem item) { return item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray(); }
 
+        /// <summary>The fields that OK and Cancel lie over, and "cut off" when the buttons pass the dialog's bottom edge.</summary>
+        static string[] CoveredByButtons(ModalDialog d)
+        {
+            return d.Controls.Cast<Control>().Where(c => !(c is Button) && c.Visible && c.Bottom > d.m_OKButton.Top).Select(c => c.Text + c.Name)
+                .Concat(d.m_OKButton.Bottom > d.ClientSize.Height ? new[] { "cut off" } : new string[0]).ToArray();
+        }
+
         string NewRequest(out X509Certificate2 request)
         {
             return CSR.GenerateCSR(null, true, "CN=" + cn + ", O=Pane", 1, true, out request);
@@ -145,10 +153,12 @@ namespace CertPane.Tests
         public void CreateRequest_GoesIntoRequestStore_AndItsPemIsSaved_AfterAskingBeforeClosingUnsaved()
         {
             string pem = null, file = Path.Combine(temp, "request.csr.txt");
+            string[] covered = null;
             Modal.Run(() => ((CsrCertStoreControl)Requests).StartNewCertCreationFlow(),
                 Modal.On<NewCertTypeSelectorDialog>(d => Modal.Field<Button>(d, "realCertButton").PerformClick()),
                 Modal.On<CsrDialog>(d =>
                 {
+                    covered = CoveredByButtons(d);
                     d.CommonNameTextBox.Text = cn;
                     Modal.All(d).OfType<TextBox>().Single(t => t.Name == "S").Text = "Bavaria";
                     d.KeySizeKB = 1;
@@ -163,6 +173,7 @@ namespace CertPane.Tests
                 Modal.Answer("OK", texts.GetString("DoneMsgBoxTitle")),
                 Modal.On<PersistCsrDialog>(d => Modal.Click(d, "Close")));
 
+            Assert.Empty(covered);
             Assert.StartsWith(CSR.csrStart, pem);
             Assert.Equal(pem, File.ReadAllText(file));
             ListViewItem row = List(Requests).SelectedItems.Cast<ListViewItem>().Single();
@@ -219,14 +230,17 @@ namespace CertPane.Tests
             X509Certificate2 cert = NewCertInMy();
             Main.Populate(cert.Thumbprint);
             string pfx = Path.Combine(temp, "backup.pfx");
+            string[] covered = null;
             Modal.Run(() => Modal.Field<ToolStripButton>(Main, "exportCertTsButton").PerformClick(),
                 form => form.Text == "Save As" && (Modal.All(form).OfType<ComboBox>().First(c => c.Text == "").Text = pfx) != null && Modal.Click(form, "Save"),
                 Modal.On<PfxPasswordDialog>(d =>
                 {
+                    covered = CoveredByButtons(d);
                     foreach (TextBox box in Modal.All(d).OfType<TextBox>())
                         box.Text = "secret";
                     d.m_OKButton.PerformClick();
                 }));
+            Assert.Empty(covered);
             var exported = new X509Certificate2(pfx, "secret");
             Assert.Equal(cert.Thumbprint, exported.Thumbprint);
             Assert.True(exported.HasPrivateKey);

@@ -168,7 +168,7 @@ namespace Explorer.Tests
             try
             {
                 string window = null;
-                WaitFor(() => (window = Xdotool("search --name Hmm")).Length > 0);
+                WaitFor(() => (window = Xdotool("search --onlyvisible --name Hmm")).Length > 0);
                 // The message box's OK button sits centred near its bottom edge.
                 window = window.Split('\n')[0];
                 string[] size = Xdotool("getwindowgeometry " + window).Split(new[] { "Geometry: " }, StringSplitOptions.None)[1].Split('x');

@@ -64,6 +64,8 @@ namespace GARTARA.Explorer.WF.CertManagement
             this.certListView.DoubleClick += delegate { if (SelectedCertificateHash != null) m_OKButton.PerformClick(); };
             this.Controls.Add(this.certListView);
             this.ClientSize = new Size(397, 256);
+            // Mono leaves the anchored buttons where the base dialog's size put them.
+            this.m_OKButton.Top = this.m_cancelButton.Top = this.m_helpButton.Top = this.ClientSize.Height - 36;
             this.Name = "CertSelectionDialog";
             this.Text = "Select Certificate";
             this.ResumeLayout(false);

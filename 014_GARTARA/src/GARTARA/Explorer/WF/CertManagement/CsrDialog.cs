@@ -87,6 +87,8 @@ namespace GARTARA.Explorer.WF.CertManagement
             this.m_cancelButton.TabIndex = 24;
             this.m_helpButton.TabIndex = 25;
             this.ClientSize = new Size(397, y + 95);
+            // Mono leaves the anchored buttons where the base dialog's size put them.
+            this.m_OKButton.Top = this.m_cancelButton.Top = this.m_helpButton.Top = this.ClientSize.Height - 36;
             this.Name = "CsrDialog";
             this.Text = "Certificate Signing Request (CSR)";
             this.ResumeLayout(false);

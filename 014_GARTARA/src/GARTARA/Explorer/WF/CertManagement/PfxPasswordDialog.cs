@@ -35,6 +35,8 @@ namespace GARTARA.Explorer.WF.CertManagement
             this.Controls.Add(new Label { AutoSize = true, Location = new Point(12, 41), Text = "&Confirm password:", TabIndex = 2 });
             this.Controls.Add(this.confirmTextBox);
             this.ClientSize = new Size(397, 110);
+            // Mono leaves the anchored buttons where the base dialog's size put them.
+            this.m_OKButton.Top = this.m_cancelButton.Top = this.m_helpButton.Top = this.ClientSize.Height - 36;
             this.Name = "PfxPasswordDialog";
             this.Text = "Private Key Password";
             this.ResumeLayout(false);
