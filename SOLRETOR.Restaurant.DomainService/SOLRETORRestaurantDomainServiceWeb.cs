@@ -17,6 +17,8 @@ namespace SOLRETOR.Restaurant.DomainService
     /// 5 merged. Item type: 0 ordered, 1 gift, 2 voided; only confirmed items count. A command that
     /// fails returns IsSuccess false in-process and throws a FaultException to a WCF client.
     /// </summary>
+    // Mono's service host sends a FaultException's reason only when exception details are included.
+    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
     public class SOLRETORRestaurantDomainServiceWeb : IRSTRestaurantDomainService
     {
         const string RoomStatusSql = @"select r.room_id, r.title room_title, r.short_cut room_short_cut, r.enabled room_enabled,

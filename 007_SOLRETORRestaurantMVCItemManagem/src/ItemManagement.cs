@@ -154,14 +154,6 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
             {
                 try{
                     model.ImgFileName = "";
-                if (HttpContext.Request.Files.Count > 0 && HttpContext.Request.Files[0].ContentLength > 0)
-                {
-                    HttpPostedFileBase file = HttpContext.Request.Files[0];
-                    string fileName = Guid.NewGuid() + Path.GetExtension(file.FileName);
-                    string path = Path.Combine(StorageRoot, fileName);
-                    file.SaveAs(path);
-                    model.ImgFileName = fileName;
-                }
                 IRSTRestaurantDomainService service = DoaminServiceAgencyFactory.GetDomainServiceAgency();
                 bool eexecuting = true;
                 if (service.ItemIndexCodeExist(Guid.Empty, model.IndexCode))
@@ -172,6 +164,14 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
 
                 if (eexecuting)
                 {
+                    if (HttpContext.Request.Files.Count > 0 && HttpContext.Request.Files[0].ContentLength > 0)
+                    {
+                        HttpPostedFileBase file = HttpContext.Request.Files[0];
+                        string fileName = Guid.NewGuid() + Path.GetExtension(file.FileName);
+                        string path = Path.Combine(StorageRoot, fileName);
+                        file.SaveAs(path);
+                        model.ImgFileName = fileName;
+                    }
                     model.ShortCut = ConvertToPinYin.Convert(model.Title);
                     var cmdResult = service.ExecuteCreateItemCmd(
                         model.Title,
@@ -248,15 +248,6 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
              {
                  try
                  {
-                     if (HttpContext.Request.Files.Count > 0 && HttpContext.Request.Files[0].ContentLength > 0)
-                     {
-                         HttpPostedFileBase file = HttpContext.Request.Files[0];
-                         if (String.IsNullOrEmpty(model.ImgFileName) || !IsInStorageRoot(model.ImgFileName))
-                         model.ImgFileName = Guid.NewGuid() + Path.GetExtension(file.FileName);
-                         string fileName = model.ImgFileName;
-                         string path = Path.Combine(StorageRoot, fileName);
-                         file.SaveAs(path);
-                     }
                      IRSTRestaurantDomainService service = DoaminServiceAgencyFactory.GetDomainServiceAgency();
 
                      bool eexecuting = true;
@@ -268,6 +259,15 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
 
                      if (eexecuting)
                      {
+                         if (HttpContext.Request.Files.Count > 0 && HttpContext.Request.Files[0].ContentLength > 0)
+                         {
+                             HttpPostedFileBase file = HttpContext.Request.Files[0];
+                             if (String.IsNullOrEmpty(model.ImgFileName) || !IsInStorageRoot(model.ImgFileName))
+                             model.ImgFileName = Guid.NewGuid() + Path.GetExtension(file.FileName);
+                             string fileName = model.ImgFileName;
+                             string path = Path.Combine(StorageRoot, fileName);
+                             file.SaveAs(path);
+                         }
                          model.ShortCut = ConvertToPinYin.Convert(model.Title);
                          var cmdResult = service.ExecuteUpdateItemCmd(
                              model.ItemId,

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -140,7 +141,11 @@ namespace SOLRETOR.Tests
             string catalogue = Catalogue(code);
             var fields = new[] { "Title", "小笼包", "ItemCatelogId", catalogue, "IndexCode", code, "Price", "18", "Unit", "笼", "Enabled", "true", "CanOverridePrice", "false" };
             Assert.Equal(Items + "Item", PostItem("Item/Create", "bun.png", new byte[10], fields).Headers.Location.OriginalString);
-            Assert.Contains("索引码已存在", Text(PostItem("Item/Create", "", new byte[0], fields)));
+            // A refused create writes no picture into the site's storage folder.
+            string storage = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../SOLRETOR.Restaurant.Web/AppRes/SOLRETORRestaurant");
+            int stored = Directory.GetFiles(storage).Length;
+            Assert.Contains("索引码已存在", Text(PostItem("Item/Create", "bun.png", new byte[3], fields)));
+            Assert.Equal(stored, Directory.GetFiles(storage).Length);
             var item = List(Mobi + "GetItemByItemCatelogId", "itemCatelogId", catalogue).Single();
             Assert.Equal("XLB", item["ShortCut"]);
             string picture = Regex.Match((string)item["ImgFileName"], "^../../appres/SOLRETORRestaurant/([0-9a-f-]{36}\\.png)$").Groups[1].Value;
@@ -150,6 +155,11 @@ namespace SOLRETOR.Tests
             string id = item["ItemId"].ToString();
             var edit = fields.Concat(new[] { "ItemId", id, "ImgFileName", picture }).ToArray();
             Assert.Equal(Items + "Item", PostItem("Item/Edit/" + id, "", new byte[0], edit).Headers.Location.OriginalString);
+            Assert.Equal(10, Get("/appres/SOLRETORRestaurant/" + picture).Content.ReadAsByteArrayAsync().Result.Length);
+            // An edit refused for another item's index code keeps the picture as it was.
+            string other = Code();
+            MenuItem(other);
+            Assert.Contains("索引码已存在", Text(PostItem("Item/Edit/" + id, "new.png", new byte[7], edit.Select(f => f == code ? other : f).ToArray())));
             Assert.Equal(10, Get("/appres/SOLRETORRestaurant/" + picture).Content.ReadAsByteArrayAsync().Result.Length);
             edit[edit.Length - 1] = "../../Web.config";
             PostItem("Item/Edit/" + id, "new.jpg", new byte[5], edit);

@@ -25,10 +25,11 @@ namespace SOLRETOR.Tests
                     Assert.Equal("一楼", service.GetAllFloor()[0].Title);
                     Assert.NotNull(service.GetDailyStatusReport(DateTime.Today, DateTime.Today).ItemCategroyStatus);
                 });
-                // A failed command is a fault (Mono's service host sends it without its message).
-                Assert.Throws<FaultException>(() => DoaminServiceAgencyFactory.UsingFactory(service =>
+                // A refused command is a fault that carries its reason.
+                var refused = Assert.ThrowsAny<FaultException>(() => DoaminServiceAgencyFactory.UsingFactory(service =>
                     service.ExecuteConfirmOrderCmd(new ConfirmOrder { TransactionId = Guid.NewGuid() })));
-                Assert.Throws<FaultException>(() => DoaminServiceAgencyFactory.UsingFactory(service => service.IsFunctionAuthorized(99)));
+                Assert.Equal("账单不存在。", refused.Message);
+                Assert.ThrowsAny<FaultException>(() => DoaminServiceAgencyFactory.UsingFactory(service => service.IsFunctionAuthorized(99)));
             }
             finally
             {
