@@ -24,8 +24,9 @@ namespace XENROLLLib
     {
         const int CERT_SYSTEM_STORE_LOCAL_MACHINE = 0x20000;
         const int CRYPT_EXPORTABLE = 1;
+        const int CRYPT_MACHINE_KEYSET = 0x20;
         const string RequestStoreName = "REQUEST";
-        static X509Certificate2 lastAccepted;
+        X509Certificate2 lastAccepted;
         /// <summary>The attribute names of Windows' X.500 strings: BouncyCastle's, with S (state) and Description.</summary>
         static readonly System.Collections.Generic.Dictionary<string, DerObjectIdentifier> NameLookup =
             new System.Collections.Generic.Dictionary<string, DerObjectIdentifier>(X509Name.DefaultLookup, StringComparer.OrdinalIgnoreCase)
@@ -43,6 +44,8 @@ namespace XENROLLLib
         public int UseExistingKeySet { get; set; }
         public string ProviderName { get; set; }
         public string ContainerName { get; set; }
+        /// <summary>The flags of the key container's provider: CRYPT_MACHINE_KEYSET for the machine's keys.</summary>
+        public int ProviderFlags { get; set; }
 
         StoreLocation Location => (MyStoreFlags & CERT_SYSTEM_STORE_LOCAL_MACHINE) != 0 ? StoreLocation.LocalMachine : StoreLocation.CurrentUser;
 
@@ -54,7 +57,7 @@ namespace XENROLLLib
             if (UseExistingKeySet != 0)
             {
                 var csp = new CspParameters { KeyContainerName = ContainerName, Flags = CspProviderFlags.UseExistingKey };
-                if (Location == StoreLocation.LocalMachine)
+                if ((ProviderFlags & CRYPT_MACHINE_KEYSET) != 0)
                     csp.Flags |= CspProviderFlags.UseMachineKeyStore;
                 rsa = new RSACryptoServiceProvider(csp);
             }
@@ -113,16 +116,18 @@ namespace XENROLLLib
             return Convert.ToBase64String(EndEntity(pkcs7).GetEncoded());
         }
 
-        /// <summary>The last accepted certificate with its key, as a base64 PFX.</summary>
+        /// <summary>The certificate this enroller last accepted, with its key, as a base64 PFX.</summary>
         public string createPFX(string password)
         {
-            return Convert.ToBase64String(lastAccepted.Export(X509ContentType.Pfx, password));
+            return Convert.ToBase64String(Accepted.Export(X509ContentType.Pfx, password));
         }
 
         public void createFilePFX(string password, string fileName)
         {
-            System.IO.File.WriteAllBytes(fileName, lastAccepted.Export(X509ContentType.Pfx, password));
+            System.IO.File.WriteAllBytes(fileName, Accepted.Export(X509ContentType.Pfx, password));
         }
+
+        X509Certificate2 Accepted => lastAccepted ?? throw new COMException("No certificate has been accepted by this enroller.", unchecked((int)0x8000FFFF));
 
         void WithStore(string name, Action<X509Store> action)
         {

@@ -155,6 +155,32 @@ namespace Certificates.Tests
         }
 
         [Fact]
+        public void MergeIntoPfx_ExportsTheSignedCertWithItsKey_AndRemovesItFromMy()
+        {
+            X509Certificate2 request;
+            string signed = SignAsCa(CSR.GenerateCSR(null, true, "CN=" + cn, 1, true, out request), 30);
+            var fromBytes = new X509Certificate2(CSR.MergeCertificateAndCreatePfx(signed, "secret"), "secret");
+            Assert.True(fromBytes.HasPrivateKey);
+            Assert.Equal(request.GetPublicKeyString(), fromBytes.GetPublicKeyString());
+            Assert.Null(X509CertHelper.FindCert("MY", fromBytes.Thumbprint));
+
+            string pfx = Path.GetTempFileName();
+            try
+            {
+                signed = SignAsCa(CSR.GenerateCSR(null, true, "CN=" + cn, 1, true, out request), 30);
+                CSR.MergeCertificateAndCreatePfx(signed, "secret", pfx);
+                var fromFile = new X509Certificate2(pfx, "secret");
+                Assert.True(fromFile.HasPrivateKey);
+                Assert.Equal(request.GetPublicKeyString(), fromFile.GetPublicKeyString());
+                Assert.Null(X509CertHelper.FindCert("MY", fromFile.Thumbprint));
+            }
+            finally
+            {
+                File.Delete(pfx);
+            }
+        }
+
+        [Fact]
         public void FindCertByHash_LeavesStoreOpenOnlyWhenFound()
         {
             X509Certificate2 merged, found;
@@ -165,6 +191,7 @@ namespace Certificates.Tests
             store.Close();
             Assert.Null(X509CertHelper.FindCertByHash("MY", StoreLocation.LocalMachine, out found, new string('0', 40)));
             Assert.Null(found);
+            Assert.False(X509CertHelper.IsKeyExportable("MY", StoreLocation.LocalMachine, new string('0', 40)));
         }
 
         [Fact]
@@ -220,6 +247,10 @@ namespace Certificates.Tests
             Assert.Equal("CN=pem", CapiCert.CertFromBase64Text(CapiCert.certPrefix + body + CapiCert.certSuffix).Subject);
             Assert.Equal("CN=pem", CapiCert.CertFromBase64Text(body).Subject);
             Assert.Equal("CN=pem", CapiCert.CertFromBase64Text(CapiCert.certPrefix + body).Subject);
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, CapiCert.certPrefix + body + "\r\n" + CapiCert.certSuffix + "\r\n");
+            Assert.Equal("CN=pem", CapiCert.LoadCertFromFile(file).Subject);
+            File.Delete(file);
             // A header line ending in a bare LF is not recognised, so the text is no base64.
             Assert.Throws<FormatException>(() => CapiCert.CertFromBase64Text("-----BEGIN CERTIFICATE-----\n" + body));
         }

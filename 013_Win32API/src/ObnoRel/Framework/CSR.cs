@@ -15,6 +15,7 @@ namespace ObnoRel.Framework
 		private const int KEY_EXPORTABLE = 0x00000001;
 		private const int AT_KEYEXCHANGE = 0x00000001;
 		private const int PROVIDER_RSA_CHANNEL = 12;
+		private const int CRYPT_MACHINE_KEYSET = 0x00000020;
 
 		private static XENROLLLib.CEnroll2Class GetEnroller()
 		{
@@ -133,8 +134,10 @@ namespace ObnoRel.Framework
 		public static byte[] MergeCertificateAndCreatePfx(string signedCertificate,
 			string privateKeyPassword)
 		{
-			string signedCertificateHash = MergeCertificate(signedCertificate);
+			// The enroller that accepts the signed certificate is the one that can export it with its key.
 			XENROLLLib.CEnroll2Class _internalEnroller = GetEnroller();
+			_internalEnroller.acceptPKCS7(signedCertificate);
+			string signedCertificateHash = _internalEnroller.getCertFromPKCS7(signedCertificate);
 			// For info about the expected values for the password and strName:
 			//    http://msdn.microsoft.com/en-us/library/aa708670.aspx
 			string pfx = _internalEnroller.createPFX(privateKeyPassword);
@@ -149,8 +152,10 @@ namespace ObnoRel.Framework
 			string privateKeyPassword,
 			out X509Certificate newCertPublicPart)
 		{
-			string signedCertificateHash = MergeCertificate(signedCertificate);
+			// The enroller that accepts the signed certificate is the one that can export it with its key.
 			XENROLLLib.CEnroll2Class _internalEnroller = GetEnroller();
+			_internalEnroller.acceptPKCS7(signedCertificate);
+			string signedCertificateHash = _internalEnroller.getCertFromPKCS7(signedCertificate);
 			// For info about the expected values for the password and strName:
 			//    http://msdn.microsoft.com/en-us/library/aa708670.aspx
 			string pfx = _internalEnroller.createPFX(privateKeyPassword);
@@ -176,8 +181,10 @@ namespace ObnoRel.Framework
 		public static void MergeCertificateAndCreatePfx(string signedCertificateData,
 			string privateKeyPassword, string pfxFilePath)
 		{
-			string signedCertificateHash = MergeCertificate(signedCertificateData);
+			// The enroller that accepts the signed certificate is the one that can export it with its key.
 			XENROLLLib.CEnroll2Class _internalEnroller = GetEnroller();
+			_internalEnroller.acceptPKCS7(signedCertificateData);
+			string signedCertificateHash = _internalEnroller.getCertFromPKCS7(signedCertificateData);
 			// For info about the expected values for the password and strName:
 			//    http://msdn.microsoft.com/en-us/library/aa708670.aspx
 			_internalEnroller.createFilePFX(privateKeyPassword, pfxFilePath);
@@ -237,6 +244,7 @@ namespace ObnoRel.Framework
 			{
 				MyStoreFlags = STORE_LOCAL_MACHINE,
 				UseExistingKeySet = 1,
+				ProviderFlags = CRYPT_MACHINE_KEYSET, // the old key lives in the machine's key set
 				ProviderName=oldCert.PrivateKey.ProviderName,
             ContainerName=oldCert.PrivateKey.ContainerName,
             ProviderType=(int)oldCert.PrivateKey.ProviderType,

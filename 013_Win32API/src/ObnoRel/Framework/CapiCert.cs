@@ -340,6 +340,7 @@ namespace ObnoRel.Framework
 		/// </summary>
 		public static X509Certificate2 CertFromBase64Text(string certText)
 		{
+			certText = certText.TrimEnd(); // a file's last line ends in a line break
 			int i1 = 0;
 			int i2 = -1;
 			if (certText.StartsWith(certPrefix))

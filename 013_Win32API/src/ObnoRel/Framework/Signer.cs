@@ -79,8 +79,7 @@ namespace ObnoRel.Framework
 
       private static void VerifySuccess(string step, IntPtr pointer)
       {
-         // ToInt32 throws OverflowException on 64-bit if the pointer does not fit in 32 bits.
-         VerifySuccess(step, pointer.ToInt32() != 0);
+         VerifySuccess(step, pointer != IntPtr.Zero);
       }
 
       private static void VerifySuccess(string step, int success)

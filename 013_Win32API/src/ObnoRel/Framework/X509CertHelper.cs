@@ -243,9 +243,9 @@ namespace ObnoRel.Framework
             X509Store store = FindCertByHash(storeName, storeScope, out cert, certHash);
             try
             {
-                // A 100 ms limit keeps a hanging key-provider call from blocking; a timeout reads
-                // as not exportable.
-                return IsKeyExportable(GetPrivateKeyAsync(cert, 100));
+                // A 100 ms limit keeps a hanging key-provider call from blocking; a timeout, like a
+                // hash that no certificate has, reads as not exportable.
+                return cert != null && IsKeyExportable(GetPrivateKeyAsync(cert, 100));
             }
             finally
             {
@@ -490,9 +490,11 @@ namespace ObnoRel.Framework
                 {
                     try
                     {
-                        pfxPath = Path.Combine(Path.GetTempPath(), "selfsigned.pfx");
-                        ExportCertToFile("MY", storeScope, newCert.GetCertHashString(), pfxPath, X509ContentType.Pfx, null);
-                        CapiCert.ImportPfxIntoLocalMachineStore(pfxPath, null, true, "ROOT");
+                        // A new file of this user's, and a password of this call's, keep the key from others.
+                        pfxPath = Path.GetTempFileName();
+                        string pfxPassword = Guid.NewGuid().ToString("N");
+                        ExportCertToFile("MY", storeScope, newCert.GetCertHashString(), pfxPath, X509ContentType.Pfx, pfxPassword);
+                        CapiCert.ImportPfxIntoLocalMachineStore(pfxPath, pfxPassword, true, "ROOT");
                         DeleteCertificate("MY", storeScope, newCert.GetCertHashString());
                     }
                     catch

@@ -21,6 +21,7 @@ namespace ObnoRel.Framework
 
     private const int AT_KEYEXCHANGE = 1;
     private const int PROVIDER_RSA_CHANNEL = 12;
+    private const int CRYPT_MACHINE_KEYSET = 0x00000020;
 
     /// <summary>
     /// Each call returns a new enroller that targets the local machine stores and deletes the
@@ -123,8 +124,10 @@ namespace ObnoRel.Framework
     // merges the signedCertificate and creates a PKCS12/PFX from a Base-64 encoded stream, returns the PFX as an array of bytes
     public static byte[] MergeCertificateAndCreatePfx(string signedCertificate, string privateKeyPassword)
     {
-      string cert = MergeCertificate(signedCertificate);
+      // The enroller that accepts the signed certificate is the one that can export it with its key.
       var _internalEnroller = GetEnroller();
+      _internalEnroller.acceptPKCS7(signedCertificate);
+      string cert = _internalEnroller.getCertFromPKCS7(signedCertificate);
       // The PFX is built while the merged certificate is still in MY. It is removed from MY only
       // after the export.
       string PFX = _internalEnroller.createPFX(privateKeyPassword);
@@ -149,8 +152,10 @@ namespace ObnoRel.Framework
     public static byte[] MergeCertificateAndCreatePfx(string signedCertificate, string privateKeyPassword
       , out X509Certificate newCertPublicPart)
     {
-      string cert = MergeCertificate(signedCertificate);
+      // The enroller that accepts the signed certificate is the one that can export it with its key.
       var _internalEnroller = GetEnroller();
+      _internalEnroller.acceptPKCS7(signedCertificate);
+      string cert = _internalEnroller.getCertFromPKCS7(signedCertificate);
       // The PFX is built before the certificate is deleted from MY below.
       string PFX = _internalEnroller.createPFX(privateKeyPassword);
 
@@ -182,8 +187,10 @@ namespace ObnoRel.Framework
     /// <param name="pfxFilePath"></param>
     public static void MergeCertificateAndCreatePfx(string signedCertificateData, string privateKeyPassword, string pfxFilePath)
     {
-      string cert = MergeCertificate(signedCertificateData);
+      // The enroller that accepts the signed certificate is the one that can export it with its key.
       var _internalEnroller = GetEnroller();
+      _internalEnroller.acceptPKCS7(signedCertificateData);
+      string cert = _internalEnroller.getCertFromPKCS7(signedCertificateData);
       // The file is written before the merged certificate is deleted from MY.
       _internalEnroller.createFilePFX(privateKeyPassword, pfxFilePath);
       using (var merged2 = CapiCert.CreateFromData(cert))
@@ -257,7 +264,8 @@ namespace ObnoRel.Framework
       var _internalEnroller = new CEnroll2Class()
       {
         MyStoreFlags = STORE_LOCAL_MACHINE,
-        UseExistingKeySet = 1,     // requires MachineKeyset is set to 1
+        UseExistingKeySet = 1,
+        ProviderFlags = CRYPT_MACHINE_KEYSET, // the old key lives in the machine's key set
         ProviderName = foundCert.PrivateKey.ProviderName,
         ContainerName = foundCert.PrivateKey.ContainerName,
         ProviderType = (int)foundCert.PrivateKey.ProviderType,

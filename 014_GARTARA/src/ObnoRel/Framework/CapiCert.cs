@@ -148,13 +148,9 @@ namespace ObnoRel.Framework
                 return null;
             return cert;
         }
-        /// <summary>
-        /// Searches by SHA1 hash although the name says subject, so subj must be a thumbprint
-        /// string here.
-        /// </summary>
         private static ICertificate2 FindCertBySubjectNameInternal(string storeName, string subj)
         {
-            return FindCertBy(CAPICOM_CERTIFICATE_FIND_TYPE.CAPICOM_CERTIFICATE_FIND_SHA1_HASH, storeName, subj);
+            return FindCertBy(CAPICOM_CERTIFICATE_FIND_TYPE.CAPICOM_CERTIFICATE_FIND_SUBJECT_NAME, storeName, subj);
         }
         /// <summary>
         /// Returns null on no match and throws on more than one, so callers get at most one
@@ -320,6 +316,7 @@ namespace ObnoRel.Framework
         /// </summary>
         public static X509Certificate2 CertFromBase64Text(string certText)
         {
+            certText = certText.TrimEnd(); // a file's last line ends in a line break
             int headerPos = 0;
             int footerPos = -1;
             if (certText.StartsWith(certPrefix))
@@ -329,7 +326,7 @@ namespace ObnoRel.Framework
             else
                 footerPos = certText.Length - headerPos;
             // When neither header nor footer is present the text is passed to the decoder
-            // unchanged; any other whitespace or trailing newline makes the Base64 decode throw.
+            // unchanged.
             if (footerPos != certText.Length)
             {
                 certText = certText.Substring(headerPos, footerPos);

@@ -64,8 +64,7 @@ namespace ObnoRel.Framework
         }
         private static void VerifySuccess(string step, IntPtr pointer)
         {
-            // ToInt32 overflows on a 64-bit pointer, so this overload assumes a 32-bit process.
-            VerifySuccess(step, pointer.ToInt32() != 0);
+            VerifySuccess(step, pointer != IntPtr.Zero);
         }
         private static void VerifySuccess(string step, Int32 success)
         {
@@ -221,7 +220,7 @@ namespace ObnoRel.Framework
             }
             finally
             {
-                if (containerBuf.ToInt32()!= 0)
+                if (containerBuf != IntPtr.Zero)
                     Marshal.FreeCoTaskMem(containerBuf);
                 if (hCryptProv != 0)
                     Win32API.All.CryptReleaseContext(hCryptProv, 0);

@@ -225,7 +225,7 @@ namespace ObnoRel.Framework
             X509Store store = FindCertByHash(storeName, storeScope, out selectedCert, certHash);
             try
             {
-                return IsKeyExportable(GetPrivateKeyAsync(selectedCert));
+                return selectedCert != null && IsKeyExportable(GetPrivateKeyAsync(selectedCert));
             }
             finally
             {
@@ -460,7 +460,7 @@ namespace ObnoRel.Framework
 
             if (storeName != "MY" && storeName != "ROOT")
             {
-                throw new ArgumentException("storeName", "Only MY and ROOT stores are supported");
+                throw new ArgumentException("Only MY and ROOT stores are supported", "storeName");
             }
 
             // generate request
@@ -499,10 +499,12 @@ namespace ObnoRel.Framework
                 string pfxFilepath = null;
                 try
                 {
-                    pfxFilepath = Path.Combine(Path.GetTempPath(), "selfsigned.pfx");
-                    X509CertHelper.ExportCertToFile("MY", storeScope, cert.GetCertHashString(), pfxFilepath, X509ContentType.Pfx, null);
+                    // A new file of this user's, and a password of this call's, keep the key from others.
+                    pfxFilepath = Path.GetTempFileName();
+                    string pfxPassword = Guid.NewGuid().ToString("N");
+                    X509CertHelper.ExportCertToFile("MY", storeScope, cert.GetCertHashString(), pfxFilepath, X509ContentType.Pfx, pfxPassword);
 
-                    CapiCert.ImportPfxIntoLocalMachineStore(pfxFilepath, null, true, "ROOT");
+                    CapiCert.ImportPfxIntoLocalMachineStore(pfxFilepath, pfxPassword, true, "ROOT");
                     DeleteCertificate("MY", storeScope, cert.GetCertHashString());
                 }
                 catch
@@ -512,8 +514,8 @@ namespace ObnoRel.Framework
                 }
                 finally
                 {
-                    // The temporary PFX holds the private key without a password. It is deleted
-                    // whether the move succeeds or fails.
+                    // The temporary PFX holds the private key. It is deleted whether the move
+                    // succeeds or fails.
                     if (File.Exists(pfxFilepath))
                         File.Delete(pfxFilepath);
                 }
@@ -602,9 +604,7 @@ namespace ObnoRel.Framework
 
             foreach (byte data in hash)
             {
-                // "{0:X}" does not pad, so the byte 0x0A becomes "A" rather than "0A". The string
-                // length varies with the key.
-                sb.AppendFormat("{0:X}", data);
+                sb.AppendFormat("{0:X2}", data);
             }
 
             return sb.ToString();
