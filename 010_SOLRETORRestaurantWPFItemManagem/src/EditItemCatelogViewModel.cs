@@ -47,7 +47,7 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
             set
             {
                 RemoveError("IndexCode");
-                if (value.Length > 10 || value.Length == 0)
+                if (value.Trim().Length > 10 || value.Trim().Length == 0)
                 {
                     AddError("IndexCode", "索引码必须为10字以内");
                 }
@@ -55,7 +55,7 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
                 {
                     DoaminServiceAgencyFactory.UsingFactory(domainService =>
                     {
-                        if (domainService.ItemCatelogIndexCodeExist(itemCatelogId, value)) AddError("IndexCode", "索引码已存在");
+                        if (domainService.ItemCatelogIndexCodeExist(itemCatelogId, value.Trim())) AddError("IndexCode", "索引码已存在");
                     });
                 }
                 _indexCode = value;

@@ -183,16 +183,17 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
             set
             {
                 RemoveError("IndexCode");
-                // Rule: the code must be 1 to 10 characters. value must be non-null because Length
-                // is read first. Uniqueness is only checked with the domain service when the
-                // length passes, so a length error and a duplicate error never appear together.
-                if (value.Length > 10 || value.Length == 0)
+                // Rule: the code, trimmed as it is saved, must be 1 to 10 characters. value must be
+                // non-null because it is trimmed first. Uniqueness is only checked with the domain
+                // service when the length passes, so a length error and a duplicate error never
+                // appear together.
+                if (value.Trim().Length > 10 || value.Trim().Length == 0)
                 {
                     AddError("IndexCode", "索引码必须为10字以内");
                 }
                 else
                 {
-                    ValidateIndexCodeUnique(value);
+                    ValidateIndexCodeUnique(value.Trim());
                 }
                 _indexCode = value;
                 NotifyPropertyChanged("IndexCode");
@@ -235,12 +236,15 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
 
         /// <summary>
         /// Re-runs each validating setter with its current value so the errors are rebuilt before
-        /// HasErrors is read. This also repeats the index code uniqueness lookup on every save.
+        /// HasErrors is read. This also repeats the index code uniqueness lookup on every save. The
+        /// shortcut the Title setter regenerates is put back, so an edited shortcut is kept.
         /// </summary>
         private bool CanSave()
         {
             GetErrors(null);
+            string shortCut = _shortCut;
             Title = _title;
+            ShortCut = shortCut;
             ItemCatelogId = _itemCatelogId;
             IndexCode = _indexCode;
 
@@ -369,8 +373,8 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
 
         /// <summary>
         /// From the item list the form starts empty. From Save&amp;Next the navigation carries Unit,
-        /// ProduceDepartment, Price, CostPrice, ItemCatelogId and an integer IndexCode; a
-        /// non-numeric value makes the parse throw.
+        /// ProduceDepartment, Price, CostPrice, ItemCatelogId and IndexCode; a code that is not a
+        /// whole number leaves the new code empty.
         /// </summary>
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
@@ -383,7 +387,9 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
             ItemCatelogId = Guid.Parse(navigationContext.Parameters["ItemCatelogId"]);
             // The next code is the previous one plus one, e.g. "1005" becomes "1006". Leading
             // zeros are lost, so "007" becomes "8".
-            IndexCode = (int.Parse(navigationContext.Parameters["IndexCode"]) + 1).ToString();
+            long lastIndexCode;
+            if (long.TryParse(navigationContext.Parameters["IndexCode"], out lastIndexCode))
+                IndexCode = (lastIndexCode + 1).ToString();
         }
     }
 }

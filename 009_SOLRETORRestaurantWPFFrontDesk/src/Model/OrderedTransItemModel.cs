@@ -40,14 +40,13 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.Model
             this.Unit = transactionItem.Unit;
             this.OrderCue = transactionItem.OrderCue;
             this.TransItemTypeId = transactionItem.TransItemType??0;
-            // The label tests the nullable value. A null type stores id 0 but, equalling neither 0
-            // nor 1, gets the third label. Any other value, such as 2 or 5, also gets the third
-            // label.
-            if (transactionItem.TransItemType == 0)
+            // The label tests the stored id, so a null type counts as 0. Any other value, such as
+            // 2 or 5, gets the third label.
+            if (this.TransItemTypeId == 0)
             {
                 this.TransItemType = "点单";
             }
-            else if (transactionItem.TransItemType == 1)
+            else if (this.TransItemTypeId == 1)
             {
                 this.TransItemType = "赠单";
             }

@@ -228,6 +228,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
                 // and focus on price; PriceEntered then moves focus on to quantity.
                 if (!Item.CanOverridePrice)
                 {
+                    this.DisableEditPrice = true;
                     this.Price = Item.Price.GetValueOrDefault();
                     this.SetFocusEvent("Quantity", null);
                 }
@@ -470,6 +471,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
                     // The row is dropped locally only after the remove command returns, inside the
                     // same lambda.
                     TransactionItems.Remove(SelectedTransItem);
+                    SelectedTransItem = null;
                 });
             }
         }

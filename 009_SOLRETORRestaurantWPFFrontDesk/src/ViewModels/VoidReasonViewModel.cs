@@ -87,6 +87,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
         /// <param name="e"></param>
         private void OKClick(object e)
         {
+            if (HasErrors) return;
             DoaminServiceAgencyFactory.UsingFactory((domainService) => {
                 VoidTransactionItem cmd = new VoidTransactionItem()
                 {

@@ -114,10 +114,12 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.Views
         /// </summary>
         private void bAdvancePrintReceipt_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            PrintQueue pq = LocalPrintServer.GetDefaultPrintQueue();
-            XpsDocumentWriter xdw = PrintQueue.CreateXpsDocumentWriter(pq);
-            System.Windows.Documents.DocumentPaginator dp = documentViewer.Document.DocumentPaginator;          
-            xdw.Write(dp);
+            using (PrintQueue pq = LocalPrintServer.GetDefaultPrintQueue())
+            {
+                XpsDocumentWriter xdw = PrintQueue.CreateXpsDocumentWriter(pq);
+                System.Windows.Documents.DocumentPaginator dp = documentViewer.Document.DocumentPaginator;          
+                xdw.Write(dp);
+            }
         }
         #endregion
     }

@@ -180,15 +180,15 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement.ViewModels
             set
             {
                 RemoveError("IndexCode");
-                // Same 1 to 10 character rule as the new-item form. Uniqueness is checked only
-                // when the length passes.
-                if (value.Length > 10 || value.Length == 0)
+                // Same 1 to 10 character rule on the trimmed code as the new-item form. Uniqueness
+                // is checked only when the length passes.
+                if (value.Trim().Length > 10 || value.Trim().Length == 0)
                 {
                     AddError("IndexCode", "索引码必须为10字以内");
                 }
                 else
                 {
-                    ValidateIndexCodeUnique(value);
+                    ValidateIndexCodeUnique(value.Trim());
                 }
                 _indexCode = value;
                 NotifyPropertyChanged("IndexCode");
@@ -229,11 +229,14 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement.ViewModels
 
         /// <summary>
         /// Re-runs the validating setters to rebuild errors before HasErrors is read. The IndexCode
-        /// step queries the domain service again.
+        /// step queries the domain service again. The shortcut the Title setter regenerates is put
+        /// back, so a stored or edited shortcut is kept.
         /// </summary>
         private bool CanSave()
         {
+            string shortCut = _shortCut;
             Title = _title;
+            ShortCut = shortCut;
             ItemCatelogId = _itemCatelogId;
             IndexCode = _indexCode;
 
@@ -341,8 +344,8 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement.ViewModels
                 domainService =>
                 {
                     // Passing this item's own id keeps its current code from counting as a
-                    // duplicate.
-                    bool BUnique = domainService.ItemIndexCodeExist(item.ItemId, indexCode);
+                    // duplicate. With no item loaded, any stored match counts.
+                    bool BUnique = domainService.ItemIndexCodeExist(item == null ? Guid.Empty : item.ItemId, indexCode);
                     if (BUnique)
                         AddError("IndexCode", "索引码已存在");
                 }

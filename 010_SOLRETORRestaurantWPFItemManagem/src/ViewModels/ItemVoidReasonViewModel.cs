@@ -57,7 +57,7 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement.ViewModels
             set
             {
                 RemoveError("IndexCode");
-                if (value.Length > 10 || value.Length == 0)
+                if (value.Trim().Length > 10 || value.Trim().Length == 0)
                 {
                     AddError("IndexCode", "索引码必须为10字以内");
                 }

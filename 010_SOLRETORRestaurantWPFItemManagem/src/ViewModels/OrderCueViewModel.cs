@@ -93,10 +93,10 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement.ViewModels
             {
                 base.RemoveError("IndexCode");
 
-                // Only 1 to 3 characters pass, e.g. "A12" is accepted and "" or "1234" is
-                // rejected. The value is stored even when rejected, and the error is cleared first
-                // so at most one is held.
-                if (value.Length >3 || value.Length ==0)
+                // Only 1 to 3 characters pass once trimmed, as the code is saved, e.g. "A12" and
+                // " 12 " are accepted and "", "  " or "1234" is rejected. The value is stored even
+                // when rejected, and the error is cleared first so at most one is held.
+                if (value.Trim().Length >3 || value.Trim().Length ==0)
                 {
                     base.AddError("IndexCode", "必须小于等于3位整数");
                     
@@ -210,8 +210,7 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement.ViewModels
                 {
                     CreateOrderCue cueCreate = new CreateOrderCue();
                     cueCreate.OrderCue = this.Cue;
-                    // Only the index code is trimmed, and its length was checked before trimming,
-                    // so " 12 " counts as 4 characters.
+                    // Only the index code is trimmed, as its length was checked.
                     cueCreate.IndexCode = this.IndexCode.Trim();
                     domainService.ExecuteCreateOrderCueCmd(cueCreate);
                     GetAllOrderCue();
