@@ -84,7 +84,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
         }
          
 
-        [HttpGet]
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Del(string id)
         {
             try
@@ -204,7 +204,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
             return View(model);
         }
 
-        [HttpGet]
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Del(string id)
         {
             try
@@ -394,7 +394,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
         }
          
 
-        [HttpGet]
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Del(string id)
         {
             try
@@ -478,7 +478,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
         }
 
 
-        [HttpGet]
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Del(string id)
         {
             try

@@ -40,6 +40,15 @@ namespace SOLRETOR.Tests
             Assert.Equal(HttpStatusCode.Found, Post("/Account/LogOn", "userCode", "admin", "password", "admin", "returnUrl", "").StatusCode);
         }
 
+        /// <summary>Presses the delete button of the row of id on the list page; the GET of the same URL deletes nothing.</summary>
+        HttpResponseMessage Delete(string list, string id)
+        {
+            Assert.Equal(HttpStatusCode.NotFound, Get(Items + list + "/Del/" + id).StatusCode);
+            string form = Regex.Match(Text(Get(Items + list)), "action=\"[^\"]*/" + list + "/Del/" + id + "\".*?</form>").Value;
+            Assert.NotEmpty(form);
+            return Post(Items + list + "/Del/" + id, "__RequestVerificationToken", Regex.Match(form, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value);
+        }
+
         List<Dictionary<string, object>> List(string path, params string[] fields)
         {
             return ((object[])Json(path, fields) ?? new object[0]).Cast<Dictionary<string, object>>().ToList();
@@ -117,18 +126,18 @@ namespace SOLRETOR.Tests
             // From Edit/{id} the redirect goes to the list, not to Edit/Index.
             Assert.Equal(Items + "ItemCatelog", Post(Items + "ItemCatelog/Edit/" + id, "ItemCatelogId", id, "Title", "汤类", "IndexCode", code).Headers.Location.OriginalString);
             Assert.Contains("汤类", Text(Get(Items + "ItemCatelog")));
-            Assert.Equal(Items + "ItemCatelog", Get(Items + "ItemCatelog/Del/" + id).Headers.Location.OriginalString);
+            Assert.Equal(Items + "ItemCatelog", Delete("ItemCatelog", id).Headers.Location.OriginalString);
             Assert.DoesNotContain(code, Text(Get(Items + "ItemCatelog")));
 
             Post(Items + "OrderCue/Create", "Cue", "加辣", "IndexCode", code);
-            string cue = Regex.Match(Text(Get(Items + "OrderCue")), code + "</td><td>加辣</td><td><a href=\"[^\"]*/OrderCue/Del/([0-9a-f-]{36})").Groups[1].Value;
-            Assert.Equal(Items + "OrderCue", Get(Items + "OrderCue/Del/" + cue).Headers.Location.OriginalString);
+            string cue = Regex.Match(Text(Get(Items + "OrderCue")), code + "</td><td>加辣</td><td><form action=\"[^\"]*/OrderCue/Del/([0-9a-f-]{36})").Groups[1].Value;
+            Assert.Equal(Items + "OrderCue", Delete("OrderCue", cue).Headers.Location.OriginalString);
             Assert.DoesNotContain(code, Text(Get(Items + "OrderCue")));
 
             Post(Items + "ItemVoidReason/Create", "Reason", "太咸", "IndexCode", code);
             Assert.Contains("执行结果错误", Text(Post(Items + "ItemVoidReason/Create", "Reason", "太咸", "IndexCode", code)));
-            string reason = Regex.Match(Text(Get(Items + "ItemVoidReason")), code + "</td><td>太咸</td><td><a href=\"[^\"]*/ItemVoidReason/Del/([0-9a-f-]{36})").Groups[1].Value;
-            Get(Items + "ItemVoidReason/Del/" + reason);
+            string reason = Regex.Match(Text(Get(Items + "ItemVoidReason")), code + "</td><td>太咸</td><td><form action=\"[^\"]*/ItemVoidReason/Del/([0-9a-f-]{36})").Groups[1].Value;
+            Delete("ItemVoidReason", reason);
             Assert.DoesNotContain(code, Text(Get(Items + "ItemVoidReason")));
         }
 
@@ -167,7 +176,7 @@ namespace SOLRETOR.Tests
             Assert.Matches("^../../appres/SOLRETORRestaurant/[0-9a-f-]{36}\\.jpg$", renamed);
             Assert.Equal(5, Get(renamed.Substring(5)).Content.ReadAsByteArrayAsync().Result.Length);
 
-            Assert.Equal(Items + "Item", Get(Items + "Item/Del/" + id).Headers.Location.OriginalString);
+            Assert.Equal(Items + "Item", Delete("Item", id).Headers.Location.OriginalString);
             Assert.Empty(List(Mobi + "GetItemByItemCatelogId", "itemCatelogId", catalogue));
         }
 
