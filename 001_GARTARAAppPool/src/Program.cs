@@ -103,8 +103,7 @@ namespace GARTARA.AppPool
             if ( args.Length != 1 )
                 return false;
 
-            // An unparsable ID is logged but still returns true with appID left as Guid.Empty, so
-            // hosting continues with that ID.
+            // An unparsable ID is logged and counts as an improper command line.
             try
             {
                 appID = new Guid(args[0]);
@@ -112,6 +111,7 @@ namespace GARTARA.AppPool
             catch
             {
                 SpitOutError("Command line \"{0}\" contains incorrect AppID \"{1}\".", Environment.CommandLine, args[0]);
+                return false;
             }
 
             return true;

@@ -90,8 +90,12 @@ public class ProjectInstaller : Installer {
 		try {
 			sb.AppendFormat ("%%%%%%%%%% Starting {0} Uninstall custom action. %%%%%%%%%%\r\n", loggingServiceName);
 			sb.AppendFormat ("Stopping service {0}...", serviceInstaller.ServiceName);
-			ServiceUtilities.StopService (serviceInstaller.ServiceName, 20);
-			sb.AppendLine ("OK.");
+			try {
+				ServiceUtilities.StopService (serviceInstaller.ServiceName, 20);
+				sb.AppendLine ("OK.");
+			} catch (Exception ex) {
+				sb.AppendFormat ("Failed due to \"{0}\".\r\n", ex.Message);
+			}
 			try {
 				sb.Append ("Calling service base.Uninstall()...");
 				base.Uninstall (savedState);
@@ -122,6 +126,8 @@ public class ProjectInstaller : Installer {
 
 			if (eventType == EventLogEntryType.Warning) {
 				Trace.TraceWarning (msg);
+			} else if (eventType == EventLogEntryType.Error) {
+				Trace.TraceError (msg);
 			} else {
 				Trace.TraceInformation (msg);
 			}

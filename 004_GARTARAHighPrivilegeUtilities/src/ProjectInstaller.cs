@@ -118,8 +118,15 @@ namespace GARTARA.HighPrivilegeUtilities
                 sb.AppendFormat("%%%%%%%%%% Starting {0} Uninstall custom action. %%%%%%%%%%\r\n", loggingServiceName);
 
                 sb.AppendFormat("Stopping service {0}...", this.serviceInstaller.ServiceName);
-                ServiceUtilities.StopService(this.serviceInstaller.ServiceName, 20);
-                sb.AppendLine("OK.");
+                try
+                {
+                    ServiceUtilities.StopService(this.serviceInstaller.ServiceName, 20);
+                    sb.AppendLine("OK.");
+                }
+                catch (Exception ex)
+                {
+                    sb.AppendFormat("Failed due to \"{0}\".\r\n", ex.Message);
+                }
 
                 try
                 {
@@ -158,6 +165,10 @@ namespace GARTARA.HighPrivilegeUtilities
                 if (eventType == EventLogEntryType.Warning)
                 {
                     Trace.TraceWarning(message);
+                }
+                else if (eventType == EventLogEntryType.Error)
+                {
+                    Trace.TraceError(message);
                 }
                 else
                 {

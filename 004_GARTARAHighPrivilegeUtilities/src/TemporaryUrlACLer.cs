@@ -23,10 +23,11 @@ namespace GARTARA.HighPrivilegeUtilities
 
         public static void AclUrl(int callerProcessID, string[] urls, string userName)
         {
-            SecurityHelper.AclListenUrls(userName, urls);
             using (var file = OpenExclusive(250))
             {
+                // The record is read first: a URL is reserved only when it can be recorded for its clean-up.
                 var urlsInfo = ReadUrlData(file);
+                SecurityHelper.AclListenUrls(userName, urls);
                 AddUrlToFile(urlsInfo, callerProcessID, userName, urls);
                 SaveUrlData(urlsInfo, file);
             }

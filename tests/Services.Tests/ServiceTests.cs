@@ -119,6 +119,13 @@ namespace Services.Tests
                 helpers.DeAclTemporaryUrls(pid, "ALICE", "http://+:8181/", "http://+:8182/");
                 Assert.Empty(Reserved());
                 Assert.Empty(Recorded());
+
+                // With its record out of reach, a URL is not reserved.
+                string record = Path.Combine(Metabase.ConfigFileFolder, "TemporaryACLedUrls.txt");
+                File.Delete(record);
+                Directory.CreateDirectory(record);
+                Assert.ThrowsAny<Exception>(() => helpers.AclUrlsTemporarily(pid, "Alice", "http://+:8183/"));
+                Assert.Empty(Reserved());
             });
         }
 
