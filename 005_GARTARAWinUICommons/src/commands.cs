@@ -99,9 +99,7 @@ namespace GARTARA.WinUICommons
 				names[i] = names[i].ToLowerInvariant();
 			for (uint i = 0; i < names.Length; i++)
 			{
-				// The default name itself is not lowercased, so it matches only when it is passed
-				// in lowercase.
-				if (name == names[i])
+				if (name.ToLowerInvariant() == names[i])
 					return i;
 			}
 			throw new ApplicationException(
@@ -401,9 +399,9 @@ namespace GARTARA.WinUICommons
 					string.Format(
 						"\"{0}\" command line parameter cannot be blank",
 						this.DefaultName));
-			// Empty items are kept: "a,,b" gives {"a", "", "b"}. When blanks are allowed, "" gives
-			// a single empty item.
-			string[] values = parsedValue.Split(separators);
+			// Empty items are kept: "a,,b" gives {"a", "", "b"}. When blanks are allowed, "" or no
+			// value gives a single empty item.
+			string[] values = (parsedValue ?? "").Split(separators);
 			for (int i = 0; i < values.Length; i++)
 			{
 				values[i] = values[i].Trim();
