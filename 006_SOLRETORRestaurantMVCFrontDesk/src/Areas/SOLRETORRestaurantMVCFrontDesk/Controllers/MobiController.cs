@@ -146,14 +146,14 @@ namespace SOLRETOR.Restaurant.MVC.FrontDesk.Areas.SOLRETORRestaurantMVCFrontDesk
                 var roomStatus = agency.GetRoomStatusByRoomId(roomId);
                 if (roomStatus.Status == 0)
                 {
-                    var cmdRes = agency.ExecuteOpenRoomCmd(roomId, "usercode", "", 1, "", "", Guid.Empty, 0, "", "");
+                    var cmdRes = agency.ExecuteOpenRoomCmd(roomId, User.Identity.Name, "", 1, "", "", Guid.Empty, 0, "", "");
                     if (!cmdRes.IsSuccess)
                     {
                         throw new Exception(cmdRes.Message);
                     }
                     roomStatus = agency.GetRoomStatusByRoomId(roomId);
                 }
-                if (roomStatus.TransactionId == Guid.Empty)
+                if (roomStatus.TransactionId.GetValueOrDefault() == Guid.Empty)
                 {
                     return "落单失败，房台状态错误，请重试。";
                 }
