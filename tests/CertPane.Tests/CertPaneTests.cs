@@ -306,6 +306,15 @@ namespace CertPane.Tests
             Assert.True(stored.ClientCertificate);
             Assert.Equal(stored.Port + ":Shop", Cells(Row(Main, second.Thumbprint)).Last());
 
+            // An edited binding's certificate is looked up in the binding's own store.
+            X509Certificate2 request;
+            NewRequest(out request);
+            using (var inRequests = new SslEndpoingDialog(app.ID) { SslConfig = new HttpConfig.SslConfigItem { Port = 8444, HashString = request.Thumbprint, AppId = app.ID, CertStoreName = CSR.csrStoreName } })
+            {
+                Assert.Equal(cn, Modal.Field<TextBox>(inRequests, "issuedToTextBox").Text);
+                Assert.True(inRequests.m_OKButton.Enabled);
+            }
+
             // A new endpoint does not keep a port that is in use.
             var busy = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Any, 0);
             busy.Start();

@@ -357,8 +357,8 @@ namespace GARTARA.Explorer.WF {
         }
 
         private void StartAppOnlyWizard(string appTypeTag) {
-            AppRegWizard wiz = new AppRegWizard(appTypeTag, this.HostProcessInfo.hostConfigEntry);
-            wiz.ShowDialog(this);
+            using(AppRegWizard wiz = new AppRegWizard(appTypeTag, this.HostProcessInfo.hostConfigEntry))
+                wiz.ShowDialog(this);
         }
 
         private void createAppButton_Click(object sender, EventArgs e) {
@@ -377,6 +377,8 @@ namespace GARTARA.Explorer.WF {
             if(disposing && (components != null)) {
                 components.Dispose();
             }
+            if(disposing)
+                ClearPerfCounters();
             base.Dispose(disposing);
         }
 

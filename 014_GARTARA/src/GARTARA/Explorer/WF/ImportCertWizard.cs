@@ -26,8 +26,7 @@ namespace GARTARA.Explorer.WF
         private bool autoStart = true;
 
         /// <summary>
-        /// The flag is stored but never read in this class; AttemptCertImport always targets the
-        /// local machine store.
+        /// The store that AttemptCertImport imports into: the local machine's or the current user's.
         /// </summary>
         bool location_TrueLocalMachine_FalseCurrentUser = true;
 
@@ -138,7 +137,7 @@ namespace GARTARA.Explorer.WF
             {
                 string message = String.Format(GARTARA.Explorer.WF.Properties.Resources.FailedToImportCertMsg, ex.Message);
                 MessageBox.Show(this, message, GARTARA.Explorer.WF.Properties.Resources.ErrorMsgBoxHeader,
-                    MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             return false;
@@ -151,8 +150,11 @@ namespace GARTARA.Explorer.WF
             bool exportable = this.exportablePKeyRadioButton.Checked;
             try
             {
-                importedCert = ObnoRel.Framework.CapiCert.ImportPfxIntoLocalMachineStore(this.certPathTextBox.Text, password,
-                    exportable, "MY");
+                if (this.location_TrueLocalMachine_FalseCurrentUser)
+                    importedCert = ObnoRel.Framework.CapiCert.ImportPfxIntoLocalMachineStore(this.certPathTextBox.Text, password,
+                        exportable, "MY");
+                else
+                    importedCert = ImportPfxIntoCurrentUserStore(this.certPathTextBox.Text, password, exportable);
                 // A file without a private key is reported through the general failure message
                 // box, not as a password problem.
                 if (!importedCert.HasPrivateKey)
@@ -168,6 +170,27 @@ namespace GARTARA.Explorer.WF
                     return false;
                 throw;
             }
+        }
+
+        /// <summary>
+        /// The current user's counterpart of CapiCert.ImportPfxIntoLocalMachineStore: loads the PFX into
+        /// the user's MY store and returns the store's copy.
+        /// </summary>
+        private static X509Certificate2 ImportPfxIntoCurrentUserStore(string certFilePath, string password, bool exportable)
+        {
+            var store = new CAPICOM.StoreClass();
+            store.Open(CAPICOM.CAPICOM_STORE_LOCATION.CAPICOM_CURRENT_USER_STORE, "MY", CAPICOM.CAPICOM_STORE_OPEN_MODE.CAPICOM_STORE_OPEN_MAXIMUM_ALLOWED);
+            try
+            {
+                store.Load(certFilePath, password, exportable ?
+                    CAPICOM.CAPICOM_KEY_STORAGE_FLAG.CAPICOM_KEY_STORAGE_EXPORTABLE : CAPICOM.CAPICOM_KEY_STORAGE_FLAG.CAPICOM_KEY_STORAGE_DEFAULT);
+            }
+            finally
+            {
+                store.CloseHandle(store.StoreHandle);
+            }
+            string thumbprint = new X509Certificate2(certFilePath, password).Thumbprint;
+            return ObnoRel.Framework.X509CertHelper.FindCert("MY", thumbprint, StoreLocation.CurrentUser);
         }
 
         #region Windows Form Designer generated code

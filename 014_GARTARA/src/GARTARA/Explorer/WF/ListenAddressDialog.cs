@@ -197,9 +197,8 @@ namespace GARTARA.Explorer.WF
 
             bool isValid = false;
             UInt32 value;
-            // Only checks that the port is a non-negative integer; range is not checked here.
-            // MaxLength 5 limits the text to at most 99999.
-            if (!UInt32.TryParse(this.portTextBox.Text.Trim(), out value))
+            // The port must be a whole number from 1 to 65535.
+            if (!UInt32.TryParse(this.portTextBox.Text.Trim(), out value) || value == 0 || value > UInt16.MaxValue)
             {
                 isValid = true;
                 this.errorProvider.SetError(this.portTextBox, GARTARA.Explorer.WF.Properties.Resources.InvalidPortValidationMsg);

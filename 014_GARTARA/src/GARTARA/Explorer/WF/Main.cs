@@ -129,8 +129,8 @@ namespace GARTARA.Explorer.WF {
 		}
 
 		public void ExecuteAppRegWizard() {
-			AppRegWizard wizardRef = new AppRegWizard();
-			wizardRef.ShowDialog(this);
+			using (AppRegWizard wizardRef = new AppRegWizard())
+				wizardRef.ShowDialog(this);
 		}
 
 		private void HelpAbout_Click(object sender, EventArgs e) {

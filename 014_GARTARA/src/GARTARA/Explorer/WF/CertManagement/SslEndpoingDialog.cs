@@ -188,11 +188,11 @@ namespace GARTARA.Explorer.WF.CertManagement
                 }
                 this.AppID = value.AppId;
                 this.Port = value.Port;
-                // Setting the hash refreshes the certificate fields and turns the OK button on or
-                // off.
+                this.CertificateStore = value.CertStoreName;
+                // Setting the hash refreshes the certificate fields from that store and turns the
+                // OK button on or off.
                 this.CertificateHash = value.HashString;
                 this.IpAddress = value.Address;
-                this.CertificateStore = value.CertStoreName;
                 this.clientCertCheckBox.Checked = value.ClientCertificate;
             }
         }

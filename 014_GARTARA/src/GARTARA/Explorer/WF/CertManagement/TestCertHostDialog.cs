@@ -62,15 +62,15 @@ namespace GARTARA.Explorer.WF.CertManagement
       }
     }
     /// <summary>
-    /// A second click arriving while the timer still runs counts as a double-click, so a click on
-    /// the already highlighted entry still confirms it.
+    /// A second click on the same entry arriving while the timer still runs counts as a
+    /// double-click, so a click on the already highlighted entry still confirms it.
     /// </summary>
     private void hostComboBox_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
     {
       //
       // This code handles single-click on the highlighted entry
       //
-      if (comboDoubleClickTimer.Enabled)
+      if (comboDoubleClickTimer.Enabled && prevSelection == hostComboBox.CommonNameSlashHost)
       {
         HandleMouseDoulbeClick();
       }

@@ -194,14 +194,14 @@ namespace GARTARA.Explorer.WF.Controls
 		{
 			if( DialogResult.OK != pingDocOpenFileDialog.ShowDialog( this ) )
 				return;
-			// Comparison is case-insensitive through lower-casing, and only a prefix test. A
-			// sibling folder whose name starts with the app folder's name also passes, so the
-			// chosen file is not proven to sit inside it.
-			string appDir = appDirectory.ToLowerInvariant();
+			// Comparison is case-insensitive through lower-casing. Both folders end in a separator
+			// for the prefix test, so a sibling folder whose name starts with the app folder's
+			// name does not pass.
+			string appDir = appDirectory.TrimEnd( '\\', '/' ).ToLowerInvariant();
 
 			FileInfo fiPingDoc = new FileInfo( pingDocOpenFileDialog.FileName );
 			string fiStr = fiPingDoc.Directory.FullName.ToLowerInvariant();
-			if( !fiStr.StartsWith( appDir ) )
+			if( !(fiStr + Path.DirectorySeparatorChar).StartsWith( appDir + Path.DirectorySeparatorChar ) )
 			{
 				string msg = String.Format( Properties.Resources.WrongFolderForPingFileValidationMsg, appDirectory );
 				MessageBox.Show( this, msg, Properties.Resources.ErrorMsgBoxHeader, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );

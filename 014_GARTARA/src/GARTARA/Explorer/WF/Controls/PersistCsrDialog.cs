@@ -81,7 +81,7 @@ namespace GARTARA.Explorer.WF.Controls
 			}
 			catch (Exception ex) { 
 				string msg = String.Format(Properties.Resources.FiledToSaveCsrErrorMsg, saveCsrFileDialog.FileName, ex.Message);
-				MessageBox.Show(this, msg, Properties.Resources.ErrorMsgBoxHeader, MessageBoxButtons.OK, MessageBoxIcon.Asterisk); 
+				MessageBox.Show(this, msg, Properties.Resources.ErrorMsgBoxHeader, MessageBoxButtons.OK, MessageBoxIcon.Error); 
 			}
 		}
 
