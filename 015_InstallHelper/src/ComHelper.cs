@@ -16,8 +16,7 @@ namespace InstallHelper
     public static class ComHelper
     {
         /// <summary>
-        /// Callers do not read the returned HRESULT; they judge failure from the last Win32 error
-        /// and the returned object.
+        /// Returns an HRESULT, as RegisterTypeLib below does; RegisterTypelib checks both.
         /// </summary>
         [DllImport("oleaut32.dll", EntryPoint = "LoadTypeLib", SetLastError = true,
             CharSet = CharSet.Auto)]
@@ -203,8 +202,9 @@ namespace InstallHelper
             // DLL path is only known now and a static DllImport needs a constant library name.
             try
             {
-                //Create a dynamic wrapper with fresh memory to the exported entry point function of the dll
-                DynamicPInvoke.DynamicDllFuncInvoke(path, entryPoint);
+                //Create a dynamic wrapper with fresh memory to the exported entry point function of the dll;
+                //a failure HRESULT that it returns is thrown
+                Marshal.ThrowExceptionForHR((int)DynamicPInvoke.DynamicDllFuncInvoke(path, entryPoint));
             }
             catch(Exception ex)
             {
@@ -264,8 +264,7 @@ namespace InstallHelper
                 // not yet visible on the module.
                 MethodInfo meth = tempModule.GetMethod(methodName);
 
-                // The boxed HRESULT is returned to the caller, and RegisterDllServer does not
-                // inspect it.
+                // The boxed HRESULT is returned to the caller, which checks it.
                 return meth.Invoke(null, paramValues); //This invokes the dynamically created global p/Invoke method and returns
             }
 
@@ -276,9 +275,7 @@ namespace InstallHelper
             object o = new object();
             int errCode = 0;
 
-            LoadTypeLib(path, ref o);//Load the typelib
-
-            errCode = Marshal.GetLastWin32Error();
+            errCode = LoadTypeLib(path, ref o);//Load the typelib
 
             if (errCode != 0 || o == null)
             {
@@ -292,9 +289,7 @@ namespace InstallHelper
                 return;
             }
 
-            RegisterTypeLib(o, path, null);//Register the typelib
-
-            errCode = Marshal.GetLastWin32Error();
+            errCode = RegisterTypeLib(o, path, null);//Register the typelib
 
 
             if (errCode != 0)
@@ -312,13 +307,12 @@ namespace InstallHelper
 
             if (unregister)
             {
-                // The path is passed as FileName and again as the first argument. It is quoted so
-                // that paths with spaces stay one argument.
-                server.StartInfo.Arguments = "\"" + path + "\" /unregserver";
+                // The path is the FileName only; the server gets the switch alone.
+                server.StartInfo.Arguments = "/unregserver";
             }
             else
             {
-                server.StartInfo.Arguments = "\"" + path + "\" /regserver";
+                server.StartInfo.Arguments = "/regserver";
             }
 
             // Both streams are redirected so the server's text can be read back. Redirection
@@ -339,6 +333,10 @@ namespace InstallHelper
                 throw new InvalidOperationException(" Error Registering " + path + e.Message);
             }
 
+            // Both streams are read while the server runs, so that a full pipe cannot block it.
+            var errText = server.StandardError.ReadToEndAsync();
+            var outText = server.StandardOutput.ReadToEndAsync();
+
             //Wait to exit
             bool exited = server.WaitForExit(5000);
 
@@ -354,8 +352,7 @@ namespace InstallHelper
             //No problems registering so its a COM there are no return values or output
             //However if the server doesn't support them then the regsrv outputs to error
             //Check it and return
-            StreamReader outReader = server.StandardError;
-            string strEr = outReader.ReadToEnd();
+            string strEr = errText.Result;
 
             // Any text on standard error counts as a failure, whatever the exit code.
             if (strEr.Length > 0)
@@ -363,8 +360,7 @@ namespace InstallHelper
                 throw new InvalidOperationException(" Error " + path + " doesn't support the /regserver option" + Environment.NewLine + "Error: " + strEr);
             }
 
-            StreamReader outRead = server.StandardOutput;
-            string str = outRead.ReadToEnd();
+            string str = outText.Result;
 
             // Standard output is treated the same way, because a server that registers correctly
             // is expected to print nothing.
