@@ -72,9 +72,13 @@ namespace GARTARA.Reg.Repair {
           string msg = string.Format("Failed to create of ACL folder \"{0}\" due to exception \"{1}\".", foldrPath, ex);
           Trace.TraceError(msg);
           log.AppendLine(msg);
-          // Writes to the "GARTARA.Reg.Repair" event source; an exception here is not caught and
-          // ends the loop.
-          EventLog.WriteEntry("GARTARA.Reg.Repair", msg, EventLogEntryType.Error);
+          // Writes to the "GARTARA.Reg.Repair" event source; if that fails too, the failure is
+          // already in the log and the trace, and the loop goes on.
+          try {
+            EventLog.WriteEntry("GARTARA.Reg.Repair", msg, EventLogEntryType.Error);
+          }
+          catch (Exception) {
+          }
         }
       }
       
