@@ -27,6 +27,17 @@ static class MonoKeys
             return string.Concat(hash.ComputeHash(der, tbsStart, tbsLength).Select(b => b.ToString("X2")));
     }
 
+    /// <summary>
+    /// Whether a store can give the key back with its certificate: Mono hands a store certificate's key to
+    /// BoringSSL with its private numbers padded to their full length, and BoringSSL refuses a number that
+    /// begins with a zero byte, so such a certificate shows no private key.
+    /// </summary>
+    public static bool CanKeep(RSA key)
+    {
+        RSAParameters p = key.ExportParameters(true);
+        return new[] { p.D, p.P, p.Q, p.DP, p.DQ, p.InverseQ }.All(n => n[0] != 0);
+    }
+
     /// <summary>Adds the certificate to the open store and keeps key as its private key.</summary>
     public static void AddWithKey(X509Store store, X509Certificate2 cert, RSA key)
     {

@@ -64,7 +64,9 @@ namespace XENROLLLib
             else
             {
                 int bits = GenKeyFlags >> 16;
-                rsa = new RSACryptoServiceProvider(bits == 0 ? 1024 : bits);
+                do
+                    rsa = new RSACryptoServiceProvider(bits == 0 ? 1024 : bits);
+                while (!MonoKeys.CanKeep(rsa));
             }
             var keys = DotNetUtilities.GetRsaKeyPair(rsa);
             var subject = new X509Name(false, NameLookup, dn);
