@@ -118,9 +118,16 @@ namespace ObnoRel.Framework
 
 		public static string MergeCertificate(string signedCertificate)
 		{
+			return MergeCertificate(signedCertificate, GetEnroller());
+		}
+
+		/// <summary>
+		/// Merges through the given enroller, which can then export the certificate with its key.
+		/// </summary>
+		private static string MergeCertificate(string signedCertificate, XENROLLLib.CEnroll2Class _internalEnroller)
+		{
 			// https://msdn.microsoft.com/en-us/library/aa771871(VS.85).aspx
 
-			XENROLLLib.CEnroll2Class _internalEnroller = GetEnroller();
 			// Accepting installs the signed certificate into MY and pairs it with the pending
 			// request's private key.
 			_internalEnroller.acceptPKCS7(signedCertificate);
@@ -134,10 +141,8 @@ namespace ObnoRel.Framework
 		public static byte[] MergeCertificateAndCreatePfx(string signedCertificate,
 			string privateKeyPassword)
 		{
-			// The enroller that accepts the signed certificate is the one that can export it with its key.
 			XENROLLLib.CEnroll2Class _internalEnroller = GetEnroller();
-			_internalEnroller.acceptPKCS7(signedCertificate);
-			string signedCertificateHash = _internalEnroller.getCertFromPKCS7(signedCertificate);
+			string signedCertificateHash = MergeCertificate(signedCertificate, _internalEnroller);
 			// For info about the expected values for the password and strName:
 			//    http://msdn.microsoft.com/en-us/library/aa708670.aspx
 			string pfx = _internalEnroller.createPFX(privateKeyPassword);
@@ -152,10 +157,8 @@ namespace ObnoRel.Framework
 			string privateKeyPassword,
 			out X509Certificate newCertPublicPart)
 		{
-			// The enroller that accepts the signed certificate is the one that can export it with its key.
 			XENROLLLib.CEnroll2Class _internalEnroller = GetEnroller();
-			_internalEnroller.acceptPKCS7(signedCertificate);
-			string signedCertificateHash = _internalEnroller.getCertFromPKCS7(signedCertificate);
+			string signedCertificateHash = MergeCertificate(signedCertificate, _internalEnroller);
 			// For info about the expected values for the password and strName:
 			//    http://msdn.microsoft.com/en-us/library/aa708670.aspx
 			string pfx = _internalEnroller.createPFX(privateKeyPassword);
@@ -181,10 +184,8 @@ namespace ObnoRel.Framework
 		public static void MergeCertificateAndCreatePfx(string signedCertificateData,
 			string privateKeyPassword, string pfxFilePath)
 		{
-			// The enroller that accepts the signed certificate is the one that can export it with its key.
 			XENROLLLib.CEnroll2Class _internalEnroller = GetEnroller();
-			_internalEnroller.acceptPKCS7(signedCertificateData);
-			string signedCertificateHash = _internalEnroller.getCertFromPKCS7(signedCertificateData);
+			string signedCertificateHash = MergeCertificate(signedCertificateData, _internalEnroller);
 			// For info about the expected values for the password and strName:
 			//    http://msdn.microsoft.com/en-us/library/aa708670.aspx
 			_internalEnroller.createFilePFX(privateKeyPassword, pfxFilePath);

@@ -113,7 +113,14 @@ namespace ObnoRel.Framework
 
     public static string MergeCertificate(string signedCertificate)
     {
-      var _internalEnroller = GetEnroller();
+      return MergeCertificate(signedCertificate, GetEnroller());
+    }
+
+    /// <summary>
+    /// Merges through the given enroller, which can then export the certificate with its key.
+    /// </summary>
+    private static string MergeCertificate(string signedCertificate, CEnroll2Class _internalEnroller)
+    {
       // acceptPKCS7 installs the signed certificate against its pending request, and
       // getCertFromPKCS7 returns the certificate itself.
       _internalEnroller.acceptPKCS7(signedCertificate);
@@ -124,10 +131,8 @@ namespace ObnoRel.Framework
     // merges the signedCertificate and creates a PKCS12/PFX from a Base-64 encoded stream, returns the PFX as an array of bytes
     public static byte[] MergeCertificateAndCreatePfx(string signedCertificate, string privateKeyPassword)
     {
-      // The enroller that accepts the signed certificate is the one that can export it with its key.
       var _internalEnroller = GetEnroller();
-      _internalEnroller.acceptPKCS7(signedCertificate);
-      string cert = _internalEnroller.getCertFromPKCS7(signedCertificate);
+      string cert = MergeCertificate(signedCertificate, _internalEnroller);
       // The PFX is built while the merged certificate is still in MY. It is removed from MY only
       // after the export.
       string PFX = _internalEnroller.createPFX(privateKeyPassword);
@@ -152,10 +157,8 @@ namespace ObnoRel.Framework
     public static byte[] MergeCertificateAndCreatePfx(string signedCertificate, string privateKeyPassword
       , out X509Certificate newCertPublicPart)
     {
-      // The enroller that accepts the signed certificate is the one that can export it with its key.
       var _internalEnroller = GetEnroller();
-      _internalEnroller.acceptPKCS7(signedCertificate);
-      string cert = _internalEnroller.getCertFromPKCS7(signedCertificate);
+      string cert = MergeCertificate(signedCertificate, _internalEnroller);
       // The PFX is built before the certificate is deleted from MY below.
       string PFX = _internalEnroller.createPFX(privateKeyPassword);
 
@@ -187,10 +190,8 @@ namespace ObnoRel.Framework
     /// <param name="pfxFilePath"></param>
     public static void MergeCertificateAndCreatePfx(string signedCertificateData, string privateKeyPassword, string pfxFilePath)
     {
-      // The enroller that accepts the signed certificate is the one that can export it with its key.
       var _internalEnroller = GetEnroller();
-      _internalEnroller.acceptPKCS7(signedCertificateData);
-      string cert = _internalEnroller.getCertFromPKCS7(signedCertificateData);
+      string cert = MergeCertificate(signedCertificateData, _internalEnroller);
       // The file is written before the merged certificate is deleted from MY.
       _internalEnroller.createFilePFX(privateKeyPassword, pfxFilePath);
       using (var merged2 = CapiCert.CreateFromData(cert))
