@@ -77,7 +77,8 @@ namespace CertPane.Tests
             generator.SetIssuerDN(new X509Name("CN=Test CA"));
             generator.SetSubjectDN(request.GetCertificationRequestInfo().Subject);
             generator.SetNotBefore(DateTime.UtcNow.AddDays(-1));
-            generator.SetNotAfter(DateTime.UtcNow.AddDays(40).AddHours(1));
+            // Noon, 40 days on: whole days from today's midnight, whatever the time of day the test runs.
+            generator.SetNotAfter(DateTime.Today.AddDays(40).AddHours(12).ToUniversalTime());
             generator.SetPublicKey(request.GetPublicKey());
             var cert = generator.Generate(new Asn1SignatureFactory("SHA256WITHRSA", caKeys.Private));
             return CapiCert.certPrefix + Convert.ToBase64String(cert.GetEncoded()) + "\r\n" + CapiCert.certSuffix;
