@@ -47,14 +47,12 @@ namespace GARTARA.AppPool
 
         public static string SpitOutError(string format, params object[] args)
         {
-            string mess = SpitOut(EventLogEntryType.Error, format, args);
-            return mess;
+            return SpitOut(EventLogEntryType.Error, format, args);
         }
 
         public static string SpitOut(string format, params object[] args)
         {
-            string mess = SpitOut(EventLogEntryType.Information, format, args);
-            return mess;
+            return SpitOut(EventLogEntryType.Information, format, args);
         }
 
         public static string SpitOut(EventLogEntryType entryType, string format, params object[] args)
