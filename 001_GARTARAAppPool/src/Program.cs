@@ -283,7 +283,7 @@ namespace GARTARA.AppPool
             RemotingConfiguration.ApplicationName =
                 string.Format("ObnoRel Web Server Application Host {0:B} ({1})", appHostID, DateTime.UtcNow.ToLongTimeString());
 
-            string hostChannelName = string.Empty, remoteChannelName = string.Empty;
+            string hostChannelName = string.Empty, emergencyChannelName = string.Empty;
 
             {
               // The main channel name includes the process ID, so several host processes for the
@@ -295,12 +295,12 @@ namespace GARTARA.AppPool
             {
               // The emergency channel name depends only on the application ID, so the monitor can
               // find it without knowing the process ID.
-              remoteChannelName = MonitoringRemote.FormatEmergencyHostChannelName(appHostID);
-              emergencyChannel = IpcRemoting.RegisterServerChannel(remoteChannelName, false);
+              emergencyChannelName = MonitoringRemote.FormatEmergencyHostChannelName(appHostID);
+              emergencyChannel = IpcRemoting.RegisterServerChannel(emergencyChannelName, false);
             }
 
             SpitOut("Host {0}: Successfully registered IPC server channels \"{1}\" and \"{2}\" to allow monitoring server control.",
-                appHostID, hostChannelName, remoteChannelName);
+                appHostID, hostChannelName, emergencyChannelName);
         }
 
         private static void ClearChannels()
