@@ -30,13 +30,11 @@ public class ProcessHelper : Remoter {
   }
 
   public static IChannel RegisterClientChannel() {
-  	IChannel channel = IpcRemoting.RegisterClientIpcChannel(channelName);
-  	return channel;
+  	return IpcRemoting.RegisterClientIpcChannel(channelName);
   }
 
   public static IChannel HostIpcSingletonService() {
-  	IpcServerChannel channel = IpcRemoting.HostIpcSingletonService<ProcessHelper>(channelName, serviceUri);
-  	return channel;
+  	return IpcRemoting.HostIpcSingletonService<ProcessHelper>(channelName, serviceUri);
   }
 
 }
