@@ -169,8 +169,8 @@ public class ProjectInstaller : Installer {
 
 		if (logFilePath == null) {
 			// Determine where to write log file
-			string asmFolder = typeof(Program).Assembly.Location;
-			DirectoryInfo logFolder = new FileInfo (asmFolder).Directory;
+			string asmPath = typeof(Program).Assembly.Location;
+			DirectoryInfo logFolder = new FileInfo (asmPath).Directory;
 			logFilePath = Path.Combine (logFolder.FullName, LogFileName);
 		}
 		using (StreamWriter sw = new StreamWriter (logFilePath, true)) {
