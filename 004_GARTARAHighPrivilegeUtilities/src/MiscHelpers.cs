@@ -42,9 +42,7 @@ namespace GARTARA.HighPrivilegeUtilities
                 {
                     clientChannel = RegisterClientChannel();
                 }
-                var result = IpcRemoting.GetRemoteMonitorInstance<MiscHelpers>(clientChannel, serviceUri);
-
-                return result;
+                return IpcRemoting.GetRemoteMonitorInstance<MiscHelpers>(clientChannel, serviceUri);
 
             }
             catch (global::System.Exception ex)
@@ -55,14 +53,12 @@ namespace GARTARA.HighPrivilegeUtilities
 
         public static IChannel RegisterClientChannel()
         {
-            var result = IpcRemoting.RegisterClientIpcChannel(channelName);
-            return result;
+            return IpcRemoting.RegisterClientIpcChannel(channelName);
         }
 
         public static IChannel HostIpcSingletonService()
         {
-            var result = IpcRemoting.HostIpcSingletonService<MiscHelpers>(channelName, serviceUri);
-            return result;
+            return IpcRemoting.HostIpcSingletonService<MiscHelpers>(channelName, serviceUri);
         }
         #endregion
     }
