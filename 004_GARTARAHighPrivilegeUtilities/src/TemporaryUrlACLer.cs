@@ -28,7 +28,7 @@ namespace GARTARA.HighPrivilegeUtilities
                 // The record is read first: a URL is reserved only when it can be recorded for its clean-up.
                 var urlsInfo = ReadUrlData(file);
                 SecurityHelper.AclListenUrls(userName, urls);
-                AddUrlToFile(urlsInfo, callerProcessID, userName, urls);
+                AddUrlsToInfo(urlsInfo, callerProcessID, userName, urls);
                 SaveUrlData(urlsInfo, file);
             }
         }
@@ -39,7 +39,7 @@ namespace GARTARA.HighPrivilegeUtilities
             using (var file = OpenExclusive(250))
             {
                 var urlsInfo = ReadUrlData(file);
-                RemoveUrlFromFile(urlsInfo, callerProcessID, userName, urls);
+                RemoveUrlsFromInfo(urlsInfo, callerProcessID, userName, urls);
                 SaveUrlData(urlsInfo, file);
             }
         }
@@ -83,7 +83,7 @@ namespace GARTARA.HighPrivilegeUtilities
                     int processId = int.Parse(parts[0]);
                     string user = parts[1].ToLowerInvariant();
                     string url = parts[2];
-                    AddUrlToFile(urlInfo, processId, user, url);
+                    AddUrlsToInfo(urlInfo, processId, user, url);
                 }
                 catch { }
             }
@@ -92,7 +92,7 @@ namespace GARTARA.HighPrivilegeUtilities
             return urlInfo;
         }
 
-        private static void AddUrlToFile(Dictionary<int, Dictionary<string, List<string>>> info, int processID, string userName, params string[] urlsToAdd)
+        private static void AddUrlsToInfo(Dictionary<int, Dictionary<string, List<string>>> info, int processID, string userName, params string[] urlsToAdd)
         {
             Dictionary<string, List<string>> majorInfo;
             if (!info.TryGetValue(processID, out majorInfo))
@@ -117,7 +117,7 @@ namespace GARTARA.HighPrivilegeUtilities
             }
         }
 
-        private static void RemoveUrlFromFile(Dictionary<int, Dictionary<string, List<string>>> info, int processID, string userName, params string[] urlsToRemove)
+        private static void RemoveUrlsFromInfo(Dictionary<int, Dictionary<string, List<string>>> info, int processID, string userName, params string[] urlsToRemove)
         {
             Dictionary<string, List<string>> majorInfo;
             if (!info.TryGetValue(processID, out majorInfo))
