@@ -31,12 +31,10 @@ namespace GARTARA.Reg.Repair
                 RegisterConfigApiComServer(sb);
 
                 sb.Append("XEnroll COM component...");
-                string r = RegisterXEnrollIfNecessary(sb);
-                sb.AppendLine(r);
+                sb.AppendLine(RegisterXEnrollIfNecessary(sb));
 
                 sb.Append("Creating Windows Firewall Exceptions...");
-                string result = CreateWindowsFirewalException();
-                sb.AppendLine(result);
+                sb.AppendLine(CreateWindowsFirewalException());
 
 
                 sb.Append("Deploying GARTARA as setup prerequisite for installer authoring tools...");
@@ -52,8 +50,7 @@ namespace GARTARA.Reg.Repair
                 RestoreWebDevReplacementIfNecessary(sb);
 
                 sb.Append("ACLing ASP.NET folders...");
-                string aclingResult = AclAspNetFoldersForNetworkServiceUser();
-                sb.Append(aclingResult);
+                sb.Append(AclAspNetFoldersForNetworkServiceUser());
 
             }
             catch (Exception ex)
@@ -118,8 +115,7 @@ namespace GARTARA.Reg.Repair
             // This is the location of the executable itself, so the log file and the legacy DLL
             // are looked up next to the running tool, not in the working directory.
             string gartaraRegRepairAssmPath = typeof(Program).Assembly.Location;
-            DirectoryInfo gartaraRegRepairDir = new FileInfo(gartaraRegRepairAssmPath).Directory;
-            return gartaraRegRepairDir;
+            return new FileInfo(gartaraRegRepairAssmPath).Directory;
         }
 
 

@@ -26,20 +26,16 @@ namespace GARTARA.Reg.Repair {
       // on a 64-bit OS.
       List<string> clientFoldersPath =new List <string>();
 
-      string frameworkPath = Path.Combine(systemfolder, @"v2.0.50727");
-      clientFoldersPath.Add(frameworkPath);
+      clientFoldersPath.Add(Path.Combine(systemfolder, @"v2.0.50727"));
       if (SystemUtilites.Is64BitOperatingSystem) {
-        string framework64Path = Path.Combine(systemfolder64, @"v2.0.50727");
-        clientFoldersPath.Add(framework64Path);
+        clientFoldersPath.Add(Path.Combine(systemfolder64, @"v2.0.50727"));
       }
       // The v2 paths are always listed, whether or not that folder exists; v4 paths only when CLR
       // 4 is detected.
       if (SystemUtilites.IsClr4Installed()) {
-        string framework4Path = Path.Combine(systemfolder, @"v4.0.30319");
-        clientFoldersPath.Add(framework4Path);
+        clientFoldersPath.Add(Path.Combine(systemfolder, @"v4.0.30319"));
         if (SystemUtilites.Is64BitOperatingSystem) {
-          string framework464Path = Path.Combine(systemfolder64, @"v4.0.30319");
-          clientFoldersPath.Add(framework464Path);
+          clientFoldersPath.Add(Path.Combine(systemfolder64, @"v4.0.30319"));
         }
       }
       return clientFoldersPath;
