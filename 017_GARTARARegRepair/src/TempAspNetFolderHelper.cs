@@ -18,27 +18,27 @@ namespace GARTARA.Reg.Repair {
     private static ICollection<string> GetFrameworkPaths() {
 
 
-      string systemfolder = Path.Combine(SystemUtilites.WindowsDirectoryPath, @"Microsoft.NET\Framework");
-      string systemfolder64 =  systemfolder + "64";
+      string frameworkFolder = Path.Combine(SystemUtilites.WindowsDirectoryPath, @"Microsoft.NET\Framework");
+      string framework64Folder =  frameworkFolder + "64";
 
 
       // Order is fixed: v2 32-bit, v2 64-bit, then v4 32-bit and v4 64-bit, each 64-bit path only
       // on a 64-bit OS.
-      List<string> clientFoldersPath =new List <string>();
+      List<string> frameworkPaths =new List <string>();
 
-      clientFoldersPath.Add(Path.Combine(systemfolder, @"v2.0.50727"));
+      frameworkPaths.Add(Path.Combine(frameworkFolder, @"v2.0.50727"));
       if (SystemUtilites.Is64BitOperatingSystem) {
-        clientFoldersPath.Add(Path.Combine(systemfolder64, @"v2.0.50727"));
+        frameworkPaths.Add(Path.Combine(framework64Folder, @"v2.0.50727"));
       }
       // The v2 paths are always listed, whether or not that folder exists; v4 paths only when CLR
       // 4 is detected.
       if (SystemUtilites.IsClr4Installed()) {
-        clientFoldersPath.Add(Path.Combine(systemfolder, @"v4.0.30319"));
+        frameworkPaths.Add(Path.Combine(frameworkFolder, @"v4.0.30319"));
         if (SystemUtilites.Is64BitOperatingSystem) {
-          clientFoldersPath.Add(Path.Combine(systemfolder64, @"v4.0.30319"));
+          frameworkPaths.Add(Path.Combine(framework64Folder, @"v4.0.30319"));
         }
       }
-      return clientFoldersPath;
+      return frameworkPaths;
     }
 
 
@@ -48,8 +48,7 @@ namespace GARTARA.Reg.Repair {
     /// </summary>
     internal static void CreateAspNetFolders(StringBuilder log, string aspNetFolder) {
       log.AppendLine();
-      ICollection<string> clientFoldersPath = GetFrameworkPaths();
-      foreach (string path in clientFoldersPath) {
+      foreach (string path in GetFrameworkPaths()) {
         string foldrPath = Path.Combine(path, aspNetFolder);
         
         try {
