@@ -112,10 +112,10 @@ namespace GARTARA.RegApp
 
             RuntimeVersion ver;
             ProcessIdentity processIdentity;
-            bool useAnonyIdentity;
-            bool appStartSynchronusly;
+            bool force32on64;
+            bool useSharedPool;
             string errors = CommandLineHelper.InitAppEntrySettings(pBag, appEntry,
-                out ver, out useAnonyIdentity, out appStartSynchronusly, out processIdentity);
+                out ver, out force32on64, out useSharedPool, out processIdentity);
 
             // All setting errors are collected into one string and raised together, before
             // anything is written to the Metabase.
@@ -124,7 +124,7 @@ namespace GARTARA.RegApp
 
             AppShortcut[] appShortcuts = HerdTheShortcuts(appEntry, pBag);            
 
-            Metabase.RegisterApplication(ver, useAnonyIdentity, appStartSynchronusly, processIdentity, appEntry, appShortcuts);
+            Metabase.RegisterApplication(ver, force32on64, useSharedPool, processIdentity, appEntry, appShortcuts);
 
             // The browser launch runs only after registration succeeded; any exception from
             // registration skips it.
