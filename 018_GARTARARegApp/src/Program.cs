@@ -59,15 +59,15 @@ namespace GARTARA.RegApp
                 // the event log write or message box throws.
                 Environment.ExitCode = 1;
 
-                string s = string.Format(Properties.Resources.ExceptionError,
+                string message = string.Format(Properties.Resources.ExceptionError,
                     ex, Environment.CommandLine);
-                Trace.TraceError(s);
+                Trace.TraceError(message);
 
                 // Try to write to the Application Event Log in case this application was started by some other process
                 // and could not display the error MessageBox, and thus the error might not be visible to the user.
-                EventLog.WriteEntry(EventSource, s, EventLogEntryType.Error);
+                EventLog.WriteEntry(EventSource, message, EventLogEntryType.Error);
 
-                MessageBox.Show(s, Properties.Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(message, Properties.Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
