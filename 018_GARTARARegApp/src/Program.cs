@@ -77,7 +77,7 @@ namespace GARTARA.RegApp
 
         static bool DoIt(ref Dictionary<string, object> pBag)
         {
-            pBag = (Dictionary<string, object>)CommandLineHelper.ProcessAllCommandLineParams();
+            pBag = CommandLineHelper.ProcessAllCommandLineParams();
 
             if (pBag == null)
             {
@@ -223,8 +223,7 @@ namespace GARTARA.RegApp
 
                     string content = AppShortcut.GenerateUrlFileContent(redirectUrl, 
                         scArg.iconfile, iconIndices[index]);
-                    AppShortcut sc = new AppShortcut(fi, content);
-                    scs.Add(sc);
+                    scs.Add(new AppShortcut(fi, content));
                 }
                 index++;
             }
