@@ -303,7 +303,7 @@ namespace GARTARA.WinUICommons
 		/// <returns>Command line documentation describing this parameter</returns>
 		public string GetParamDocDescription()
 		{
-			string paramDoc = string.Format(
+			return string.Format(
 				Resources.ParameterDocFormat,
 				this.DefaultName.ToUpperInvariant(),
 				((this.type != null && this.type != typeof (void) ? this.type.Name : // NOSONAR
@@ -311,7 +311,6 @@ namespace GARTARA.WinUICommons
 				this.description.TrimEnd('.'),
 				this.GetSecondaryNames(),
 				this.GetPossibleValueDocInfo());
-			return paramDoc;
 		}
 	}
 
