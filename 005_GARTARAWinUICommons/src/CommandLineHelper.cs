@@ -108,31 +108,30 @@ namespace GARTARA.WinUICommons
     {
       // Splits at the first '=' or ':' only, so a later colon stays in the value. For example,
       // "path=C:\web" gives the name "path" and the value "C:\web".
-      int ix = parm.IndexOfAny(parmSperators), lnParam;
-      string source, value = string.Empty;
+      int ix = parm.IndexOfAny(parmSperators);
+      string name, value = string.Empty;
 
       if (ix < 0)
       {
-        source = parm;
+        name = parm;
         value = string.Empty;
       }
       else
       {
-        source = parm.Substring(0, ix);
+        name = parm.Substring(0, ix);
         value = parm.Substring(ix + 1);
       }
 
       // Strips leading and trailing '/' and '-' from the name only, so "--VDir=/App" becomes the
       // name "vdir" with the value "/App". Values keep their case, which preserves file paths.
-      source = source.Trim('/', '-').ToLowerInvariant();
+      name = name.Trim('/', '-').ToLowerInvariant();
 
-      lnParam = source.Length;
       // A switch made only of prefix characters, such as "--" or "/=x", has no name and yields
       // null.
-      if (lnParam == 0)
+      if (name.Length == 0)
         return null;
 
-      return new string[] { source.ToLowerInvariant(), value };
+      return new string[] { name.ToLowerInvariant(), value };
     }
 
     public static void GetParameterUsageInfo(StringBuilder sb, ICollection<CmdLineParam> additionalParams)
@@ -176,18 +175,16 @@ namespace GARTARA.WinUICommons
         foreach (var s in defaultParameters)
           pList.Insert(0, s);
 
-      var hotVeggies = new Dictionary<string, object>();
+      var pBag = new Dictionary<string, object>();
 
       foreach (string s in pList)
       {
         string[] pair = SplitParmNameValuePair(s);
         if (pair == null)
         {
-          string emsg2;
-          emsg2 = string.Format(Resources.InvalidCmdLineParmMsg, s);
           // On failure the method returns the bag holding only an "ERROR" entry, so callers must
           // check for that key and not treat the result as parsed settings.
-          return ReturnError(hotVeggies, Resources.InvalidCmdLineParmMsg, s);
+          return ReturnError(pBag, Resources.InvalidCmdLineParmMsg, s);
         }
 
         string parm = pair[0];
@@ -205,11 +202,11 @@ namespace GARTARA.WinUICommons
             object existing;
             // A repeated switch is not an error. The last value wins and a trace warning records
             // the replacement.
-            if (hotVeggies.TryGetValue(parm, out existing))
+            if (pBag.TryGetValue(parm, out existing))
             {
               Trace.TraceWarning("CmdLine Prams: existing parameter \"{0}\" value \"{1}\" is replaced with \"{2}\".", parm, existing, val);
             }
-            hotVeggies[parm] = val; // alias independent
+            pBag[parm] = val; // alias independent
             break;
           }
         }
@@ -218,10 +215,10 @@ namespace GARTARA.WinUICommons
         {
           // The unknown name is reported after trimming and lower-casing, so it can differ from
           // what was typed.
-          return ReturnError(hotVeggies, Resources.UnknownParameterMsg, parm);
+          return ReturnError(pBag, Resources.UnknownParameterMsg, parm);
         }
       }
-      return hotVeggies;
+      return pBag;
     }
 
     /// <summary>
@@ -391,7 +388,7 @@ namespace GARTARA.WinUICommons
           // This guard catches every numbered shortcut switch, such as shortcut1host or
           // shortcut3iconindex. C# tests the constant cases first, so only keys that nothing above
           // claimed get here. Shortcut settings are left alone by this method.
-          case string hotveg when hotveg.IndexOf("shortcut") >= 0:
+          case string shortcutKey when shortcutKey.IndexOf("shortcut") >= 0:
             break;
 
           default:
