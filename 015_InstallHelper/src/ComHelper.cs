@@ -172,10 +172,10 @@ namespace InstallHelper
                 functionDisplayName = "unregister";
             }
 
-            IntPtr addRef = GetProcAddress(DllHandle, entryPoint);
+            IntPtr entryPointAddress = GetProcAddress(DllHandle, entryPoint);
             lastError = Marshal.GetLastWin32Error();
 
-            if (addRef == IntPtr.Zero && lastError != 0)
+            if (entryPointAddress == IntPtr.Zero && lastError != 0)
             {
                 // We didn't find an entry point so unload the dll and throw an exception
                 FreeLibrary(DllHandle);
@@ -272,12 +272,12 @@ namespace InstallHelper
 
         public static void RegisterTypelib(string path, bool unregister)
         {
-            object o = new object();
+            object typeLib = new object();
             int errCode = 0;
 
-            errCode = LoadTypeLib(path, ref o);//Load the typelib
+            errCode = LoadTypeLib(path, ref typeLib);//Load the typelib
 
-            if (errCode != 0 || o == null)
+            if (errCode != 0 || typeLib == null)
             {
                 throw new InvalidOperationException("Error loading typelib " + path);
             }
@@ -289,7 +289,7 @@ namespace InstallHelper
                 return;
             }
 
-            errCode = RegisterTypeLib(o, path, null);//Register the typelib
+            errCode = RegisterTypeLib(typeLib, path, null);//Register the typelib
 
 
             if (errCode != 0)
@@ -352,21 +352,21 @@ namespace InstallHelper
             //No problems registering so its a COM there are no return values or output
             //However if the server doesn't support them then the regsrv outputs to error
             //Check it and return
-            string strEr = errText.Result;
+            string errorOutput = errText.Result;
 
             // Any text on standard error counts as a failure, whatever the exit code.
-            if (strEr.Length > 0)
+            if (errorOutput.Length > 0)
             {
-                throw new InvalidOperationException(" Error " + path + " doesn't support the /regserver option" + Environment.NewLine + "Error: " + strEr);
+                throw new InvalidOperationException(" Error " + path + " doesn't support the /regserver option" + Environment.NewLine + "Error: " + errorOutput);
             }
 
-            string str = outText.Result;
+            string output = outText.Result;
 
             // Standard output is treated the same way, because a server that registers correctly
             // is expected to print nothing.
-            if (str.Length > 0)
+            if (output.Length > 0)
             {
-                throw new InvalidOperationException(" Error " + path + " doesn't support the /regserver option" + Environment.NewLine + "Error: " + str);
+                throw new InvalidOperationException(" Error " + path + " doesn't support the /regserver option" + Environment.NewLine + "Error: " + output);
             }
         }
     }
