@@ -163,9 +163,8 @@ namespace RedistHelper
 			// The returned target folder is not checked for existence, unlike the Visual Studio
 			// and InstallShield lookups.
 			sourcePath = Path.Combine(RedistFolderPath, AdvancedInstallerRedistSource);
-			string pPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
 				@"Caphyon\Advanced Installer\Prerequisites\ObnoRel Web Server Pro");
-			return pPath;
 		}
 
 		public static List<String> GetInstallShieldPrereqPaths(out string sourcePath)
