@@ -23,7 +23,7 @@ namespace SOLRETOR.Restaurant.MVC.FrontDesk.Areas.SOLRETORRestaurantMVCFrontDesk
 
 
 
-        #region xxxx
+        #region 查询
 
 
         public string ValidateToken(string token)
@@ -182,9 +182,9 @@ namespace SOLRETOR.Restaurant.MVC.FrontDesk.Areas.SOLRETORRestaurantMVCFrontDesk
                 
                 return "";
             }
-            catch (Exception doex)
+            catch (Exception ex)
             {
-                return doex.Message;
+                return ex.Message;
             }
         }
 
