@@ -113,7 +113,7 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
         {
             get
             {
-                return Path.Combine(Server.MapPath("~/AppRes/SOLRETORRestaurant")); 
+                return Server.MapPath("~/AppRes/SOLRETORRestaurant"); 
             }
         }
 
@@ -155,14 +155,14 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
                 try{
                     model.ImgFileName = "";
                 IRSTRestaurantDomainService service = DoaminServiceAgencyFactory.GetDomainServiceAgency();
-                bool eexecuting = true;
+                bool canExecute = true;
                 if (service.ItemIndexCodeExist(Guid.Empty, model.IndexCode))
                 {
-                    eexecuting = false;
+                    canExecute = false;
                     ModelState.AddModelError("", "索引码已存在");
                 }
 
-                if (eexecuting)
+                if (canExecute)
                 {
                     if (HttpContext.Request.Files.Count > 0 && HttpContext.Request.Files[0].ContentLength > 0)
                     {
@@ -250,22 +250,21 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
                  {
                      IRSTRestaurantDomainService service = DoaminServiceAgencyFactory.GetDomainServiceAgency();
 
-                     bool eexecuting = true;
+                     bool canExecute = true;
                      if (service.ItemIndexCodeExist(model.ItemId, model.IndexCode))
                      {
-                         eexecuting = false;
+                         canExecute = false;
                          ModelState.AddModelError("", "索引码已存在");
                      }
 
-                     if (eexecuting)
+                     if (canExecute)
                      {
                          if (HttpContext.Request.Files.Count > 0 && HttpContext.Request.Files[0].ContentLength > 0)
                          {
                              HttpPostedFileBase file = HttpContext.Request.Files[0];
                              if (String.IsNullOrEmpty(model.ImgFileName) || !IsInStorageRoot(model.ImgFileName))
                              model.ImgFileName = Guid.NewGuid() + Path.GetExtension(file.FileName);
-                             string fileName = model.ImgFileName;
-                             string path = Path.Combine(StorageRoot, fileName);
+                             string path = Path.Combine(StorageRoot, model.ImgFileName);
                              file.SaveAs(path);
                          }
                          model.ShortCut = ConvertToPinYin.Convert(model.Title);
@@ -448,14 +447,14 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
                 try
                 {
                     IRSTRestaurantDomainService service = DoaminServiceAgencyFactory.GetDomainServiceAgency();
-                    bool eexecuting = true;
+                    bool canExecute = true;
                     if (service.ItemCatelogIndexCodeExist(Guid.Empty, model.IndexCode))
                     {
-                        eexecuting = false;
+                        canExecute = false;
                         ModelState.AddModelError("", "索引码已存在");
                     }
 
-                    if (eexecuting)
+                    if (canExecute)
                     {
                         var cmdResult = service.ExecuteCreateItemCatelogCmd(model.Title, model.IndexCode);
                         DoaminServiceAgencyFactory.CloseService(service);
@@ -523,14 +522,14 @@ namespace SOLRETOR.Restaurant.MVC.ItemManagement.Areas.SOLRETORRestaurantMVCItem
                 try
                 {
                     IRSTRestaurantDomainService service = DoaminServiceAgencyFactory.GetDomainServiceAgency();
-                    bool eexecuting = true;
+                    bool canExecute = true;
                     if (service.ItemCatelogIndexCodeExist(model.ItemCatelogId, model.IndexCode))
                     {
-                        eexecuting = false;
+                        canExecute = false;
                         ModelState.AddModelError("", "索引码已存在");
                     }
 
-                    if (eexecuting)
+                    if (canExecute)
                     {
                         var cmdResult = service.ExecuteUpdateItemCatelogCmd(
                             model.ItemCatelogId,
