@@ -41,8 +41,7 @@ namespace SOLRETOR.Restaurant.WPF.DailyStatusReport
         public static IRSTRestaurantDomainService GetDomainServiceAgency()
         {
             // The caller owns the returned channel and must pass it to CloseService.
-            IRSTRestaurantDomainService service = channelFactory.CreateChannel();
-            return service;
+            return channelFactory.CreateChannel();
         }
 
         /// <summary>

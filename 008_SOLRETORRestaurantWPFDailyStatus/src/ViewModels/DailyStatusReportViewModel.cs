@@ -242,22 +242,22 @@ namespace SOLRETOR.Restaurant.WPF.DailyStatusReport.ViewModels
             reportData.ReportDocumentValues.Add("Condition", this.Condition);
 
             //???????
-            DailyStatusTransaction entities = this.ReportDataEntries.TransactionStatus.Where(g => g.State == 1).FirstOrDefault();
+            DailyStatusTransaction transactionStatus = this.ReportDataEntries.TransactionStatus.Where(g => g.State == 1).FirstOrDefault();
             // Only the first record with State 1 is used. When none exists, every key still gets
             // 0, so the template always finds all of its values.
-            if (entities != null)
+            if (transactionStatus != null)
             {
-                reportData.ReportDocumentValues.Add("1_TotalCount", entities.TotalCount);
-                reportData.ReportDocumentValues.Add("1_TotalCustomerCount", entities.TotalCustomerCount);
+                reportData.ReportDocumentValues.Add("1_TotalCount", transactionStatus.TotalCount);
+                reportData.ReportDocumentValues.Add("1_TotalCustomerCount", transactionStatus.TotalCustomerCount);
                 // Item and room consumption are summed, e.g. 120 + 30 gives 150.
-                reportData.ReportDocumentValues.Add("1_TotalConsumptionAmount", entities.TotalItemConsumptionAmount + entities.TotalRoomConsumptionAmount);
-                reportData.ReportDocumentValues.Add("1_CashAmount", entities.CashAmount);
-                reportData.ReportDocumentValues.Add("1_TotalGiftAmount", entities.TotalGiftAmount);
-                reportData.ReportDocumentValues.Add("1_CouponsAmount", entities.CouponsAmount);
-                reportData.ReportDocumentValues.Add("1_TotalDiscountAmount", entities.TotalDiscountAmount);
-                reportData.ReportDocumentValues.Add("1_ConcessionAmount", entities.ConcessionAmount);
-                reportData.ReportDocumentValues.Add("1_TotalAmount", entities.TotalAmount);
-                reportData.ReportDocumentValues.Add("1_TotalPaiedAmount", entities.TotalPaiedAmount);
+                reportData.ReportDocumentValues.Add("1_TotalConsumptionAmount", transactionStatus.TotalItemConsumptionAmount + transactionStatus.TotalRoomConsumptionAmount);
+                reportData.ReportDocumentValues.Add("1_CashAmount", transactionStatus.CashAmount);
+                reportData.ReportDocumentValues.Add("1_TotalGiftAmount", transactionStatus.TotalGiftAmount);
+                reportData.ReportDocumentValues.Add("1_CouponsAmount", transactionStatus.CouponsAmount);
+                reportData.ReportDocumentValues.Add("1_TotalDiscountAmount", transactionStatus.TotalDiscountAmount);
+                reportData.ReportDocumentValues.Add("1_ConcessionAmount", transactionStatus.ConcessionAmount);
+                reportData.ReportDocumentValues.Add("1_TotalAmount", transactionStatus.TotalAmount);
+                reportData.ReportDocumentValues.Add("1_TotalPaiedAmount", transactionStatus.TotalPaiedAmount);
             }
             else
             {
@@ -274,11 +274,11 @@ namespace SOLRETOR.Restaurant.WPF.DailyStatusReport.ViewModels
             }
 
             //???????
-            entities = this.ReportDataEntries.TransactionStatus.Where(g => g.State == 0).FirstOrDefault();
-            if (entities != null)
+            transactionStatus = this.ReportDataEntries.TransactionStatus.Where(g => g.State == 0).FirstOrDefault();
+            if (transactionStatus != null)
             {
-                reportData.ReportDocumentValues.Add("0_TotalCount", entities.TotalCount);
-                reportData.ReportDocumentValues.Add("0_TotalAmount", entities.TotalAmount);
+                reportData.ReportDocumentValues.Add("0_TotalCount", transactionStatus.TotalCount);
+                reportData.ReportDocumentValues.Add("0_TotalAmount", transactionStatus.TotalAmount);
             }
             else
             {
@@ -287,11 +287,11 @@ namespace SOLRETOR.Restaurant.WPF.DailyStatusReport.ViewModels
             }
 
             //???????
-            entities = this.ReportDataEntries.TransactionStatus.Where(g => g.State == 2).FirstOrDefault();
-            if (entities != null)
+            transactionStatus = this.ReportDataEntries.TransactionStatus.Where(g => g.State == 2).FirstOrDefault();
+            if (transactionStatus != null)
             {
-                reportData.ReportDocumentValues.Add("2_TotalCount", entities.TotalCount);
-                reportData.ReportDocumentValues.Add("2_TotalAmount", entities.TotalAmount);
+                reportData.ReportDocumentValues.Add("2_TotalCount", transactionStatus.TotalCount);
+                reportData.ReportDocumentValues.Add("2_TotalAmount", transactionStatus.TotalAmount);
             }
             else
             {
@@ -300,11 +300,11 @@ namespace SOLRETOR.Restaurant.WPF.DailyStatusReport.ViewModels
             }
 
             //?????
-            entities = this.ReportDataEntries.TransactionStatus.Where(g => g.State == 3).FirstOrDefault();
-            if (entities != null)
+            transactionStatus = this.ReportDataEntries.TransactionStatus.Where(g => g.State == 3).FirstOrDefault();
+            if (transactionStatus != null)
             {
-                reportData.ReportDocumentValues.Add("3_TotalCount", entities.TotalCount);
-                reportData.ReportDocumentValues.Add("3_TotalAmount", entities.TotalAmount);
+                reportData.ReportDocumentValues.Add("3_TotalCount", transactionStatus.TotalCount);
+                reportData.ReportDocumentValues.Add("3_TotalAmount", transactionStatus.TotalAmount);
             }
             else
             {
@@ -313,13 +313,13 @@ namespace SOLRETOR.Restaurant.WPF.DailyStatusReport.ViewModels
             }
 
             //???????
-            entities = this.ReportDataEntries.TransactionStatus.Where(g => g.State == 5).FirstOrDefault();
+            transactionStatus = this.ReportDataEntries.TransactionStatus.Where(g => g.State == 5).FirstOrDefault();
             // States 0, 1, 2, 3 and 5 are read. Records with any other state, such as 4, do not
             // reach the report.
-            if (entities != null)
+            if (transactionStatus != null)
             {
-                reportData.ReportDocumentValues.Add("5_TotalCount", entities.TotalCount);
-                reportData.ReportDocumentValues.Add("5_TotalAmount", entities.TotalAmount);
+                reportData.ReportDocumentValues.Add("5_TotalCount", transactionStatus.TotalCount);
+                reportData.ReportDocumentValues.Add("5_TotalAmount", transactionStatus.TotalAmount);
             }
             else
             {
