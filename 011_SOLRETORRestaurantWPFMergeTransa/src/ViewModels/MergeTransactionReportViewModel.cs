@@ -140,9 +140,9 @@ namespace SOLRETOR.Restaurant.WPF.MergeTransactionReport.ViewModels
             DoaminServiceAgencyFactory.UsingFactory(domainService => {
                 var results = domainService.GetMergeTransactionReport(this.StartDate, this.EndDate);
                 Transactions.Clear();
-                foreach (var re in results)
+                foreach (var result in results)
                 {
-                    Transactions.Add(re);
+                    Transactions.Add(result);
                 }
             
             });
