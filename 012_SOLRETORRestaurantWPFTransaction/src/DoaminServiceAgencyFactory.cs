@@ -17,11 +17,11 @@ namespace SOLRETOR.Restaurant.WPF.TransactionReport
         static DoaminServiceAgencyFactory()
         {
             BasicHttpBinding binding = new BasicHttpBinding();
-            // 2147483647 is Int32.MaxValue, so large transaction lists are not rejected by the
+            // The quotas are Int32.MaxValue, so large transaction lists are not rejected by the
             // binding's default size limits.
-            binding.MaxBufferPoolSize = 2147483647;
-            binding.MaxBufferSize = 2147483647;
-            binding.MaxReceivedMessageSize = 2147483647;
+            binding.MaxBufferPoolSize = Int32.MaxValue;
+            binding.MaxBufferSize = Int32.MaxValue;
+            binding.MaxReceivedMessageSize = Int32.MaxValue;
             // SERVER_URL is read once per process, so a config change needs a restart to take
             // effect.
             EndpointAddress endpointAddress = new EndpointAddress(string.Format("{0}/SOLRETORRestaurantWCFDomainService", ConfigurationManager.AppSettings["SERVER_URL"]));
@@ -30,9 +30,7 @@ namespace SOLRETOR.Restaurant.WPF.TransactionReport
         public static IRSTRestaurantDomainService GetDomainServiceAgency()
         {
              // The caller owns the returned channel and should release it with CloseService.
-             IRSTRestaurantDomainService svc = channelFactory.CreateChannel();
-
-             return svc;
+             return channelFactory.CreateChannel();
         }
         /// <summary>
         /// Runs the action on a fresh channel. The channel is closed or aborted afterwards, even
@@ -54,30 +52,30 @@ namespace SOLRETOR.Restaurant.WPF.TransactionReport
             {
 
                 // service is still null if CreateChannel threw, so there is nothing to close.
-                ICommunicationObject obj = service as ICommunicationObject;
-                if (obj != null)
+                ICommunicationObject channel = service as ICommunicationObject;
+                if (channel != null)
                 {
-                    if (obj.State != CommunicationState.Closed && obj.State != CommunicationState.Closing)
+                    if (channel.State != CommunicationState.Closed && channel.State != CommunicationState.Closing)
                     {
                         try
                         {
                             // On a communication or timeout failure, Abort tears the channel down
                             // without rethrowing, so an exception from the action is not hidden.
-                            obj.Close();
+                            channel.Close();
                         }
                         catch (CommunicationException)
                         {
-                            obj.Abort();
+                            channel.Abort();
                         }
                         catch (TimeoutException)
                         {
-                            obj.Abort();
+                            channel.Abort();
                         }
                         catch (Exception)
                         {
                             // Any other failure still aborts the channel, but the error is
                             // rethrown.
-                            obj.Abort();
+                            channel.Abort();
                             throw;
                         }
                     }
@@ -91,26 +89,26 @@ namespace SOLRETOR.Restaurant.WPF.TransactionReport
         {
             if (service != null)
             {
-                ICommunicationObject obj = service as ICommunicationObject;
-                if (obj != null)
+                ICommunicationObject channel = service as ICommunicationObject;
+                if (channel != null)
                 {
-                    if (obj.State != CommunicationState.Closed && obj.State != CommunicationState.Closing)
+                    if (channel.State != CommunicationState.Closed && channel.State != CommunicationState.Closing)
                     {
                         try
                         {
-                            obj.Close();
+                            channel.Close();
                         }
                         catch (CommunicationException)
                         {
-                            obj.Abort();
+                            channel.Abort();
                         }
                         catch (TimeoutException)
                         {
-                            obj.Abort();
+                            channel.Abort();
                         }
                         catch (Exception)
                         {
-                            obj.Abort();
+                            channel.Abort();
                             throw;
                         }
                     }
