@@ -170,33 +170,33 @@ namespace SOLRETOR.Restaurant.WPF.TransactionReport.ViewModels
           /// The codes are the CommandParameter values from the view. Every preset ends at midnight
           /// starting tomorrow, so today's transactions are included.
           /// </summary>
-          private void SetDateRange(string e)
+          private void SetDateRange(string dateRangeType)
           {
-               if (e == "TD")
+               if (dateRangeType == "TD")
                {
                     this.StartDate = System.DateTime.Now.Date;
                     this.EndDate = System.DateTime.Now.Date.AddDays(1);
                }
-               else if (e == "TW")
+               else if (dateRangeType == "TW")
                {
                     // DayOfWeek counts from Sunday as 0, so weeks start on Sunday. On a Wednesday
                     // this goes back 3 days.
                     this.StartDate = System.DateTime.Now.Date.AddDays(((-1) * (int)System.DateTime.Now.DayOfWeek));
                     this.EndDate = System.DateTime.Now.Date.AddDays(1);
                }
-               else if (e == "TM")
+               else if (dateRangeType == "TM")
                {
                     // On the 15th this goes back 14 days, to the 1st.
                     this.StartDate = System.DateTime.Now.Date.AddDays((-1) * (System.DateTime.Now.Day - 1));
                     this.EndDate = System.DateTime.Now.Date.AddDays(1);
                }
-               else if (e == "TY")
+               else if (dateRangeType == "TY")
                {
                     // On day 40 of the year this goes back 39 days, to 1 January.
                     this.StartDate = System.DateTime.Now.Date.AddDays((-1) * (System.DateTime.Now.DayOfYear - 1));
                     this.EndDate = System.DateTime.Now.Date.AddDays(1);
                }
-               else if (e == "CD")
+               else if (dateRangeType == "CD")
                {
                }
                else
