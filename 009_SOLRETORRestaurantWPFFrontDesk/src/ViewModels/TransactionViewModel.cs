@@ -434,17 +434,17 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
         {
             // The two lists are paired by index: each property name must sit at the same position
             // as its header text. Add or remove entries in both lists together.
-            List<string> hiddenColumn = new List<string>();
-            List<string> columnNameList = new List<string>();
-            hiddenColumn.Add("ItemTitle"); //品名
-            columnNameList.Add("品名");
-            hiddenColumn.Add("Price"); //单价
-            columnNameList.Add("单价");
-            hiddenColumn.Add("Quantity"); //数量
-            columnNameList.Add("数量");
-            hiddenColumn.Add("Unit"); //单位
-            columnNameList.Add("单位");
-            eventAggregator.GetEvent<ShowLookUpDialogViewEvent>().Publish(new ShowLookUpDialogViewHandler(transactionItems, columnNameList, hiddenColumn, false, 390, "请选择菜品", (result, selectedIds) =>
+            List<string> displayColumns = new List<string>();
+            List<string> displayColumnsTitle = new List<string>();
+            displayColumns.Add("ItemTitle"); //品名
+            displayColumnsTitle.Add("品名");
+            displayColumns.Add("Price"); //单价
+            displayColumnsTitle.Add("单价");
+            displayColumns.Add("Quantity"); //数量
+            displayColumnsTitle.Add("数量");
+            displayColumns.Add("Unit"); //单位
+            displayColumnsTitle.Add("单位");
+            eventAggregator.GetEvent<ShowLookUpDialogViewEvent>().Publish(new ShowLookUpDialogViewHandler(transactionItems, displayColumnsTitle, displayColumns, false, 390, "请选择菜品", (result, selectedIds) =>
                                 {
                                     if (result != null && result == true)
                                     {
