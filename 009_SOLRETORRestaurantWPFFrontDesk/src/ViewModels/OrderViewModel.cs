@@ -439,13 +439,13 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
                                     , false
                                     , 390
                                     , "请选择菜品"
-                                    , (r, selectedIds) =>
+                                    , (r, selectedItems) =>
                                     {
                                         // r is a nullable bool; only an accepted dialog sets the
                                         // selection, and only the first selected row is taken.
                                         if (r.GetValueOrDefault() && r.HasValue)
                                         {
-                                            SelectedTransItem = (OrderedTransItemModel)selectedIds.First();
+                                            SelectedTransItem = (OrderedTransItemModel)selectedItems.First();
                                         }
                                     }));
         }

@@ -408,11 +408,11 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
             };
             Lookup.HeaderMessage = "请选则要结账的账单";
             Lookup.SearchText = "";
-            Lookup.Show((r, selectedIds) =>
+            Lookup.Show((r, selectedRows) =>
             {
-                if (r && selectedIds.Count > 0)
+                if (r && selectedRows.Count > 0)
                 {
-                    DataRowView row = (DataRowView) selectedIds[0];
+                    DataRowView row = (DataRowView) selectedRows[0];
                     //订阅导航到结账界面
                     var uri = new UriQuery();
                     // The transaction id is read by position, so "ID" must stay the first column
@@ -452,12 +452,10 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
                 {
                     message = "";
                     message = "转移房台 " + SelectedRoom.RoomTitle + " 到：";
-                    ShowRoomLookupDialog(datasource, message, (r, selectedIds) =>
+                    ShowRoomLookupDialog(datasource, message, (r, selectedRoom) =>
                     {
                         if (r)
                         {
-                            var selectedRoom = selectedIds;
-
                             DoaminServiceAgencyFactory.UsingFactory(domainService =>
                             {
                                 //执行转台
@@ -490,12 +488,10 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
                 {
                     message = "";
                     message = "合并房台 " + SelectedRoom.RoomTitle + " 到：";
-                    ShowRoomLookupDialog(datasource, message, (r, selectedIds) =>
+                    ShowRoomLookupDialog(datasource, message, (r, selectedRoom) =>
                     {
                         if (r)
                         {
-                            var selectedRoom = selectedIds;
-
                             DoaminServiceAgencyFactory.UsingFactory(domainService =>
                             {
                                 //执行合台
@@ -576,16 +572,16 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
                 };
                 Lookup.HeaderMessage = message;
                 Lookup.SearchText = "";
-                Lookup.Show((r, selectedIds) =>
+                Lookup.Show((r, selectedRows) =>
                 {
                     // The callback runs only when the lookup is confirmed. It also runs when no
                     // row was picked, and then SelectedRoom stays null, which is why every
                     // callback starts with a null check.
                     if (r)
                     {
-                        if (selectedIds.Count > 0)
+                        if (selectedRows.Count > 0)
                         {
-                            DataRowView row = (DataRowView) selectedIds[0];
+                            DataRowView row = (DataRowView) selectedRows[0];
                             // Rooms are matched by title, because the lookup table holds only the
                             // title. Duplicate titles resolve to the first one, and an unmatched
                             // title leaves SelectedRoom null.
@@ -635,13 +631,13 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
             };
             Lookup.HeaderMessage = message;
             Lookup.SearchText = "";
-            Lookup.Show((r, selectedIds) =>
+            Lookup.Show((r, selectedRows) =>
             {
                 if (r)
                 {
-                    if (selectedIds.Count > 0)
+                    if (selectedRows.Count > 0)
                     {
-                        DataRowView row = (DataRowView) selectedIds[0];
+                        DataRowView row = (DataRowView) selectedRows[0];
                         // Cancelling never invokes the callback. Confirming without a row calls it
                         // with false and null, so callers act only when the flag is true.
                         callback(r, RoomStatues.Where(g => g.RoomTitle == row["房台名"] as string).FirstOrDefault());

@@ -444,12 +444,12 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
             displayColumnsTitle.Add("数量");
             displayColumns.Add("Unit"); //单位
             displayColumnsTitle.Add("单位");
-            eventAggregator.GetEvent<ShowLookUpDialogViewEvent>().Publish(new ShowLookUpDialogViewHandler(transactionItems, displayColumnsTitle, displayColumns, false, 390, "请选择菜品", (result, selectedIds) =>
+            eventAggregator.GetEvent<ShowLookUpDialogViewEvent>().Publish(new ShowLookUpDialogViewHandler(transactionItems, displayColumnsTitle, displayColumns, false, 390, "请选择菜品", (result, selectedItems) =>
                                 {
                                     if (result != null && result == true)
                                     {
                                         // Only the first chosen row is used.
-                                        this.SelectedTransItem = (OrderedTransItemModel)selectedIds.First(); //获得用户选择的行
+                                        this.SelectedTransItem = (OrderedTransItemModel)selectedItems.First(); //获得用户选择的行
                                     }
                                 }));
 
