@@ -581,8 +581,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
                 this.TransactionItems.Clear();
                 foreach (var item in items)
                 {
-                    var itemModel = new OrderedTransItemModel(item);
-                    this.TransactionItems.Add(itemModel);
+                    this.TransactionItems.Add(new OrderedTransItemModel(item));
                 }
             });
         }

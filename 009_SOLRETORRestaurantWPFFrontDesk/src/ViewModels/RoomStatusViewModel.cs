@@ -728,7 +728,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
                     {
                         ExecuteOpenTransactionCmd(rs.RoomId, callBack.CustomerCompany, callBack.CustomerCount,
                                                   callBack.CustomerName, callBack.CustomerPhone, callBack.Remark,
-                                                  callBack.RoomFeePlanId, (int) callBack.RoomFeeType, callBack.ManualNumber);
+                                                  callBack.RoomFeePlanId, callBack.RoomFeeType, callBack.ManualNumber);
                         DoaminServiceAgencyFactory.UsingFactory(domainService =>
                         {
                             // The newly opened transaction's id is known only after the open, so
