@@ -352,17 +352,17 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
             TransactionItems.Add(transItem);
         }
 
-        private void ItemCatelogSelectionChanged(ItemCatelog e)
+        private void ItemCatelogSelectionChanged(ItemCatelog itemCatelog)
         {
             // This shows only the items whose catalogue id matches the chosen one.
-            FilterItem(Items.Where(g => g.ItemCatelogId == e.ItemCatelogId).ToList());
+            FilterItem(Items.Where(g => g.ItemCatelogId == itemCatelog.ItemCatelogId).ToList());
         }
 
-        private void CommandExecute(string e)
+        private void CommandExecute(string commandKey)
         {
             // Trim and ToUpper make " f" act like "F". Single letters are shortcuts (back,
             // confirm, add, remove); any other text shows the current item's details.
-            switch (e.Trim().ToUpper())
+            switch (commandKey.Trim().ToUpper())
             {
                 case "F":
                     BackClick(null);
@@ -383,14 +383,14 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
         }
 
 
-        private void CommandTextChanged(string e)
+        private void CommandTextChanged(string commandText)
         {
             // ShortCut matches anywhere, IndexCode only as a prefix. An empty string matches every
             // item, so clearing the text restores the full list.
             FilterItem(Items.Where(g =>
-                g.ShortCut.Contains(e)
+                g.ShortCut.Contains(commandText)
                 ||
-                g.IndexCode.StartsWith(e)
+                g.IndexCode.StartsWith(commandText)
             ).ToList());
         }
 

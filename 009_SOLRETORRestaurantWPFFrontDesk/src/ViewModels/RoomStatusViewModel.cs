@@ -207,11 +207,11 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
             GetAllRoomStatus();
         }
 
-        private void CommandExecute(string e)
+        private void CommandExecute(string commandKey)
         {
             // The parameter must not be null, because Trim is called on it. Any text that is not a
             // known action is treated as a room shortcut.
-            switch (e.Trim().ToUpper())
+            switch (commandKey.Trim().ToUpper())
             {
                 case "K":
                     OpenRoomClick("K");
@@ -242,7 +242,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk.ViewModels
                     break;
                 default:
                     //该方法可以响应用户输入房台快捷码
-                    SelectRoom(e.Trim().ToUpper());
+                    SelectRoom(commandKey.Trim().ToUpper());
                     break;
             }
         }
