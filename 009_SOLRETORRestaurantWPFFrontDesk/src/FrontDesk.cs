@@ -19,7 +19,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk {
     /// </summary>
     [ModuleExport(typeof(SOLRETOR.Restaurant.WPF.FrontDesk.FrontDesk), InitializationMode = InitializationMode.OnDemand)]
     public class FrontDesk : IModule {
-        DialogService ds;
+        DialogService dialogService;
         public FrontDesk() {
 
         }
@@ -28,7 +28,7 @@ namespace SOLRETOR.Restaurant.WPF.FrontDesk {
         /// </summary>
         public void Initialize() {
             //手工注入dialog Service
-            ds = new DialogService();
+            dialogService = new DialogService();
 
         }
         /// <summary>
