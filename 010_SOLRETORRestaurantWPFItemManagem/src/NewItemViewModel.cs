@@ -351,8 +351,8 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
                     // Guid.Empty is passed as the item to exclude because a new item has no id
                     // yet, so a match on any stored item counts. A true result means the code is
                     // taken.
-                    bool BUnique = domainService.ItemIndexCodeExist(Guid.Empty, indexCode);
-                    if (BUnique) AddError("IndexCode", "索引码已存在");
+                    bool indexCodeExists = domainService.ItemIndexCodeExist(Guid.Empty, indexCode);
+                    if (indexCodeExists) AddError("IndexCode", "索引码已存在");
                 }
                 );
             NotifyPropertyChanged("IndexCode");

@@ -345,8 +345,8 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement.ViewModels
                 {
                     // Passing this item's own id keeps its current code from counting as a
                     // duplicate. With no item loaded, any stored match counts.
-                    bool BUnique = domainService.ItemIndexCodeExist(item == null ? Guid.Empty : item.ItemId, indexCode);
-                    if (BUnique)
+                    bool indexCodeExists = domainService.ItemIndexCodeExist(item == null ? Guid.Empty : item.ItemId, indexCode);
+                    if (indexCodeExists)
                         AddError("IndexCode", "索引码已存在");
                 }
                 );
