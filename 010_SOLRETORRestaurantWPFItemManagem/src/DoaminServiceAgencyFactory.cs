@@ -17,11 +17,11 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
         static DoaminServiceAgencyFactory()
         {
             BasicHttpBinding binding = new BasicHttpBinding();
-            // 2147483647 is Int32.MaxValue, so large transaction lists are not rejected by the
-            // binding's default size limits.
-            binding.MaxBufferPoolSize = 2147483647;
-            binding.MaxBufferSize = 2147483647;
-            binding.MaxReceivedMessageSize = 2147483647;
+            // Int32.MaxValue, so large transaction lists are not rejected by the binding's default
+            // size limits.
+            binding.MaxBufferPoolSize = int.MaxValue;
+            binding.MaxBufferSize = int.MaxValue;
+            binding.MaxReceivedMessageSize = int.MaxValue;
             // SERVER_URL is read once per process, so a config change needs a restart to take
             // effect.
             EndpointAddress endpointAddress = new EndpointAddress(string.Format("{0}/SOLRETORRestaurantWCFDomainService", ConfigurationManager.AppSettings["SERVER_URL"]));
@@ -30,9 +30,7 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
         public static IRSTRestaurantDomainService GetDomainServiceAgency()
         {
              // The caller owns the returned channel and should release it with CloseService.
-             IRSTRestaurantDomainService svc = channelFactory.CreateChannel();
-
-             return svc;
+             return channelFactory.CreateChannel();
         }
         /// <summary>
         /// Runs the action on a fresh channel. The channel is closed or aborted afterwards, even
