@@ -52,30 +52,30 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
             {
 
                 // service is still null if CreateChannel threw, so there is nothing to close.
-                ICommunicationObject obj = service as ICommunicationObject;
-                if (obj != null)
+                ICommunicationObject communicationObject = service as ICommunicationObject;
+                if (communicationObject != null)
                 {
-                    if (obj.State != CommunicationState.Closed && obj.State != CommunicationState.Closing)
+                    if (communicationObject.State != CommunicationState.Closed && communicationObject.State != CommunicationState.Closing)
                     {
                         try
                         {
                             // On a communication or timeout failure, Abort tears the channel down
                             // without rethrowing, so an exception from the action is not hidden.
-                            obj.Close();
+                            communicationObject.Close();
                         }
                         catch (CommunicationException)
                         {
-                            obj.Abort();
+                            communicationObject.Abort();
                         }
                         catch (TimeoutException)
                         {
-                            obj.Abort();
+                            communicationObject.Abort();
                         }
                         catch (Exception)
                         {
                             // Any other failure still aborts the channel, but the error is
                             // rethrown.
-                            obj.Abort();
+                            communicationObject.Abort();
                             throw;
                         }
                     }
@@ -89,26 +89,26 @@ namespace SOLRETOR.Restaurant.WPF.ItemManagement
         {
             if (service != null)
             {
-                ICommunicationObject obj = service as ICommunicationObject;
-                if (obj != null)
+                ICommunicationObject communicationObject = service as ICommunicationObject;
+                if (communicationObject != null)
                 {
-                    if (obj.State != CommunicationState.Closed && obj.State != CommunicationState.Closing)
+                    if (communicationObject.State != CommunicationState.Closed && communicationObject.State != CommunicationState.Closing)
                     {
                         try
                         {
-                            obj.Close();
+                            communicationObject.Close();
                         }
                         catch (CommunicationException)
                         {
-                            obj.Abort();
+                            communicationObject.Abort();
                         }
                         catch (TimeoutException)
                         {
-                            obj.Abort();
+                            communicationObject.Abort();
                         }
                         catch (Exception)
                         {
-                            obj.Abort();
+                            communicationObject.Abort();
                             throw;
                         }
                     }
