@@ -111,9 +111,8 @@ namespace ObnoRel.Framework
 				_internalEnroller.GenKeyFlags |= KEY_EXPORTABLE;
 
 			// Create the request
-			string requestHash = CreatePKCS10inLocalMachineStore(_internalEnroller,
+			return CreatePKCS10inLocalMachineStore(_internalEnroller,
 				DN, oids, addPreAndPost, out csrX509);
-			return requestHash;
 		}
 
 		public static string MergeCertificate(string signedCertificate)
@@ -132,22 +131,21 @@ namespace ObnoRel.Framework
 			// request's private key.
 			_internalEnroller.acceptPKCS7(signedCertificate);
 
-			// Get the hash of the certificate which was returned from
+			// Get the certificate which was returned from
 			// the server and signed.
-			string signedCertificateHash = _internalEnroller.getCertFromPKCS7(signedCertificate);
-			return signedCertificateHash;
+			return _internalEnroller.getCertFromPKCS7(signedCertificate);
 		}
 
 		public static byte[] MergeCertificateAndCreatePfx(string signedCertificate,
 			string privateKeyPassword)
 		{
 			XENROLLLib.CEnroll2Class _internalEnroller = GetEnroller();
-			string signedCertificateHash = MergeCertificate(signedCertificate, _internalEnroller);
+			string mergedCertificate = MergeCertificate(signedCertificate, _internalEnroller);
 			// For info about the expected values for the password and strName:
 			//    http://msdn.microsoft.com/en-us/library/aa708670.aspx
 			string pfx = _internalEnroller.createPFX(privateKeyPassword);
 			// now that we have exported, we can delete locally
-			CapiCert.DeleteCertFromStore2("MY", signedCertificateHash);
+			CapiCert.DeleteCertFromStore2("MY", mergedCertificate);
 			// The PFX is read before deleting from MY, so the key is captured before the local
 			// copy is removed.
 			return Convert.FromBase64String(pfx); // returns PFX (a.k.a. PKCS#12) blob
@@ -158,12 +156,12 @@ namespace ObnoRel.Framework
 			out X509Certificate newCertPublicPart)
 		{
 			XENROLLLib.CEnroll2Class _internalEnroller = GetEnroller();
-			string signedCertificateHash = MergeCertificate(signedCertificate, _internalEnroller);
+			string mergedCertificate = MergeCertificate(signedCertificate, _internalEnroller);
 			// For info about the expected values for the password and strName:
 			//    http://msdn.microsoft.com/en-us/library/aa708670.aspx
 			string pfx = _internalEnroller.createPFX(privateKeyPassword);
 			// now that we have exported, we can delete locally
-			using (var certCapi = CapiCert.CreateFromData(signedCertificateHash))
+			using (var certCapi = CapiCert.CreateFromData(mergedCertificate))
 			{
 				CapiCert.DeleteCertFromStore("MY", certCapi);
 			}
@@ -171,7 +169,7 @@ namespace ObnoRel.Framework
 			// The PFX has already been exported, so removing the store copy does not affect the
 			// returned blob.
 			byte[] blob = Convert.FromBase64String(pfx);
-			using (var certCapi = CapiCert.CreateFromData(signedCertificateHash))
+			using (var certCapi = CapiCert.CreateFromData(mergedCertificate))
 			{
 				// The certificate is rebuilt from data after the store copy has been removed, so
 				// only the public part is returned.
@@ -185,13 +183,13 @@ namespace ObnoRel.Framework
 			string privateKeyPassword, string pfxFilePath)
 		{
 			XENROLLLib.CEnroll2Class _internalEnroller = GetEnroller();
-			string signedCertificateHash = MergeCertificate(signedCertificateData, _internalEnroller);
+			string mergedCertificate = MergeCertificate(signedCertificateData, _internalEnroller);
 			// For info about the expected values for the password and strName:
 			//    http://msdn.microsoft.com/en-us/library/aa708670.aspx
 			_internalEnroller.createFilePFX(privateKeyPassword, pfxFilePath);
 			// now that we have exported, we can delete locally
 			using (var certCapi = CapiCert.CreateFromData(
-				signedCertificateHash))
+				mergedCertificate))
 			{
 				CapiCert.DeleteCertFromStore("MY", certCapi);
 			}
@@ -200,30 +198,29 @@ namespace ObnoRel.Framework
 
 		public static X509Certificate2 MergeX509(string signedCertificateData)
 		{
-			string signedCertificateHash = MergeCertificate(signedCertificateData);
+			string mergedCertificate = MergeCertificate(signedCertificateData);
 
 			using (var certCapi = CapiCert.CreateFromData(
-				signedCertificateHash))
+				mergedCertificate))
 			{
 				// Through the certificate's data: Mono builds no certificate from a native context handle.
-				var newCertPublicPart = CapiCert.CapiComCertToDotNet(certCapi.CapiComCert);
-				return newCertPublicPart;
+				return CapiCert.CapiComCertToDotNet(certCapi.CapiComCert);
 			}
 		}
 
 		public static string MergeAndDisplayCertificate(string signedCertificateData)
 		{
-			string signedCertificateHash = MergeCertificate(signedCertificateData);
+			string mergedCertificate = MergeCertificate(signedCertificateData);
 
 			using (var certCapi = CapiCert.CreateFromData(
-				signedCertificateHash))
+				mergedCertificate))
 			{
 				string hash = certCapi.CapiComCert.ICertificate_get_Thumbprint();
 				var cert = CapiCert.OpenCertQuick("MY", hash);
 				if (cert != null)
 					cert.Display();
 			}
-			return signedCertificateHash;
+			return mergedCertificate;
 		}
 
 		public static string IssueRenewalCSR(string storeName, string certHash,
@@ -252,12 +249,11 @@ namespace ObnoRel.Framework
 				KeySpec=(int)oldCert.PrivateKey.KeySpec
 			};
 
-			string newRequestHash = CreatePKCS10inLocalMachineStore(
+			return CreatePKCS10inLocalMachineStore(
 				_internalEnroller, oldCert.SubjectName,
 				X509CertHelper.GetAllCertTypesString(), 
             true, // such that we can copy-and-paste into the email
 				out csrX509);
-			return newRequestHash;
 		}
 
 		private static string CreatePKCS10inLocalMachineStore(

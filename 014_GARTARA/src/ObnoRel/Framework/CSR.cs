@@ -59,7 +59,7 @@ namespace ObnoRel.Framework
 
     /// <summary>
     /// Generates a PKCS10 request for these options:
-    /// certTypes = null or None means all certificate types; exportablePrivateKey, DN, keySizeKB and addPreAndPost 'as passed in';
+    /// certTypes = null or Unspecified means all certificate types; exportablePrivateKey, DN, keySizeKB and addPreAndPost 'as passed in';
     /// Machine Keys are always used
     /// </summary>
     /// <param name="certTypes"></param>
@@ -75,7 +75,7 @@ namespace ObnoRel.Framework
         throw new ArgumentException("Must be non-null and non-empty.", "dn");
       }
       string oids = null;
-      if (!certTypes.HasValue || certTypes.Value == CertificateType.None)
+      if (!certTypes.HasValue || certTypes.Value == CertificateType.Unspecified)
       {
         oids = X509CertHelper.GetAllCertTypesString();
       }
@@ -103,12 +103,11 @@ namespace ObnoRel.Framework
       {
         _internalEnroller.GenKeyFlags |= KEY_EXPORTABLE;
       }
-      string newReq = CreatePKCS10inLocalMachineStore(
+      return CreatePKCS10inLocalMachineStore(
             _internalEnroller
             , DN, oids
             , addPreAndPost
             , out csrX509);
-      return newReq;
     }
 
     public static string MergeCertificate(string signedCertificate)
@@ -124,8 +123,7 @@ namespace ObnoRel.Framework
       // acceptPKCS7 installs the signed certificate against its pending request, and
       // getCertFromPKCS7 returns the certificate itself.
       _internalEnroller.acceptPKCS7(signedCertificate);
-      string cert = _internalEnroller.getCertFromPKCS7(signedCertificate);
-      return cert;
+      return _internalEnroller.getCertFromPKCS7(signedCertificate);
     }
 
     // merges the signedCertificate and creates a PKCS12/PFX from a Base-64 encoded stream, returns the PFX as an array of bytes
@@ -141,9 +139,7 @@ namespace ObnoRel.Framework
       // returned PFX.
       CapiCert.DeleteCertFromStore2("MY", cert);
 
-      byte[] pfxBytes = Convert.FromBase64String(PFX);
-
-      return pfxBytes;
+      return Convert.FromBase64String(PFX);
     }
 
 
@@ -162,9 +158,9 @@ namespace ObnoRel.Framework
       // The PFX is built before the certificate is deleted from MY below.
       string PFX = _internalEnroller.createPFX(privateKeyPassword);
 
-      using (var merged2 = CapiCert.CreateFromData(cert))
+      using (var merged = CapiCert.CreateFromData(cert))
       {
-        CapiCert.DeleteCertFromStore("MY", (CertificateClass)merged2);
+        CapiCert.DeleteCertFromStore("MY", merged);
       }
 
       byte[] pfxBytes = Convert.FromBase64String(PFX);
@@ -194,9 +190,9 @@ namespace ObnoRel.Framework
       string cert = MergeCertificate(signedCertificateData, _internalEnroller);
       // The file is written before the merged certificate is deleted from MY.
       _internalEnroller.createFilePFX(privateKeyPassword, pfxFilePath);
-      using (var merged2 = CapiCert.CreateFromData(cert))
+      using (var merged = CapiCert.CreateFromData(cert))
       {
-        CapiCert.DeleteCertFromStore("MY", (CertificateClass)merged2);
+        CapiCert.DeleteCertFromStore("MY", merged);
       }
     }
 
@@ -205,8 +201,7 @@ namespace ObnoRel.Framework
       string cert = MergeCertificate(signedCertificateData);
       using (var merged = CapiCert.CreateFromData(cert))
       {
-        var X509 = new X509Certificate2(new IntPtr(merged.CapiComCert.CertContext));
-        return X509;
+        return new X509Certificate2(new IntPtr(merged.CapiComCert.CertContext));
       }
     }
 
@@ -219,9 +214,9 @@ namespace ObnoRel.Framework
         // The merged certificate is looked up again in MY by its thumbprint so that the store copy
         // is the one displayed. If it is not found, nothing is shown and the merged data is still
         // returned.
-        string merged_thumbprint = merged.CapiComCert.ICertificate_get_Thumbprint();
+        string thumbprint = merged.CapiComCert.ICertificate_get_Thumbprint();
 
-        ICertificate2 found = CapiCert.OpenCertQuick("MY", merged_thumbprint);
+        ICertificate2 found = CapiCert.OpenCertQuick("MY", thumbprint);
         if (found != null)
         {
           found.Display();
@@ -273,13 +268,12 @@ namespace ObnoRel.Framework
         KeySpec = (int)foundCert.PrivateKey.KeySpec
       };
 
-      string newReq = CreatePKCS10inLocalMachineStore(
+      return CreatePKCS10inLocalMachineStore(
             _internalEnroller
             , foundCert.SubjectName
             , certTypesOids
             , true
             , out csrX509);
-      return newReq;
     }
 
     private static string CreatePKCS10inLocalMachineStore(CEnroll2Class _internalEnroller
