@@ -29,9 +29,9 @@ namespace ObnoRel.Framework
 		public CapiCert(System.Security.Cryptography.X509Certificates.X509Certificate cert)
 		{
 			byte[] bytes = cert.GetRawCertData();
-			string iaf = Convert.ToBase64String(bytes);
+			string encoded = Convert.ToBase64String(bytes);
 			capiCert = new CertificateClass();
-			capiCert.Import(iaf);
+			capiCert.Import(encoded);
 		}
 
 		public CapiCert(CAPICOM.CertificateClass cert)
@@ -62,9 +62,8 @@ namespace ObnoRel.Framework
 		public static System.Security.Cryptography.X509Certificates.X509Certificate2 CapiComCertToDotNet(ICertificate2 capiCert)
 		{
 			if (capiCert == null) return null;
-			string str = capiCert.Export(CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_BASE64);
-			System.Security.Cryptography.X509Certificates.X509Certificate2 outNet = new System.Security.Cryptography.X509Certificates.X509Certificate2(Convert.FromBase64String(str));
-			return outNet;
+			string encoded = capiCert.Export(CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_BASE64);
+			return new System.Security.Cryptography.X509Certificates.X509Certificate2(Convert.FromBase64String(encoded));
 		}
 
 		public static implicit operator System.Security.Cryptography.X509Certificates.X509Certificate(CapiCert cert)
@@ -125,8 +124,8 @@ namespace ObnoRel.Framework
 				{
 					cert = (ICertificate2)_store.IStore_get_Certificates()[
 						x];
-					string s = cert.Thumbprint.ToUpper();
-					if (s == certHash)
+					string thumbprint = cert.Thumbprint.ToUpper();
+					if (thumbprint == certHash)
 					{
 						return cert;
 					}
@@ -142,8 +141,7 @@ namespace ObnoRel.Framework
 		public static CapiCert FindCertBySubjectName(string storeName, string subj)
 		{
 			var capiCert = FindCertBySubjectNameInternal(storeName, subj);
-			CapiCert cert = ToCapiCert(capiCert);
-			return cert;
+			return ToCapiCert(capiCert);
 		}
 
 		public static System.Security.Cryptography.X509Certificates.X509Certificate FindX509CertBySubjectName(string storeName, string subj)
@@ -233,12 +231,12 @@ namespace ObnoRel.Framework
 		/// </summary>
 		public static string GetCNValue(string subj)
 		{
-			int i1 = subj.ToUpper().IndexOf("CN=");
-			if (i1 < 0) return subj;
-			i1 += 3;
-			int i2 = subj.IndexOf(',', i1);
-			if (i2 < 0) return subj.Substring(i1);
-			else return subj.Substring(i1, i2 - i1);
+			int start = subj.ToUpper().IndexOf("CN=");
+			if (start < 0) return subj;
+			start += 3;
+			int end = subj.IndexOf(',', start);
+			if (end < 0) return subj.Substring(start);
+			else return subj.Substring(start, end - start);
 		}
 
 		public static bool StoreHasPrivateKeyCert(string storeName,
@@ -315,11 +313,11 @@ namespace ObnoRel.Framework
 		{
 			var oids = GetEffectiveApplicationPolicies(cert);
 			if (oids == null) return false;
-			foreach (IOID d in oids)
+			foreach (IOID appOid in oids)
 			{
 				// Besides the requested purpose, this also accepts the fixed OID compared here, so
 				// any certificate whose chain lists it passes every purpose check.
-				if (d.Name == oid || d.Value == "1.3.6.1.4.1.311.10.12.1") return true;
+				if (appOid.Name == oid || appOid.Value == "1.3.6.1.4.1.311.10.12.1") return true;
 			}
 			return false;
 		}
@@ -341,20 +339,19 @@ namespace ObnoRel.Framework
 		public static X509Certificate2 CertFromBase64Text(string certText)
 		{
 			certText = certText.TrimEnd(); // a file's last line ends in a line break
-			int i1 = 0;
-			int i2 = -1;
+			int start = 0;
+			int length = -1;
 			if (certText.StartsWith(certPrefix))
-				i1 = certPrefix.Length;
+				start = certPrefix.Length;
 			if (certText.EndsWith(certSuffix))
-				i2 = certText.Length - certSuffix.Length - i1;
+				length = certText.Length - certSuffix.Length - start;
 			else
-				i2 = certText.Length - i1;
-			// When neither marker is present, i2 equals the full length and the text is decoded
+				length = certText.Length - start;
+			// When neither marker is present, length equals the text's length and the text is decoded
 			// unchanged.
-			if (i2 != certText.Length)
-				certText = certText.Substring(i1, i2);
-			var outNet = new X509Certificate2(Convert.FromBase64String(certText));
-				return outNet;
+			if (length != certText.Length)
+				certText = certText.Substring(start, length);
+			return new X509Certificate2(Convert.FromBase64String(certText));
 		}
 
 		public static X509Certificate2 LoadCertFromFile(string certFilePath)
@@ -397,9 +394,9 @@ namespace ObnoRel.Framework
 		{
 			// Loads with local machine key location so the private key lands in the machine key
 			// store rather than the user's.
-			var flag = CAPICOM_KEY_STORAGE_FLAG.CAPICOM_KEY_STORAGE_DEFAULT;
+			var keyStorageFlag = CAPICOM_KEY_STORAGE_FLAG.CAPICOM_KEY_STORAGE_DEFAULT;
 			var newCert = new CertificateClass();
-			newCert.Load(certFilePath, password, flag,
+			newCert.Load(certFilePath, password, keyStorageFlag,
 				CAPICOM_KEY_LOCATION.CAPICOM_LOCAL_MACHINE_KEY);
 			return newCert;
 		}
@@ -438,14 +435,14 @@ namespace ObnoRel.Framework
 			}
 
 			StoreClass _store = CapiOpenLocalMachineStore(storeName);
-			CAPICOM_KEY_STORAGE_FLAG flag = makePrivateKeyExportable ?
+			CAPICOM_KEY_STORAGE_FLAG storageFlag = makePrivateKeyExportable ?
 				CAPICOM_KEY_STORAGE_FLAG.CAPICOM_KEY_STORAGE_EXPORTABLE :
 				CAPICOM_KEY_STORAGE_FLAG.CAPICOM_KEY_STORAGE_DEFAULT;
 			try
 			{
 				// The exportable flag is applied only on this load into the store; the earlier
 				// read used default storage.
-				_store.Load(certFilePath, password, flag);
+				_store.Load(certFilePath, password, storageFlag);
 			}
 			finally
 			{

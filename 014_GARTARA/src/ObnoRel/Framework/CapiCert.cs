@@ -59,8 +59,7 @@ namespace ObnoRel.Framework
             if (capiCert == null)
                 return null;
             string enc = capiCert.Export(CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_BASE64);
-            X509Certificate2 cert = new X509Certificate2(Convert.FromBase64String(enc));
-            return cert;
+            return new X509Certificate2(Convert.FromBase64String(enc));
         }
         /// <summary>
         /// Each conversion builds a new X509Certificate2 from exported bytes; a wrapper that has
@@ -138,8 +137,7 @@ namespace ObnoRel.Framework
         public static CapiCert FindCertBySubjectName(string storeName, string subj)
         {
             ICertificate2 capiCert = FindCertBySubjectNameInternal(storeName, subj);
-            CapiCert capiCert2 = ToCapiCert(capiCert);
-            return capiCert2;
+            return ToCapiCert(capiCert);
         }
         public static X509Certificate FindX509CertBySubjectName(string storeName, string subj)
         {
@@ -245,24 +243,24 @@ namespace ObnoRel.Framework
         public static X509CertificateCollection GetStoreCertificates(string storeName,
             CertificateType purpose, bool checkValidOnly)
         {
-            X509CertificateCollection r = new X509CertificateCollection();
+            X509CertificateCollection result = new X509CertificateCollection();
             var store = CapiOpenLocalMachineStore(storeName);
             try
             {
                 ICertificates2 certs = (ICertificates2)store.Certificates;
                 if (certs.Count == 0)
-                    return r;
+                    return result;
 
-                string str = X509CertHelper.CertTypeToString(purpose);
+                string purposeStr = X509CertHelper.CertTypeToString(purpose);
                 // The application-policy filter also applies checkValidOnly; without a purpose,
                 // validity is never checked.
-                if (str != null && str.Length > 0)
+                if (purposeStr != null && purposeStr.Length > 0)
                     certs = certs.Find(
                         CAPICOM_CERTIFICATE_FIND_TYPE.CAPICOM_CERTIFICATE_FIND_APPLICATION_POLICY,
-                        str,
+                        purposeStr,
                         checkValidOnly);
                 if (certs.Count == 0)
-                    return r;
+                    return result;
 
                 for (int i = certs.Count; i > 0; --i)
                 {
@@ -271,10 +269,10 @@ namespace ObnoRel.Framework
                     if (cert.HasPrivateKey())
                     {
                         // translate to X509Cert
-                        r.Add(CapiComCertToDotNet(cert));
+                        result.Add(CapiComCertToDotNet(cert));
                     }
                 }
-                return r;
+                return result;
             }
             finally
             {
@@ -318,21 +316,20 @@ namespace ObnoRel.Framework
         {
             certText = certText.TrimEnd(); // a file's last line ends in a line break
             int headerPos = 0;
-            int footerPos = -1;
+            int length = -1;
             if (certText.StartsWith(certPrefix))
                 headerPos = certPrefix.Length;
             if (certText.EndsWith(certSuffix))
-                footerPos = certText.Length - certSuffix.Length - headerPos;
+                length = certText.Length - certSuffix.Length - headerPos;
             else
-                footerPos = certText.Length - headerPos;
+                length = certText.Length - headerPos;
             // When neither header nor footer is present the text is passed to the decoder
             // unchanged.
-            if (footerPos != certText.Length)
+            if (length != certText.Length)
             {
-                certText = certText.Substring(headerPos, footerPos);
+                certText = certText.Substring(headerPos, length);
             }
-            X509Certificate2 cert = new X509Certificate2( Convert.FromBase64String(certText));
-            return cert;
+            return new X509Certificate2( Convert.FromBase64String(certText));
         }
 
         public static X509Certificate2 LoadCertFromFile(string certFilePath)
@@ -474,7 +471,6 @@ namespace ObnoRel.Framework
             {
                 store.CloseHandle(store.StoreHandle);
             }
-            return;
         }
         public static void DeleteCertFromStore2(string storeName, string signedCert)
         {
