@@ -227,8 +227,7 @@ namespace ObnoRel.Framework
 
             try
             {
-                X509Certificate2Collection found = store.Certificates.Find(searchBy, searchString, false);
-                return found;
+                return store.Certificates.Find(searchBy, searchString, false);
             }
             finally
             {
@@ -465,14 +464,14 @@ namespace ObnoRel.Framework
             try
             {
                 string signedCert;
-                string signerInfo;
+                string certName;
                 // With no signing hash the request signs itself through its own REQUEST-store
                 // certificate, producing a root; otherwise the signer is looked up in ROOT. 36500
                 // is the validity length passed to Signer.
                 if (string.IsNullOrEmpty(signingCertHash))
-                    signedCert = Signer.Sign(csr, 36500, requestCert.GetCertHash(), "REQUEST", out signerInfo);
+                    signedCert = Signer.Sign(csr, 36500, requestCert.GetCertHash(), "REQUEST", out certName);
                 else
-                    signedCert = Signer.Sign(csr, 36500, signingCertHash, "ROOT", out signerInfo);
+                    signedCert = Signer.Sign(csr, 36500, signingCertHash, "ROOT", out certName);
                 newCert = CSR.MergeX509(signedCert);
             }
             catch
@@ -525,8 +524,7 @@ namespace ObnoRel.Framework
 
         private static X509Certificate2 FindTempSigningCert()
         {
-            X509Certificate2 cert = FindCert("ROOT", StoreLocation.LocalMachine, X509FindType.FindBySubjectName, obnorelSelfSigningCertCN);
-            return cert;
+            return FindCert("ROOT", StoreLocation.LocalMachine, X509FindType.FindBySubjectName, obnorelSelfSigningCertCN);
         }
 
         private static X509Certificate2 CreateObnoRelSelfSigningCert()
@@ -608,8 +606,7 @@ namespace ObnoRel.Framework
                 return null;
 
             TimeSpan remaining = cert.NotAfter - DateTime.Today;
-            int days = (int)remaining.TotalDays;
-            return days;
+            return (int)remaining.TotalDays;
         }
 
         private sealed class PrivateKeyGetter

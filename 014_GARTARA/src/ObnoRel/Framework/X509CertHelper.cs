@@ -73,7 +73,7 @@ namespace ObnoRel.Framework
             StringBuilder sb = new StringBuilder();
             foreach (CertificateType type in Enum.GetValues(typeof(CertificateType)))
             {
-                if ((int)type == ((int)certTypes & (int)type))
+                if (type == (certTypes & type))
                 {
                     if (sb.Length > 0)
                         sb.Append(',');
@@ -116,9 +116,9 @@ namespace ObnoRel.Framework
                 store.Open(keyStoreOpenFlags);
                 return store;
             }
-            catch (Exception sx)
+            catch (Exception ex)
             {
-                Trace.TraceWarning("Failed to open certificate store {0}\\{1} for {2} due to {3}", storeScope, storeName, keyStoreOpenFlags, sx);
+                Trace.TraceWarning("Failed to open certificate store {0}\\{1} for {2} due to {3}", storeScope, storeName, keyStoreOpenFlags, ex);
             }
             return null;
         }
@@ -205,8 +205,7 @@ namespace ObnoRel.Framework
 
             try
             {
-                X509Certificate2Collection matches = store.Certificates.Find(searchBy, searchString, false);
-                return matches;
+                return store.Certificates.Find(searchBy, searchString, false);
             }
             finally
             {
@@ -254,9 +253,9 @@ namespace ObnoRel.Framework
                 {
                     pkey = cert.PrivateKey;
                 }
-                catch (Exception gx)
+                catch (Exception ex)
                 {
-                    Trace.TraceError("Failed to get Private Key of certificate {0} due to:\r\n{1}", cert.GetCertHashString(), gx);
+                    Trace.TraceError("Failed to get Private Key of certificate {0} due to:\r\n{1}", cert.GetCertHashString(), ex);
                 }
                 done.Set();
             });
@@ -467,7 +466,7 @@ namespace ObnoRel.Framework
             X509Certificate2 newRequestCert;
             string csr = CSR.GenerateCSR(null, true, DN, 1, false, out newRequestCert);
             X509Certificate2 cert = null;
-            string delme;
+            string certName;
             try
             {
 
@@ -475,11 +474,11 @@ namespace ObnoRel.Framework
                 if (string.IsNullOrEmpty(signingCertHash))
                 {
                     // The validity is 100 * 365 = 36500 days. Leap days are ignored.
-                    certChainPKCS7 = Signer.Sign(csr, 100 * 365, newRequestCert.GetCertHash(), "REQUEST", out delme);
+                    certChainPKCS7 = Signer.Sign(csr, 100 * 365, newRequestCert.GetCertHash(), "REQUEST", out certName);
                 }
                 else
                 {
-                    certChainPKCS7 = Signer.Sign(csr, 100 * 365, signingCertHash, "ROOT", out delme);
+                    certChainPKCS7 = Signer.Sign(csr, 100 * 365, signingCertHash, "ROOT", out certName);
                 }
 
                 cert = CSR.MergeX509(certChainPKCS7);
@@ -578,10 +577,10 @@ namespace ObnoRel.Framework
                 return null;
             foreach (var cert in foundCerts)
             {
-                var cn = GetCNValue(cert.Subject);
-                if (cn != CN) continue;
-                var ccn = GetCNValue(cert.Issuer);
-                if (ccn == obnorelSelfSigningCertCN)
+                var subjectCN = GetCNValue(cert.Subject);
+                if (subjectCN != CN) continue;
+                var issuerCN = GetCNValue(cert.Issuer);
+                if (issuerCN == obnorelSelfSigningCertCN)
                     return cert;
             }
             return null;
@@ -623,8 +622,7 @@ namespace ObnoRel.Framework
             }
 
             TimeSpan ts = cert.NotAfter - DateTime.Today;
-            int days = (int)ts.TotalDays;
-            return days;
+            return (int)ts.TotalDays;
         }
     }
 }
