@@ -21,15 +21,15 @@ namespace Win32API
         public static extern int CryptVerifyCertificateSignature(uint hCryptProv, uint dwCertEncodingType, byte* pbEncoded, uint cbEncoded,
             CERT_PUBLIC_KEY_INFO* pPublicKey);
 
-        [DllImport("crypt32.dll", EntryPoint = "CertOpenStore", CharSet = CharSet.Unicode, SetLastError = true)]
-        public static extern IntPtr CertOpenStore2(uint lpszStoreProvider, uint dwEncodingType, uint hCryptProv, int dwFlags, string pvPara);
+        [DllImport("crypt32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        public static extern IntPtr CertOpenStore(uint lpszStoreProvider, uint dwEncodingType, uint hCryptProv, int dwFlags, string pvPara);
 
-        [DllImport("crypt32.dll", EntryPoint = "CertFindCertificateInStore", SetLastError = true)]
-        public static extern CERT_CONTEXT* CertFindCertificateInStore4(IntPtr hCertStore, uint dwCertEncodingType, uint dwFindFlags,
+        [DllImport("crypt32.dll", SetLastError = true)]
+        public static extern CERT_CONTEXT* CertFindCertificateInStore(IntPtr hCertStore, uint dwCertEncodingType, uint dwFindFlags,
             uint dwFindType, ref HASH_BLOB pvFindPara, IntPtr pPrevCertContext);
 
-        [DllImport("crypt32.dll", EntryPoint = "CertGetCertificateContextProperty", SetLastError = true)]
-        public static extern int CertGetCertificateContextProperty2(CERT_CONTEXT* pCertContext, uint dwPropId, void* pvData, ref uint pcbData);
+        [DllImport("crypt32.dll", SetLastError = true)]
+        public static extern int CertGetCertificateContextProperty(CERT_CONTEXT* pCertContext, uint dwPropId, void* pvData, ref uint pcbData);
 
         [DllImport("crypt32.dll", SetLastError = true)]
         public static extern int CertGetCertificateContextProperty(CERT_CONTEXT* pCertContext, uint dwPropId, void* pvData, uint* pcbData);
@@ -40,8 +40,8 @@ namespace Win32API
         [DllImport("advapi32.dll", SetLastError = true)]
         public static extern int CryptReleaseContext(uint hProv, uint dwFlags);
 
-        [DllImport("crypt32.dll", EntryPoint = "CertCloseStore", SetLastError = true)]
-        public static extern int CertCloseStore2(IntPtr hCertStore, uint dwFlags);
+        [DllImport("crypt32.dll", SetLastError = true)]
+        public static extern int CertCloseStore(IntPtr hCertStore, uint dwFlags);
 
         [DllImport("crypt32.dll", SetLastError = true)]
         public static extern int CertFreeCertificateContext(CERT_CONTEXT* pCertContext);

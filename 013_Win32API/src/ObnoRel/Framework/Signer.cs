@@ -62,8 +62,8 @@ namespace ObnoRel.Framework
 
       public static string Sign(string csr, int days, byte[] signingCertHash, string signingCertStoreName, out string certName)
       {
-         byte[] csNew = Convert.FromBase64String(csr);
-         byte[] signed = Sign(csNew, days, signingCertHash, signingCertStoreName, out certName);
+         byte[] csrData = Convert.FromBase64String(csr);
+         byte[] signed = Sign(csrData, days, signingCertHash, signingCertStoreName, out certName);
          return Convert.ToBase64String(signed);
       }
 
@@ -176,10 +176,10 @@ namespace ObnoRel.Framework
          Win32API.CERT_CONTEXT* signingCertContext = null;
          // keyType defaults to 1 in case the key spec is never read.
          hCryptProv = 0; keyType = 1;
-         var sStore = Win32API.All.CertOpenStore2(
+         var store = Win32API.All.CertOpenStore(
             CERT_STORE_PROV_SYSTEM_W, 0, 0,
             CERT_SYSTEM_STORE_LOCAL_MACHINE | CERT_STORE_READONLY_FLAG, signingCertStoreName);
-         VerifySuccess("Opening certificate store", sStore);
+         VerifySuccess("Opening certificate store", store);
 
          Win32API.HASH_BLOB signingHashBlob = new Win32API.HASH_BLOB();
          signingHashBlob.pbData = Marshal.AllocHGlobal(signingCertHash.Length);
@@ -190,13 +190,13 @@ namespace ObnoRel.Framework
             // Searches by hash bytes, so signingCertHash must be the raw thumbprint bytes, not hex
             // text.
             signingCertContext =
-                Win32API.All.CertFindCertificateInStore4(sStore, X509_AND_PKCS7_ASN_ENCODING, 0, CERT_FIND_HASH,
+                Win32API.All.CertFindCertificateInStore(store, X509_AND_PKCS7_ASN_ENCODING, 0, CERT_FIND_HASH,
                     ref signingHashBlob, IntPtr.Zero);
              VerifySuccess("Finding signing cert", signingCertContext);
 
             uint blobLength = 0;
             VerifySuccess("Getting size of key provider info block",
-               Win32API.All.CertGetCertificateContextProperty2(signingCertContext, CERT_KEY_PROV_INFO_PROP_ID,
+               Win32API.All.CertGetCertificateContextProperty(signingCertContext, CERT_KEY_PROV_INFO_PROP_ID,
                   null, ref blobLength));
             IntPtr pKeyProvBlob = Marshal.AllocCoTaskMem((int)blobLength);
             try
@@ -225,7 +225,7 @@ namespace ObnoRel.Framework
             Marshal.FreeHGlobal(signingHashBlob.pbData);
             // The store is closed while the context is returned; CryptoAPI contexts keep their
             // store alive by reference.
-            Win32API.All.CertCloseStore2(sStore, 0);
+            Win32API.All.CertCloseStore(store, 0);
          }
          return signingCertContext;
       }

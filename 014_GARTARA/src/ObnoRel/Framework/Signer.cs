@@ -51,8 +51,7 @@ namespace ObnoRel.Framework
         {
             byte[] csrData = Convert.FromBase64String(csr);
             byte[] newCert = Sign(csrData, days, signingCertHash, signingCertStoreName, out certName);
-            string certOut = Convert.ToBase64String(newCert);
-            return certOut;
+            return Convert.ToBase64String(newCert);
         }
         /// <summary>
         /// Every native failure goes through these overloads; the pointer, int and bool forms all
@@ -60,7 +59,7 @@ namespace ObnoRel.Framework
         /// </summary>
         private static unsafe void VerifySuccess(string step, void* pointer)
         {
-            VerifySuccess(step, pointer != (void *) 0);
+            VerifySuccess(step, pointer != null);
         }
         private static void VerifySuccess(string step, IntPtr pointer)
         {
@@ -107,15 +106,15 @@ namespace ObnoRel.Framework
                     typeof(Win32API.CERT_REQUEST_INFO));
                 
                 // Get the subject name as a string.
-                int iReturn = Win32API.All.CertNameToStr(X509_AND_PKCS7_ASN_ENCODING,
+                int nameLength = Win32API.All.CertNameToStr(X509_AND_PKCS7_ASN_ENCODING,
                     ref req.Subject, CERT_X500_NAME_STR, null, 0);
-                VerifySuccess("Getting CSR name string size.", iReturn);
+                VerifySuccess("Getting CSR name string size.", nameLength);
                 // The size returned includes the terminating null, so the builder capacity is
                 // enough.
-                StringBuilder sb = new StringBuilder(iReturn);
+                StringBuilder sb = new StringBuilder(nameLength);
                 VerifySuccess("Converting CSR name to string",
                     Win32API.All.CertNameToStr(X509_AND_PKCS7_ASN_ENCODING,
-                        ref req.Subject, CERT_X500_NAME_STR, sb, iReturn));
+                        ref req.Subject, CERT_X500_NAME_STR, sb, nameLength));
                 
                 certificateName = sb.ToString();
 
@@ -144,7 +143,7 @@ namespace ObnoRel.Framework
             // 1 is the starting key spec; it is overwritten with the key's own spec once provider
             // info is read.
             keyType = 1;
-            IntPtr localMachineStore = Win32API.All.CertOpenStore2(CERT_STORE_PROV_SYSTEM_W, 0, 0,
+            IntPtr localMachineStore = Win32API.All.CertOpenStore(CERT_STORE_PROV_SYSTEM_W, 0, 0,
                 CERT_SYSTEM_STORE_LOCAL_MACHINE | CERT_STORE_READONLY_FLAG,
                 signingCertStoreName);
             VerifySuccess("Opening certificate store", localMachineStore);
@@ -155,49 +154,49 @@ namespace ObnoRel.Framework
 
             try
             {
-                pCertContext = Win32API.All.CertFindCertificateInStore4(localMachineStore,
+                pCertContext = Win32API.All.CertFindCertificateInStore(localMachineStore,
                     X509_AND_PKCS7_ASN_ENCODING, 0, CERT_FIND_HASH, 
                     ref blob, System.IntPtr.Zero);
                 VerifySuccess("Finding signing cert", pCertContext);
-                IntPtr ptr;
-                uint dwContainerSize = 0;
-                VerifySuccess("Getting size of key provider info block", Win32API.All.CertGetCertificateContextProperty2(
+                IntPtr keyProvInfoBuf;
+                uint keyProvInfoSize = 0;
+                VerifySuccess("Getting size of key provider info block", Win32API.All.CertGetCertificateContextProperty(
                      pCertContext,
                      CERT_KEY_PROV_INFO_PROP_ID,
                      null,
-                     ref dwContainerSize));
-                ptr = Marshal.AllocCoTaskMem((int)dwContainerSize);
+                     ref keyProvInfoSize));
+                keyProvInfoBuf = Marshal.AllocCoTaskMem((int)keyProvInfoSize);
                 try
                 {
                     // Get private key stuff.
                     VerifySuccess("Getting key provider info", Win32API.All.CertGetCertificateContextProperty(
                         pCertContext, CERT_KEY_PROV_INFO_PROP_ID,
-                        ptr.ToPointer(), &dwContainerSize));
-                    Win32API._CRYPT_KEY_PROV_INFO info = (Win32API._CRYPT_KEY_PROV_INFO)Marshal.PtrToStructure(ptr,
+                        keyProvInfoBuf.ToPointer(), &keyProvInfoSize));
+                    Win32API._CRYPT_KEY_PROV_INFO info = (Win32API._CRYPT_KEY_PROV_INFO)Marshal.PtrToStructure(keyProvInfoBuf,
                         typeof(Win32API._CRYPT_KEY_PROV_INFO));
 
                     keyType = info.dwKeySpec;
                     // Acquire the provider that holds the private key.
-                    uint hProviderSignOut = 0;
+                    uint hProv = 0;
                     // The key is opened from the machine key set, so the signing certificate's key
                     // must be stored there.
                     VerifySuccess("Aquiring provider context", Win32API.All.CryptAcquireContextW(
-                        &hProviderSignOut,
+                        &hProv,
                         info.pwszContainerName, // pwszContainer
                         info.pwszProvName, // pwszProvider
                         info.dwProvType,
                         (uint)CRYPT_MACHINE_KEYSET));
-                    hCryptProv = hProviderSignOut;
+                    hCryptProv = hProv;
                 }
                 finally
                 {
-                    Marshal.FreeCoTaskMem(ptr);
+                    Marshal.FreeCoTaskMem(keyProvInfoBuf);
                 }
             }
             finally
             {
                 Marshal.FreeHGlobal(blob.pbData);
-                Win32API.All.CertCloseStore2(localMachineStore, 0);
+                Win32API.All.CertCloseStore(localMachineStore, 0);
             }
             return pCertContext;
         }
@@ -211,17 +210,17 @@ namespace ObnoRel.Framework
             uint hCryptProv = 0;
             uint keyType = 0;
             Win32API.CERT_CONTEXT* context = null;
-            IntPtr containerBuf = System.IntPtr.Zero;
+            IntPtr requestBuf = System.IntPtr.Zero;
             try
             {
                 context = FindSigningCert(signingCertHash, signingCertStoreName, out hCryptProv, out keyType);
-                Win32API.CERT_REQUEST_INFO req = LoadCSRAndVerifyItsSignature(csr, out containerBuf, out certName);
+                Win32API.CERT_REQUEST_INFO req = LoadCSRAndVerifyItsSignature(csr, out requestBuf, out certName);
                 return PrepareAndSignCertificate(req, days, context->pCertInfo, hCryptProv, keyType);
             }
             finally
             {
-                if (containerBuf != IntPtr.Zero)
-                    Marshal.FreeCoTaskMem(containerBuf);
+                if (requestBuf != IntPtr.Zero)
+                    Marshal.FreeCoTaskMem(requestBuf);
                 if (hCryptProv != 0)
                     Win32API.All.CryptReleaseContext(hCryptProv, 0);
                 if (context != null)
