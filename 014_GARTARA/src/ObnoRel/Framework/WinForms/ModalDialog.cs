@@ -231,9 +231,6 @@ namespace ObnoRel.Framework.WinForms
 		}
 
 		/// <summary>
-		/// Lists each error in tab order, one per line, then gives focus back to the dialog.
-		/// </summary>
-		/// <summary>
 		/// The form's controls in tab order, taken before the caller acts on them: Mono's error
 		/// provider adds an icon control beside each control it is asked about.
 		/// </summary>
@@ -245,6 +242,9 @@ namespace ObnoRel.Framework.WinForms
 			return controls;
 		}
 
+		/// <summary>
+		/// Lists each error in tab order, one per line, then gives focus back to the dialog.
+		/// </summary>
 		protected virtual void ValidationFailed()
 		{
 			StringBuilder sbMessage = new StringBuilder();
