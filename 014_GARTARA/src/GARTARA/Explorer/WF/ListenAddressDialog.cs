@@ -186,7 +186,7 @@ namespace GARTARA.Explorer.WF
         }
 
         /// <summary>
-        /// Despite its name, isValid is true when an error was found; the method returns its
+        /// hasError is true when an error was found; the method returns its
         /// negation. Checks run port, then empty host, then full address parse, and only the first
         /// failure is flagged. Clearing both errors first stops stale marks from remaining.
         /// </summary>
@@ -195,17 +195,17 @@ namespace GARTARA.Explorer.WF
             this.errorProvider.SetError(this.portTextBox, null);
             this.errorProvider.SetError(this.hostComboBox, null);
 
-            bool isValid = false;
+            bool hasError = false;
             UInt32 value;
             // The port must be a whole number from 1 to 65535.
             if (!UInt32.TryParse(this.portTextBox.Text.Trim(), out value) || value == 0 || value > UInt16.MaxValue)
             {
-                isValid = true;
+                hasError = true;
                 this.errorProvider.SetError(this.portTextBox, GARTARA.Explorer.WF.Properties.Resources.InvalidPortValidationMsg);
             }
             else if (this.hostComboBox.CommonNameSlashHost.Trim().Length == 0)
             {
-                isValid = true;
+                hasError = true;
                 this.errorProvider.SetError(this.hostComboBox, GARTARA.Explorer.WF.Properties.Resources.MissingHostOrIpValidationMsg);
             }
             else
@@ -221,12 +221,12 @@ namespace GARTARA.Explorer.WF
                 }
                 catch
                 {
-                    isValid = true;
+                    hasError = true;
                     this.errorProvider.SetError(this.hostComboBox, GARTARA.Explorer.WF.Properties.Resources.InvalidHostOrIpValidationMsg);
                 }
             }
 
-            return !isValid;
+            return !hasError;
         }
 
         private void anyStartRadioButton_CheckedChanged(object sender, EventArgs e)
