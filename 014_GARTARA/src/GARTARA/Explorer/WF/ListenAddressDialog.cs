@@ -238,7 +238,7 @@ namespace GARTARA.Explorer.WF
         {
             UpdateControls();
         }
-        private void radioButton1_CheckedChanged(object sender, EventArgs e)
+        private void hostOrIpAddressRadioButton_CheckedChanged(object sender, EventArgs e)
         {
             UpdateControls();
         }
@@ -334,7 +334,7 @@ namespace GARTARA.Explorer.WF
             this.hostOrIpAddressRadioButton.TabIndex = 2;
             this.hostOrIpAddressRadioButton.Text = "&Specify host name or IP address:";
             this.hostOrIpAddressRadioButton.UseVisualStyleBackColor = true;
-            this.hostOrIpAddressRadioButton.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.hostOrIpAddressRadioButton.CheckedChanged += new System.EventHandler(this.hostOrIpAddressRadioButton_CheckedChanged);
             // 
             // anyPlusRadioButton
             // 
