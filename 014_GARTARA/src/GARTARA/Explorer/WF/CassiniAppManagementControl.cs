@@ -123,7 +123,7 @@ namespace GARTARA.Explorer.WF
     {
       using (new WaitCursor())
       {
-        Metabase.RegisterLegacyCassiniApp(((ListenEndpoint)Application).ID,
+        Metabase.RegisterLegacyCassiniApp(Application.ID,
                                               isAspNet1,
                                               Application.ApplicationName,
                                               this.networkAddressCtrl.GetCassinAppPort(),
@@ -136,7 +136,7 @@ namespace GARTARA.Explorer.WF
 
     protected override void UnregTheApp()
     {
-      Metabase.UnregisterCassiniApplication(((ListenEndpoint)Application).ID);
+      Metabase.UnregisterCassiniApplication(Application.ID);
     }
 
     protected override void MoveToAnotherHost()
