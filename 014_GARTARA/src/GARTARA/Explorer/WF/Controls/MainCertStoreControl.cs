@@ -26,7 +26,7 @@ namespace GARTARA.Explorer.WF.Controls
         /// listed.
         /// </summary>
         protected override void PopulateUnapplicableCommands(List<ToolStripItem> list) {
-            list.Add((ToolStripItem) this.mergeSignedCertTsButton);
+            list.Add(this.mergeSignedCertTsButton);
             list.Add(this.mergeCertMenuItem);
         }
 
