@@ -259,8 +259,7 @@ namespace GARTARA.Explorer.WF.CertManagement
 
         public X509Certificate2 GetCert()
         {
-            X509Certificate2 certToDisplay = X509CertHelper.FindCert(this.CertificateStore, this.CertificateHash, StoreLocation.LocalMachine);
-            return certToDisplay;
+            return X509CertHelper.FindCert(this.CertificateStore, this.CertificateHash, StoreLocation.LocalMachine);
         }
 
         public void DisplayCert()
